@@ -1,0 +1,1360 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using StedySoft.SenseSDK;
+using StedySoft.SenseSDK.UITheme;
+using StedySoft.SenseSDK.SenseListControl;
+using Microsoft.Win32;
+using StedySoft.SenseSDK.Controls;
+using StedySoft.SenseSDK.DrawingCE;
+using StedySoft.SenseSDK.Utilities;
+using System.Xml.Serialization;
+using Microsoft.WindowsMobile.PocketOutlook;
+using System.IO;
+using System.ServiceModel;
+using System.ServiceModel.Description;
+using System.IO.Compression;
+using Ionic.Zip;
+using VelriTro.Properties;
+using Drawing = System.Drawing;
+using System.Drawing.Imaging;
+
+namespace VelriTro
+{
+    public partial class frmListDemo : Form
+    {
+	private void OnClickSaveManilaFiles(object Sender)
+	{
+	    SensePanelButtonItem mySPButtonItem = null;
+	    SensePanelMoreItem mySPMoreItem = null;
+	    bool directoryExistsReset = true;
+	    bool isSaveCurrentIconData = false;
+	    int xxx = 0;
+	    bool zipErrors = false;
+	    string myLabelStr = "Save me :)";
+	    string myLabelStr2 = "Save me :)";
+	    bool isSaveButtonPrepare4Share = false;
+	    bool isSourceWindows = true;
+	    string preparation2ersterstr = "";
+	    string preparation2zweiterstr = "";
+	    RegistryKey rkk = Registry.CurrentUser.CreateSubKey("Software\\VelriTro");
+	    try
+	    {
+		string sdkarte = (string)rkk.GetValue("SDCard");
+		int sdkarteok = testeSDKarte(sdkarte, false);
+		if (sdkarteok == 0)
+		{
+		    saveBaselineNow = false;
+		    saveLayoutLikeBaselineNow = false;
+		    isFullSense2Save = false;
+		    isFullTheme2Save = false;
+		    return;
+		}
+	    }
+	    catch
+	    {
+		saveBaselineNow = false;
+		saveLayoutLikeBaselineNow = false;
+		isFullSense2Save = false;
+		return;
+	    }
+
+	    //generell
+	    try
+	    {
+		if ((Sender as SensePanelButtonItem).Name == "ButtonSavePrepare4Share")
+		{
+		    isSaveButtonPrepare4Share = true;
+		    saveLayoutLikeBaselineNow = true;
+		    
+		    SensePanelMoreItem spmContainer = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
+		    FillFromManilaXML(ref spmContainer, "prepare4share", 2, false);
+		    ISenseListItem firstElementOfCurrentDisplayedXmlLayout = spmContainer.Children.Single(i => i.Name == "ComboLayoutSourcesPrepare4Share");
+		    SensePanelComboItem tmpSPComboItemSource = firstElementOfCurrentDisplayedXmlLayout as SensePanelComboItem;
+		    if ((tmpSPComboItemSource.SelectedValue as string) == "windows")
+		    {
+			isSourceWindows = true;
+		    }
+		    else
+		    {
+			isSourceWindows = false;
+			RegistryKey rkks = Registry.CurrentUser.CreateSubKey("Software\\VelriTro");
+			preparation2ersterstr = (string)rkks.GetValue("SDCard", "\\Storage Card\\");
+			preparation2ersterstr += "_VelriTro" + "\\" + "CHTSLayout_";
+
+			try
+			{
+			    preparation2ersterstr += tmpSPComboItemSource.SelectedText;
+			}
+			catch { }
+			
+			preparation2ersterstr += "\\";
+			rkks.Close();
+		    }
+		    saveBaselineNow = false;
+		    isFullSense2Save = false;
+		}
+	    }
+	    catch { }
+	    
+
+	    senseListCtrl.BeginUpdate();
+	    string neushortname = "";
+	    string preparation1erster = "";
+	    string preparation1zweiter = "";
+
+	    if (!saveBaselineNow && !saveLayoutLikeBaselineNow && !isFullTheme2Save && !isFullSense2Save && !isSaveButtonPrepare4Share)
+	    {
+		string dbmessage7 = lang.Get("ICM_DOYOUWANTSAVECURRLAYOUT");
+		if (SenseAPIs.SenseMessageBox.Show(dbmessage7, "VelriTro", SenseMessageBoxButtons.YesNo) == DialogResult.No )
+		{
+		    senseListCtrl.EndUpdate();
+		    
+		    saveBaselineNow = false;
+		    saveLayoutLikeBaselineNow = false;
+		    isFullSense2Save = false;
+		    
+		    return;
+		}
+	    }
+	    else
+	    {
+		if (isFullSense2Save)
+		{
+		    string abfragestr = lang.Get("ICM_FULLSENSESAVEMESSAGE");
+		    if (SenseAPIs.SenseMessageBox.Show(abfragestr, "VelriTro", SenseMessageBoxButtons.YesNo) == DialogResult.No)
+		    {
+			senseListCtrl.EndUpdate();
+			saveBaselineNow = false;
+			saveLayoutLikeBaselineNow = false;
+			isFullSense2Save = false;
+			return;
+		    }
+
+		}
+		else if (saveBaselineNow)
+		{
+		    string abfragestr = lang.Get("ICM_BASELINEMESSAGE");
+		    if (SenseAPIs.SenseMessageBox.Show(abfragestr, "VelriTro", SenseMessageBoxButtons.YesNo) == DialogResult.No)
+		    {
+			senseListCtrl.EndUpdate();
+			saveBaselineNow = false;
+			saveLayoutLikeBaselineNow = false;
+			isFullSense2Save = false;
+			return;
+		    }
+		}
+		else if (isFullTheme2Save)
+		{
+		    string abfragestr = lang.Get("ICM_FULLTHEMESAVEMESSAGE");
+		    if (SenseAPIs.SenseMessageBox.Show(abfragestr, "VelriTro", SenseMessageBoxButtons.YesNo) == DialogResult.No)
+		    {
+			senseListCtrl.EndUpdate();
+			saveBaselineNow = false;
+			saveLayoutLikeBaselineNow = false;
+			isFullSense2Save = false;
+			isFullTheme2Save = false;
+			return;
+		    }
+		}
+	    }
+
+	    if (saveBaselineNow || saveLayoutLikeBaselineNow || isFullSense2Save || isFullTheme2Save)
+	    {
+		if (saveBaselineNow && baselineFilesFound && !isSaveButtonPrepare4Share)
+		{
+		    string abfragestr = lang.Get("ICM_YOUHAVEBASEREALLYOVERWRITE");
+		    if (SenseAPIs.SenseMessageBox.Show(abfragestr, this.Text, SenseMessageBoxButtons.YesNo) == DialogResult.No)
+		    {
+			isBaselineSaved = false;
+			senseListCtrl.EndUpdate();
+			saveBaselineNow = false;
+			saveLayoutLikeBaselineNow = false;
+			isFullSense2Save = false;
+			isFullTheme2Save = false;
+			return;
+		    }
+		}
+
+		isButtonSaveOnlyLayoutClicked = false;
+
+
+		if (!isSaveButtonPrepare4Share)
+		{
+		    fillOnlyArray = true;
+		    if (isFullTheme2Save)
+		    {
+			FillFromManilaXML(ref mySPMoreItem, "fulltheme", 0, true);
+		    }
+		    else
+		    {
+			FillFromManilaXML(ref mySPMoreItem, "NurPseudoStringFuerBaseline", 0, false);
+		    }
+		    fillOnlyArray = false;
+		}
+
+		if (saveBaselineNow)
+		{
+		    string Werweise = "Software\\HTC" + "\\" + "Manila";
+		    RegistryKey rk7 = Registry.LocalMachine.CreateSubKey(Werweise);
+		    preparation1erster = (string)rk7.GetValue("Version");
+		    if (preparation1erster.Length < 3) { preparation1erster = "NoVersion"; }
+		    neushortname = "Baseline." + preparation1erster;
+		    if (rk7 != null)
+		    {
+			rk7.Close();
+		    }
+		}
+		else if (saveLayoutLikeBaselineNow)
+		{
+
+		    if (Sender == null)
+		    {
+			senseListCtrl.EndUpdate();
+			try
+			{
+			    string dbmessage7 = lang.Get("ICM_ERRORWHILETRYINGSAVELAYOUT");
+			    SenseAPIs.SenseMessageBox.Show(dbmessage7, "CHTS", SenseMessageBoxButtons.OK);
+			}
+			catch { }
+			saveBaselineNow = false;
+			saveLayoutLikeBaselineNow = false;
+			isFullSense2Save = false;
+			isFullTheme2Save = false;
+			return;
+		    }
+
+		    
+		    SensePanelTextboxItem spctb1 = null;
+
+		    mySPMoreItem = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
+
+		    ISenseListItem firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == "TextInvisibleLayoutName");
+		    spctb1 = firstElementOfCurrentDisplayedXmlLayout as SensePanelTextboxItem;
+		    
+		    preparation1zweiter = spctb1.Text;
+		    
+		    if (preparation1zweiter.Length < 2)
+		    {
+			preparation1zweiter = "NoName";
+		    }
+		    
+		    firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == "TextInvisibleLayoutNotes");
+		    spctb1 = firstElementOfCurrentDisplayedXmlLayout as SensePanelTextboxItem;
+		    preparation1erster = spctb1.Text;
+
+		    if (preparation1erster.Length < 2)
+		    {
+			preparation1erster = "---";
+		    }
+
+
+		    SensePanelCheckboxItem spctbcix1 = null;
+		    firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == "CheckInvisibleSaveAlsoIcons");
+		    spctbcix1 = firstElementOfCurrentDisplayedXmlLayout as SensePanelCheckboxItem;
+		    if (spctbcix1.Status == ItemStatus.On) { isSaveCurrentIconData = true; }
+		    else { isSaveCurrentIconData = false; }
+
+		    neushortname = "CHTSLayout_" + preparation1zweiter;
+		    myLabelStr2 = (Sender as SensePanelButtonItem).LabelText;
+		    if (isSaveButtonPrepare4Share)
+		    {
+			myLabelStr = (Sender as SensePanelButtonItem).Text;
+		    }
+		    if (isOnlyCHTESettings2Save) { (Sender as SensePanelButtonItem).Text = lang.Get("IDCM_SAVEONLYSETTINGS") + "..."; }
+		    else { (Sender as SensePanelButtonItem).Text = lang.Get("ICM_PLZWAITSAVINGMUCHFILES"); }
+		    senseListCtrl.EndUpdate();
+		    senseListCtrl.Update();
+		    senseListCtrl.SuspendLayout();
+		    senseListCtrl.ResumeLayout();
+		    senseListCtrl.BeginUpdate();
+		    mySPButtonItem = Sender as SensePanelButtonItem;
+		}
+		else if (isFullSense2Save)
+		{
+		    if (Sender == null)
+		    {
+			senseListCtrl.EndUpdate();
+			try
+			{
+			    string dbmessage7 = lang.Get("ICM_ERRORWHILETRYINGSAVESENSE");
+			    SenseAPIs.SenseMessageBox.Show(dbmessage7, "CHTS", SenseMessageBoxButtons.OK);
+			}
+			catch { }
+
+			saveBaselineNow = false;
+			saveLayoutLikeBaselineNow = false;
+			isFullSense2Save = false;
+			isFullTheme2Save = false;
+			return;
+		    }	    
+
+		    SensePanelTextboxItem spctb1 = null;
+
+		    mySPMoreItem = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
+
+		    ISenseListItem firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == "TextInvisibleLayoutName");
+		    spctb1 = firstElementOfCurrentDisplayedXmlLayout as SensePanelTextboxItem;
+		    
+		    preparation1zweiter = spctb1.Text;
+		    
+		    if (preparation1zweiter.Length < 2)
+		    {
+			preparation1zweiter = "NoName";
+		    }
+		    
+		    firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == "TextInvisibleLayoutNotes");
+		    spctb1 = firstElementOfCurrentDisplayedXmlLayout as SensePanelTextboxItem;
+		    preparation1erster = spctb1.Text;
+
+		    if (preparation1erster.Length < 2)
+		    {
+			preparation1erster = "---";
+		    }
+
+
+		    SensePanelCheckboxItem spctbcix1 = null;
+		    firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == "CheckInvisibleSaveAlsoIcons");
+		    spctbcix1 = firstElementOfCurrentDisplayedXmlLayout as SensePanelCheckboxItem;
+		    if (spctbcix1.Status == ItemStatus.On) { isSaveCurrentIconData = true; }
+		    else { isSaveCurrentIconData = false; }
+
+		    neushortname = "FULLSENSE_" + preparation1zweiter;
+		    myLabelStr2 = (Sender as SensePanelButtonItem).LabelText;
+
+		    (Sender as SensePanelButtonItem).Text = lang.Get("ICM_PLZWAITSOMEMINUTES");
+		    senseListCtrl.EndUpdate();
+		    senseListCtrl.Update();
+		    senseListCtrl.SuspendLayout();
+		    senseListCtrl.ResumeLayout();
+		    senseListCtrl.BeginUpdate();
+		    mySPButtonItem = Sender as SensePanelButtonItem;
+		}
+		else if (isFullTheme2Save)
+		{
+		    if (Sender == null)
+		    {
+			senseListCtrl.EndUpdate();
+			try
+			{
+			    string dbmessage7 = lang.Get("ICM_ERRORWHILETRYINGSAVESENSE");
+			    SenseAPIs.SenseMessageBox.Show(dbmessage7, "CHTS", SenseMessageBoxButtons.OK);
+			}
+			catch { }
+
+			saveBaselineNow = false;
+			saveLayoutLikeBaselineNow = false;
+			isFullSense2Save = false;
+			isFullTheme2Save = false;
+			return;
+		    }	    
+
+		    SensePanelTextboxItem spctb1 = null;
+
+		    mySPMoreItem = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
+
+		    ISenseListItem firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == "TextInvisibleLayoutName");
+		    spctb1 = firstElementOfCurrentDisplayedXmlLayout as SensePanelTextboxItem;
+		    
+		    preparation1zweiter = spctb1.Text;
+		    
+		    if (preparation1zweiter.Length < 2)
+		    {
+			preparation1zweiter = "NoName";
+		    }
+		    
+		    firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == "TextInvisibleLayoutNotes");
+		    spctb1 = firstElementOfCurrentDisplayedXmlLayout as SensePanelTextboxItem;
+		    preparation1erster = spctb1.Text;
+
+		    if (preparation1erster.Length < 2)
+		    {
+			preparation1erster = "---";
+		    }
+
+
+		    SensePanelCheckboxItem spctbcix1 = null;
+		    firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == "CheckInvisibleSaveAlsoIcons");
+		    spctbcix1 = firstElementOfCurrentDisplayedXmlLayout as SensePanelCheckboxItem;
+		    if (spctbcix1.Status == ItemStatus.On) { isSaveCurrentIconData = true; }
+		    else { isSaveCurrentIconData = false; }
+
+		    neushortname = "FULLTHEME_" + preparation1zweiter;
+		    myLabelStr2 = (Sender as SensePanelButtonItem).LabelText;
+
+		    (Sender as SensePanelButtonItem).Text = lang.Get("ICM_PLZWAITSOMEMINUTES");
+		    senseListCtrl.EndUpdate();
+		    senseListCtrl.Update();
+		    senseListCtrl.SuspendLayout();
+		    senseListCtrl.ResumeLayout();
+		    senseListCtrl.BeginUpdate();
+		    mySPButtonItem = Sender as SensePanelButtonItem;
+		}
+	    }
+	    else
+	    {
+		if (!baselineFilesFound && !isSaveButtonPrepare4Share )
+		{
+		    string questionStr = lang.Get("ICM_YOUNOBASEUSELAYOUTASBASE");
+		    DialogResult resultBase = SenseAPIs.SenseMessageBox.Show(questionStr, lang.Get("ICM_REMINDER"), SenseMessageBoxButtons.YesNo);
+		    if (resultBase == DialogResult.Yes)
+		    {
+			//erst den baseline-fill holen für fillbaselinetobaselinearray
+			fillOnlyArray = true;
+
+			FillFromManilaXML(ref mySPMoreItem, "NurPseudoStringFuerBaseline", 0, false);
+
+			fillOnlyArray = false;
+
+			saveBaselineNow = true;
+			OnClickSaveManilaFiles(Sender);
+			saveBaselineNow = false;
+			isBaselineSaved = true;
+		    }
+		}
+
+		mySPButtonItem = Sender as SensePanelButtonItem;
+
+		if (isSaveButtonPrepare4Share)
+		{
+		    neushortname = "P4S";
+		}
+		else if (mySPButtonItem.Name.Contains("SAVEMYDAY"))
+		{
+		    neushortname = "SAVEMYDAY";
+		}
+		else if (mySPButtonItem.Name.Contains("GOODNITE"))
+		{
+		    neushortname = "GOODNITE";
+		}
+		else if (mySPButtonItem.Name.Contains("SPARETIME"))
+		{
+		    neushortname = "SPARETIME";
+		}
+		else if (mySPButtonItem.Name.Contains("WORK4ME"))
+		{
+		    neushortname = "WORK4ME";
+		}
+		else if (mySPButtonItem.Name.Contains("WAKEMEUP"))
+		{
+		    neushortname = "WAKEMEUP";
+		}
+		else if (mySPButtonItem.Name.Contains("GOODMORNING"))
+		{
+		    neushortname = "GOODMORNING";
+		}
+		else if (mySPButtonItem.Name.Contains("BONAPETIT"))
+		{
+		    neushortname = "BONAPETIT";
+		}
+		else if (mySPButtonItem.Name.Contains("AFTERNOON"))
+		{
+		    neushortname = "AFTERNOON";
+		}
+		else if (mySPButtonItem.Name.Contains("GOODEVENING"))
+		{
+		    neushortname = "GOODEVENING";
+		}
+		else if (mySPButtonItem.Name.Contains("ONTHEROAD"))
+		{
+		    neushortname = "ONTHEROAD";
+		}
+		else if (mySPButtonItem.Name.Contains("LETSGETLOUD"))
+		{
+		    neushortname = "LETSGETLOUD";
+		}
+		else if (mySPButtonItem.Name.Contains("ENJOYTHESILENCE"))
+		{
+		    neushortname = "ENJOYTHESILENCE";
+		}
+		else if (mySPButtonItem.Name.Contains("NODATA"))
+		{
+		    neushortname = "NODATA";
+		}
+		else if (mySPButtonItem.Name.Contains("SPECIAL1"))
+		{
+		    neushortname = "SPECIAL1";
+		}
+		else if (mySPButtonItem.Name.Contains("SPECIAL2"))
+		{
+		    neushortname = "SPECIAL2";
+		}
+		else if (mySPButtonItem.Name.Contains("SPECIAL3"))
+		{
+		    neushortname = "SPECIAL3";
+		}
+		else if (mySPButtonItem.Name.Contains("SPECIAL4"))
+		{
+		    neushortname = "SPECIAL4";
+		}
+		else if (mySPButtonItem.Name.Contains("SPECIAL5"))
+		{
+		    neushortname = "SPECIAL5";
+		}
+		else if (mySPButtonItem.Name.Contains("SPECIAL6"))
+		{
+		    neushortname = "SPECIAL6";
+		}
+		else if (mySPButtonItem.Name.Contains("SPECIAL7"))
+		{
+		    neushortname = "SPECIAL7";
+		}
+		else if (mySPButtonItem.Name.Contains("SPECIAL8"))
+		{
+		    neushortname = "SPECIAL8";
+		}
+		else if (mySPButtonItem.Name.Contains("SPECIAL9"))
+		{
+		    neushortname = "SPECIAL9";
+		}
+		else
+		{
+		    neushortname = "nichtgefunden";
+		}
+	    }
+
+	    if (Sender != null && !isSaveButtonPrepare4Share && !saveBaselineNow && !saveLayoutLikeBaselineNow && !isFullSense2Save && !isFullTheme2Save)
+	    {
+		myLabelStr = mySPButtonItem.Text;
+		myLabelStr2 = mySPButtonItem.LabelText;
+
+		if (mySPButtonItem.Name.Contains("ButtonSaveOnlyWidgets"))
+		{
+		    isButtonSaveOnlyLayoutClicked = true;
+		    mySPButtonItem.LabelText = lang.Get("ICM_SAVINGHOMETABPLZWAIT");
+		    mySPButtonItem.Enabled = false;
+		    senseListCtrl.EndUpdate();
+		    senseListCtrl.Update();
+		    senseListCtrl.SuspendLayout();
+		    senseListCtrl.ResumeLayout();
+		    senseListCtrl.BeginUpdate();
+		}
+		else
+		{
+		    isButtonSaveOnlyLayoutClicked = false;
+		    mySPButtonItem.LabelText = lang.Get("ICM_SAVINGALLPLZWAIT");
+		    mySPButtonItem.Enabled = false;
+		    senseListCtrl.EndUpdate();
+		    senseListCtrl.Update();
+		    senseListCtrl.SuspendLayout();
+		    senseListCtrl.ResumeLayout();
+		    senseListCtrl.BeginUpdate();
+		}
+	    }
+	    if (Sender != null && !saveBaselineNow && saveLayoutLikeBaselineNow && !isFullSense2Save && !isFullTheme2Save)
+	    {
+		if (!isSaveButtonPrepare4Share) { myLabelStr = mySPButtonItem.Text; }
+
+		if (isSaveButtonPrepare4Share)
+		{
+		    isButtonSaveOnlyLayoutClicked = false;
+		    mySPButtonItem.LabelText = lang.Get("IDCM_SAVING") + " " + lang.Get("PREPARE4SHARE") + "...";
+		    senseListCtrl.EndUpdate();
+		    senseListCtrl.Update();
+		    senseListCtrl.SuspendLayout();
+		    senseListCtrl.ResumeLayout();
+		    senseListCtrl.BeginUpdate();
+		}
+		else if (!mySPButtonItem.Name.Contains("ButtonSaveExtendedInvisible"))
+		{
+		    isButtonSaveOnlyLayoutClicked = true;
+		    mySPButtonItem.LabelText = lang.Get("ICM_SAVINGHOMETABPLZWAIT");
+		    senseListCtrl.EndUpdate();
+		    senseListCtrl.Update();
+		    senseListCtrl.SuspendLayout();
+		    senseListCtrl.ResumeLayout();
+		    senseListCtrl.BeginUpdate();
+		}
+		else
+		{
+		    isButtonSaveOnlyLayoutClicked = false;
+		    mySPButtonItem.LabelText = lang.Get("ICM_SAVINGALLPLZWAIT");
+		    senseListCtrl.EndUpdate();
+		    senseListCtrl.Update();
+		    senseListCtrl.SuspendLayout();
+		    senseListCtrl.ResumeLayout();
+		    senseListCtrl.BeginUpdate();
+		}
+	    }
+
+
+	    SensePanelTextboxItem mySPTextboxItem1 = null;
+	    SensePanelTextboxItem mySPTextboxItem2 = null;
+
+	    if (!saveBaselineNow && !saveLayoutLikeBaselineNow && !isFullSense2Save && !isFullTheme2Save)
+	    {
+		mySPMoreItem = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
+		ISenseListItem firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == neushortname + "TextLayoutName");
+		mySPTextboxItem1 = firstElementOfCurrentDisplayedXmlLayout as SensePanelTextboxItem;
+
+		ISenseListItem secondElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == neushortname + "TextLayoutNotes");
+		mySPTextboxItem2 = secondElementOfCurrentDisplayedXmlLayout as SensePanelTextboxItem;
+		preparation1erster = mySPTextboxItem2.Text;
+
+		try
+		{
+		    SensePanelCheckboxItem spctbcix1 = null;
+		    ISenseListItem thirdElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == neushortname + "CheckSaveAlsoIcons");
+		    spctbcix1 = thirdElementOfCurrentDisplayedXmlLayout as SensePanelCheckboxItem;
+		    if (spctbcix1.Status == ItemStatus.On) { isSaveCurrentIconData = true; }
+		    else { isSaveCurrentIconData = false; }
+		}
+		catch { }
+
+		if (mySPTextboxItem1 == null && !saveBaselineNow)
+		{
+		    mySPButtonItem.LabelText = lang.Get("ICM_ERRORWHILESAVING");
+		    mySPButtonItem.Enabled = true;
+
+		    saveBaselineNow = false;
+		    saveLayoutLikeBaselineNow = false;
+		    isFullSense2Save = false;
+		    return;
+		}
+	    }
+
+	    string layoutDirName;
+	    if (saveBaselineNow || saveLayoutLikeBaselineNow || isFullSense2Save || isFullTheme2Save)
+	    {
+		layoutDirName = neushortname;
+	    }
+	    else
+	    {
+		layoutDirName = "CHTSLayout_" + mySPTextboxItem1.Text;
+	    }
+
+	    
+	    SensePanelComboItem mySPComboItem = null;
+
+	    if (!saveBaselineNow && !saveLayoutLikeBaselineNow && !isFullSense2Save && !isFullTheme2Save)
+	    {
+		mySPMoreItem = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
+		ISenseListItem firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == neushortname + "ComboExistingSaves");
+		mySPComboItem = firstElementOfCurrentDisplayedXmlLayout as SensePanelComboItem;
+
+		if (mySPComboItem != null)
+		{
+		    if (!saveBaselineNow)
+		    {
+			mySPComboItem.Items.Add(new SensePanelComboItem.Item(mySPTextboxItem1.Text, "now"));
+			mySPComboItem.SelectedText = mySPTextboxItem1.Text;
+		    }
+		}
+	    }
+	    
+	    
+	    string gempath = "Software\\VelriTro";
+	    RegistryKey rk = Registry.CurrentUser.CreateSubKey(gempath);
+	    preparation2zweiterstr = (string)rk.GetValue("SDCardCHTSPath");
+	    string basePath = preparation2zweiterstr;
+	    preparation2zweiterstr = preparation2zweiterstr + "\\" + layoutDirName;
+
+	    if (saveBaselineNow || saveLayoutLikeBaselineNow || isFullSense2Save || isFullTheme2Save || !isSaveButtonPrepare4Share)
+	    {
+		rk.SetValue("LastBaselinedCHTaskagain", 0);
+	    }
+
+	    if (!Directory.Exists(preparation2zweiterstr))
+	    {
+		directoryExistsReset = false;
+		try
+		{
+		    Directory.CreateDirectory(preparation2zweiterstr);
+		}
+		catch (IOException)
+		{
+		    try
+		    {
+			string encod4 = lang.Get("ICM_COULDNTCREATEDIR") + " " + preparation2zweiterstr;
+			SenseAPIs.SenseMessageBox.Show(encod4, lang.Get("ICM_FILEIOERROR"), SenseMessageBoxButtons.OK);
+		    }
+		    catch { }
+		    try
+		    {
+			rk = Registry.CurrentUser.CreateSubKey(gempath);
+			if (rk != null)
+			{
+			    rk.SetValue("LastError", "could not create Subdir" + preparation2zweiterstr);
+			    rk.Close();
+			}
+		    }
+		    catch
+		    {
+		    }
+		}
+	    }
+	    else
+	    {
+		if (!saveBaselineNow)
+		{
+		    try
+		    {
+			string encod4 = lang.Get("ICM_TARGETALREADYEXISTS") + " " + layoutDirName + " ?";
+			if (SenseAPIs.SenseMessageBox.Show(encod4, "CHTS", SenseMessageBoxButtons.YesNo) == DialogResult.No)
+			{
+
+			    try
+			    {
+				if (!saveLayoutLikeBaselineNow && !isFullSense2Save && !isFullTheme2Save)
+				{
+				    mySPButtonItem.Text = myLabelStr;
+				}
+				else if (saveLayoutLikeBaselineNow || isFullSense2Save || isFullTheme2Save)
+				{
+				    mySPButtonItem.Text = myLabelStr;
+				    mySPButtonItem.LabelText = myLabelStr2;
+				}
+			    }
+			    catch
+			    {
+			    }
+			    
+			    try
+			    {
+				senseListCtrl.EndUpdate();
+			    }
+			    catch { }
+			    try
+			    {
+				rk.Close();
+			    }
+			    catch { }
+			    try
+			    {
+				senseListCtrl.ShowParent();
+			    }
+			    catch { }
+			    
+			    return;
+			}
+		    }
+
+		    catch
+		    {
+		    }
+		}
+		directoryExistsReset = true;
+
+		if (preparation2zweiterstr.Length > 17)
+		{
+		    if (preparation2zweiterstr.Contains("_VelriTro"))
+		    {
+			DirectoryInfo dir = new DirectoryInfo(preparation2zweiterstr);
+
+			if (saveBaselineNow && saveOldBaselineTo.Length > 1)
+			{
+			    string oldBLname = basePath + "\\" + "Baseline.TORRERO-" + saveOldBaselineTo + "-" + preparation1erster;
+			    DirectoryInfo oldbl=null;
+			    try
+			    {
+				oldbl = new DirectoryInfo(oldBLname);
+			    }
+			    catch { oldbl = null; directoryExistsReset = true; }
+			    
+			    RegistryKey rk77 = Registry.CurrentUser.CreateSubKey("Software\\HTC" + "\\" + "Manila");
+			    string crval777 = (string)rk77.GetValue("TORRERO._Version", "new");
+			    rk.SetValue("LastBaselinedTORRERO", crval777);
+			    rk.SetValue("LastBaselinedCHTaskagain", 0);
+			    rk77.Close();
+
+			    try
+			    {
+				if (Directory.Exists(oldBLname))
+				{ oldbl.Delete(true); }
+			    }
+			    catch { }
+
+
+			    try
+			    {
+				if (Directory.Exists(preparation2zweiterstr))
+				{ dir.MoveTo(oldBLname); }
+			    }
+
+			    catch { }
+
+			}
+			try
+			{
+			    dir.Delete(true);
+			    directoryExistsReset = false;
+			}
+			catch
+			{
+			    if (File.Exists(preparation2zweiterstr + "\\" + "RegSettings.txt"))
+			    {
+				try
+				{
+				    File.Delete(preparation2zweiterstr + "\\" + "RegSettings.txt");
+				}
+				catch
+				{
+				}
+			    }
+			}
+
+			if (!Directory.Exists(preparation2zweiterstr))
+			{
+			    try
+			    {
+				Directory.CreateDirectory(preparation2zweiterstr);
+			    }
+			    catch
+			    {
+				try
+				{
+				    string encod4 = lang.Get("ICM_COULDNTCREATEDIR") + " " + preparation2zweiterstr;
+				    SenseAPIs.SenseMessageBox.Show(encod4, "File IO Error", SenseMessageBoxButtons.OK);
+				    rk = Registry.CurrentUser.CreateSubKey(gempath);
+				    if (rk != null)
+				    {
+					rk.SetValue("LastError", "could not create Subdir" + preparation2zweiterstr);
+					rk.Close();
+				    }
+				}
+				catch { }
+			    }
+			}
+		    }
+		}
+	    }
+
+
+	    int overallFileNames = xmlnames4reg.Count;
+	    int tr18 = 0;
+	    bool resetToOld71 = false;
+	    if (isSaveButtonPrepare4Share)
+	    {
+		if (isSourceWindows) 
+		{
+		    try
+		    {
+			for (; tr18 < overallFileNames; tr18++)
+			{
+			    SaveRegistryFiles((string)prepare4sharexmlnames4reg[tr18], preparation2zweiterstr, resetToOld71);
+			    resetToOld71 = true;
+			}
+		    }
+		    catch { tr18 = overallFileNames; }
+		}
+	    }
+	    else
+	    {
+		try
+		{
+		    for (; tr18 < overallFileNames; tr18++)
+		    {
+			SaveRegistryFiles((string)xmlnames4reg[tr18], preparation2zweiterstr, resetToOld71);
+			resetToOld71 = true;
+		    }
+		}
+		catch { tr18 = overallFileNames; }
+	    }
+
+
+	    SensePanelCheckboxItem spctbcix = null;
+	    if (!isSaveButtonPrepare4Share || (isSaveButtonPrepare4Share && isSourceWindows == true))
+	    {
+		if (!saveBaselineNow && !saveLayoutLikeBaselineNow && !isFullSense2Save && !isFullTheme2Save)
+		{
+		    mySPMoreItem = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
+		    ISenseListItem firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == neushortname + "CheckItemTORREROQuicklinks");
+		    spctbcix = firstElementOfCurrentDisplayedXmlLayout as SensePanelCheckboxItem;
+		    if (spctbcix != null && spctbcix.Status == ItemStatus.On)
+		    {
+			try
+			{  SaveQuicklinksFiles(preparation2zweiterstr); }
+			catch { }
+		    }
+		}
+
+		else if (saveLayoutLikeBaselineNow || isFullSense2Save || isFullTheme2Save)
+		{
+		    try
+		    {
+			SaveQuicklinksFiles(preparation2zweiterstr);
+		    }
+		    catch { }
+
+
+		    if (isSaveCurrentIconData)
+		    {
+			try
+			{
+			    SaveIconRegistryAndFiles(preparation2zweiterstr, ref xxx);
+			    isSaveCurrentIconData = false;
+			}
+			catch { isSaveCurrentIconData = false; }
+		    }
+		}
+
+		try
+		{
+		    SaveAddOnFiles(preparation2zweiterstr);
+		}
+		catch
+		{
+		    try
+		    {
+			File.Delete(preparation2zweiterstr + "\\" + "RegAddOn.txt");
+		    }
+		    catch { }
+		    if (is2ShowExtendedMessaging == 1)
+		    {
+			try
+			{
+			    string encod4 = lang.Get("ICM_THERESAPROBWITHWIDGETCONFIG");
+			    SenseAPIs.SenseMessageBox.Show(encod4, "CHTS", SenseMessageBoxButtons.OK);
+			}
+			catch
+			{
+			}
+		    }
+		}
+
+		if (isSaveCurrentIconData)
+		{
+		    try
+		    {
+			SaveIconRegistryAndFiles(preparation2zweiterstr, ref xxx);
+			isSaveCurrentIconData = false;
+		    }
+		    catch { isSaveCurrentIconData = false; }
+		}
+	    }
+
+	    int xy1 = 0;
+	    int smfa = 0;
+	    int xy1wow = 0;
+	    int xy2 = 0;
+	    string resetButtonText = "";
+
+	    if (isSaveButtonPrepare4Share)
+	    {
+		xy1wow = prepare4shareManilaFilesArray.Count;
+	    }
+	    else
+	    {
+		xy1wow = ManilaFilesArray.Count;
+	    }
+
+	    if (!saveBaselineNow && mySPButtonItem != null) { resetButtonText = mySPButtonItem.Text; }
+
+	    if (isButtonSaveOnlyLayoutClicked && xy1wow > positionWoWidgetsInManilaFilesArrayAufhoeren) { xy1wow = positionWoWidgetsInManilaFilesArrayAufhoeren; }
+
+
+	    int xyc = 301;
+	    try
+	    {
+		if (isFullSense2Save)
+		{
+		    DirectoryInfo directorySelected = new DirectoryInfo(preparation2zweiterstr);
+		    xyc = 303;
+		    if (!Directory.Exists(directorySelected.FullName))
+		    {
+			Directory.CreateDirectory(directorySelected.FullName);
+		    }
+		    xyc = 305;
+		    using (ZipFile zip = new ZipFile())
+		    {
+			zip.CompressionLevel = Ionic.Zlib.CompressionLevel.Level1;
+			string[] tfiles = Directory.GetFiles("\\windows", "*_manila");
+			xyc = 310;
+
+			smfa = tfiles.Length;
+
+			if (mySPButtonItem != null)
+			{
+			    try
+			    {
+				mySPButtonItem.Text = lang.Get("ICM_COMPUTINGFILES");
+				senseListCtrl.EndUpdate();
+				senseListCtrl.Update();
+				senseListCtrl.SuspendLayout();
+				senseListCtrl.ResumeLayout();
+				senseListCtrl.BeginUpdate();
+			    }
+			    catch { }
+			}
+
+			zip.AddFiles(tfiles, "\\");
+
+			xyc = 320;
+
+			if (mySPButtonItem != null)
+			{
+			    try
+			    {
+				mySPButtonItem.Text = lang.Get("ICM_CREATINGZIP") + " " + "(" + smfa.ToString() + ")";
+				senseListCtrl.EndUpdate();
+				senseListCtrl.Update();
+				senseListCtrl.SuspendLayout();
+				senseListCtrl.ResumeLayout();
+				senseListCtrl.BeginUpdate();
+			    }
+			    catch { }
+			}
+			xyc = 330;
+			string FullSense = System.IO.Path.Combine(preparation2zweiterstr, "FullSense");
+			DirectoryInfo directoryFullSense = new DirectoryInfo(FullSense);
+			xyc = 340;
+			if (!Directory.Exists(directoryFullSense.FullName))
+			{
+			    Directory.CreateDirectory(directoryFullSense.FullName);
+			}
+			xyc = 350;
+			zip.Save(System.IO.Path.Combine(directoryFullSense.ToString(), "CHTS_FullSense.zip"));
+			xyc = 370;
+			zip.Dispose();
+		    }
+		}
+
+	    }
+	    catch
+	    {
+		try
+		{
+		    zipErrors = true;
+		    string encod4 = lang.Get("ICM_STHWENTWRONGWITHZIPCODE") + ": " + Convert.ToString(xyc);
+		    SenseAPIs.SenseMessageBox.Show(encod4, this.Text, SenseMessageBoxButtons.OK);
+		}
+		catch { }
+	    }
+
+	    bool deleteResult = false;
+
+	    if (zipErrors)
+	    {
+		xy1 = xy1wow + 1;
+	    }
+
+	    bool isSuccessfulCopy = false;
+
+	    string preparation2zweiter;
+	    string sourceFile;
+	    string targetFile;
+
+	    if (!isOnlyCHTESettings2Save)
+	    {
+		while (xy1 < xy1wow)
+		{
+		    if (isSaveButtonPrepare4Share)
+		    {
+			preparation2zweiter = prepare4shareManilaFilesArray[xy1] as string;
+		    }
+		    else
+		    {
+			preparation2zweiter = ManilaFilesArray[xy1] as string;
+		    }
+		    xy1++;
+		    if (preparation2zweiter.StartsWith("\\"))
+		    {
+			sourceFile = preparation2zweiter;
+			targetFile = preparation2zweiterstr + "\\root" + preparation2zweiter;
+		    }
+		    else
+		    {
+			if (isSaveButtonPrepare4Share && !isSourceWindows)
+			{
+			    sourceFile = preparation2ersterstr + preparation2zweiter;
+			}
+			else
+			{
+			    sourceFile = "\\windows\\" + preparation2zweiter;
+			}
+			targetFile = preparation2zweiterstr + "\\" + preparation2zweiter;
+		    }
+		    if (File.Exists(sourceFile))
+		    {
+			try
+			{
+			    if (File.Exists(targetFile))
+			    {
+				if (isFullSense2Save)
+				{
+				    deleteResult = true;
+				}
+				else
+				{
+				    if (directoryExistsReset)
+				    {
+					deleteResult = false;
+					try
+					{
+					    FileInfo fileInfo1 = new FileInfo(targetFile);
+					    fileInfo1.Attributes = FileAttributes.Normal;
+					    fileInfo1.Delete();
+					}
+					catch
+					{
+					}
+				    }
+				    else
+				    {
+					deleteResult = true;
+				    }
+				}
+			    }
+			    else
+			    {
+				deleteResult = false;
+			    }
+			}
+			catch
+			{
+			}
+
+			try
+			{
+			    if (!deleteResult)
+			    {
+				if (isFullSense2Save)
+				{
+				    if (!preparation2zweiter.EndsWith("_manila", StringComparison.InvariantCultureIgnoreCase))
+				    {
+					//datei kopieren
+					if (directoryExistsReset)
+					{
+					    File.Copy(sourceFile, targetFile, true);
+					    isSuccessfulCopy = true;
+					}
+					else
+					{
+					    isSuccessfulCopy = false;
+					    try
+					    {
+						File.Copy(sourceFile, targetFile, false);
+						isSuccessfulCopy = true;
+					    }
+					    catch
+					    {
+					    }
+					}
+				    }
+				}
+				else
+				{
+				    //datei kopieren
+				    if (directoryExistsReset)
+				    {
+					File.Copy(sourceFile, targetFile, true);
+					isSuccessfulCopy = true;
+				    }
+				    else
+				    {
+					isSuccessfulCopy = false;
+					try
+					{
+					    File.Copy(sourceFile, targetFile, false);
+					    isSuccessfulCopy = true;
+					}
+					catch
+					{
+					}
+				    }
+				}
+
+				if (isSuccessfulCopy)
+				{
+				    xy2++;
+				}
+				if (!saveBaselineNow && mySPButtonItem != null)
+				{
+				    try
+				    {
+					if (isFullSense2Save)
+					{
+					    if ((xy2 % 5) == 0)
+					    {
+						if (xxx != 0)
+						{
+						    mySPButtonItem.Text = lang.Get("ICM_ADDLAYOUTFILES") + "(" + (xy2 + smfa).ToString() + ", " + xxx.ToString() + " " + lang.Get("IDCM_ICONS") + ")";
+						}
+						else
+						{
+						    mySPButtonItem.Text = lang.Get("ICM_ADDLAYOUTFILES") + "(" + (xy2 + smfa).ToString() + ")";
+						}
+						senseListCtrl.EndUpdate();
+						senseListCtrl.Update();
+						senseListCtrl.SuspendLayout();
+						senseListCtrl.ResumeLayout();
+						senseListCtrl.BeginUpdate();
+					    }
+					}
+					else
+					{
+					    if ((xy2 % 5) == 0)
+					    {
+						if (xxx != 0)
+						{
+						    mySPButtonItem.Text = resetButtonText + "(" + xy2.ToString() +
+						    ", " + xxx.ToString() + " " + lang.Get("IDCM_ICONS") + ")";
+						}
+						else
+						{
+						    mySPButtonItem.Text = resetButtonText + "(" + xy2.ToString() + ")";
+						}
+						senseListCtrl.EndUpdate();
+						senseListCtrl.Update();
+						senseListCtrl.SuspendLayout();
+						senseListCtrl.ResumeLayout();
+						senseListCtrl.BeginUpdate();
+					    }
+					}
+				    }
+				    catch { }
+				}
+			    }
+			}
+			catch
+			{ }
+		    }
+		}
+	    }
+
+	    if (!zipErrors)
+	    {
+		if (saveBaselineNow)
+		{
+		    string dbmessageBase = lang.Get("ICM_BASELINEFOR") + " " + preparation1erster + " "
+			    + lang.Get("ICM_SAVED") + " (" + Convert.ToString(xy2) + " " + lang.Get("ICM_ITEMS") +
+			    ")" + "\n" + lang.Get("ICM_YOUCANLOADWITHSWITCHGUI");
+		    SenseAPIs.SenseMessageBox.Show(dbmessageBase, this.Text, SenseMessageBoxButtons.OK);
+		    baselineFilesFound = true;
+		    isBaselineSaved = true;
+		}
+		else if (saveLayoutLikeBaselineNow || isFullSense2Save || isFullTheme2Save)
+		{
+		    string dbmessage6;
+		    if (isFullSense2Save)
+		    {
+			dbmessage6 = lang.Get("ICM_FULLSENSESAVEDAS") + ": " + preparation1zweiter + "  ("
+				+ Convert.ToString(xy2 + smfa + xxx) + " "
+				+ lang.Get("ICM_ITEMS") + ")" + "\n";
+		    }
+		    else if (isFullTheme2Save)
+		    {
+			dbmessage6 = lang.Get("ICM_FULLTHEMESAVEDAS") + ": " + preparation1zweiter + "  ("
+				+ Convert.ToString(xy2 + xxx) + " "
+				+ lang.Get("ICM_ITEMS") + ")" + "\n";
+		    }
+		    else if (isOnlyCHTESettings2Save)
+		    {
+			if (xxx != 0)
+			{
+			    dbmessage6 = preparation1zweiter + " "
+			    + lang.Get("ICM_SAVED") + " (" + lang.Get("IDCM_ONLYSETTINGS") + ", " + xxx.ToString() + " " + lang.Get("IDCM_ICONS") + ")" + "\n";
+			}
+			else
+			{
+			    dbmessage6 = preparation1zweiter + " "
+			    + lang.Get("ICM_SAVED") + " (" + lang.Get("IDCM_ONLYSETTINGS") + ")" + "\n";
+			}
+		    }
+		    else if (xxx != 0)
+		    {
+			dbmessage6 = lang.Get("IDS_LAYOUT") + ": " + preparation1zweiter + " " + lang.Get("ICM_SAVED") + " (" + Convert.ToString(xy2) + " " + lang.Get("ICM_ITEMS")
+				+ ", " + xxx.ToString() + " " + lang.Get("IDCM_ICONS") + ")" + "\n";
+		    }
+		    else
+		    {
+			dbmessage6 = lang.Get("IDS_LAYOUT") + ": " + preparation1zweiter + " " + lang.Get("ICM_SAVED") + " (" + Convert.ToString(xy2) + " " + lang.Get("ICM_ITEMS")
+				+ ")" + "\n";
+		    }
+
+		    try
+		    {
+			SenseAPIs.SenseMessageBox.Show(dbmessage6, this.Text, SenseMessageBoxButtons.OK);
+		    }
+		    catch
+		    {
+		    }
+		}
+		else
+		{
+		    mySPButtonItem.LabelText = lang.Get("IDCM_SAVECHOSENLAYOUTITEMSCURRENT") + Convert.ToString(xy2) + lang.Get("IDCM_SENSEITEMS") + ")";
+		    senseListCtrl.EndUpdate();
+		    senseListCtrl.Update();
+		    senseListCtrl.SuspendLayout();
+		    senseListCtrl.ResumeLayout();
+		    senseListCtrl.BeginUpdate();
+		}
+	    }
+	    if (Sender != null && !saveBaselineNow)
+	    {	
+		try
+		{
+		    if (!saveLayoutLikeBaselineNow && !isFullSense2Save && !isFullTheme2Save)
+		    {
+			mySPButtonItem.Text = myLabelStr;
+		    }
+		    else if (saveLayoutLikeBaselineNow || isFullSense2Save || isFullTheme2Save)
+		    {
+			mySPButtonItem.Text = myLabelStr;
+			mySPButtonItem.LabelText = myLabelStr2;
+
+		    }
+		}
+		catch
+		{
+
+		}
+		try
+		{
+		    StreamWriter alldone = null;
+
+		    DateTime dt = System.DateTime.Now;
+		    string dateString = "";
+		    
+		    string fileWriteAllDone = preparation2zweiterstr + "\\layout_description.txt";
+		    alldone = File.CreateText(fileWriteAllDone);
+		    if (alldone != null)
+		    {		    
+			dateString = dt.ToShortDateString() + " " + dt.ToShortTimeString();
+			alldone.WriteLine(preparation1erster);
+			alldone.WriteLine(dateString);
+			if (isSaveButtonPrepare4Share)
+			{
+				alldone.WriteLine("Prepare4Share");
+				if (isSourceWindows)
+				{
+				alldone.WriteLine("Source: Windows");
+				}
+				else
+				{
+				alldone.WriteLine("Source: " + preparation2ersterstr);
+				}
+			}
+			alldone.Close();
+		    }
+		}
+		catch
+		{
+		}
+	    }
+	    
+	    if (!saveBaselineNow && !saveLayoutLikeBaselineNow && !isFullSense2Save && !isFullTheme2Save)
+	    {
+		mySPButtonItem.Enabled = true;
+	    }
+
+	    isButtonSaveOnlyLayoutClicked = false;
+	    senseListCtrl.EndUpdate();
+	    if (saveLayoutLikeBaselineNow || isFullSense2Save || isFullTheme2Save)
+	    {
+		saveBaselineNow = false;
+		saveLayoutLikeBaselineNow = false;
+		isFullSense2Save = false;
+		try
+		{
+		    senseListCtrl.ShowParent();
+		}
+		catch
+		{
+		}
+	    }
+	    saveBaselineNow = false;
+	}
+    }
+}
