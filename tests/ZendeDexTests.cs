@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using Microsoft.Win32;
 using Xunit;
+using static CHTS.Tests.TestSupport;
 
 namespace CHTS.Tests
 {
@@ -23,8 +24,8 @@ namespace CHTS.Tests
         [Fact]
         public void ScanWritesEachAccessPointAndMarksTheUpdate()
         {
-            SetValue("Software\\WeldeLio\\CurrentWlan", "Old;;00:00:00:00:00:01", "20200101;000000((0))-50");
-            SetValue("Software\\WeldeLio", "wlan.updated", 0);
+            Set("Software\\WeldeLio\\CurrentWlan", "Old;;00:00:00:00:00:01", "20200101;000000((0))-50");
+            Set("Software\\WeldeLio", "wlan.updated", 0);
 
             RunZendeDex("HomeNet;00:11:22:33:44:55;-61\nCafe Free;AA:BB:CC:DD:EE:FF;-78\n");
 
@@ -33,36 +34,23 @@ namespace CHTS.Tests
                 names = wlan.GetValueNames();
             Assert.Equal(new[] { "Cafe Free;;AA:BB:CC:DD:EE:FF", "HomeNet;;00:11:22:33:44:55" }, Sorted(names));
             // three scans appended to the value that an existing list gets
-            Assert.Matches(@"^\d{8};\d{6}\(\(0\)\)-61\(\(1\)\)-61\(\(2\)\)-61$", (string)GetValue("Software\\WeldeLio\\CurrentWlan", "HomeNet;;00:11:22:33:44:55"));
-            Assert.Equal(1, GetValue("Software\\WeldeLio", "wlan.updated"));
-            Assert.Equal(1, GetValue("Software\\HTC\\Manila", "CHTI.CHTL.IsLookingForWifi"));
-            Assert.Equal(0, GetValue("Software\\HTC\\Manila", "CHTI.CHTL.WifiWasAlreadyOn"));
+            Assert.Matches(@"^\d{8};\d{6}\(\(0\)\)-61\(\(1\)\)-61\(\(2\)\)-61$", (string)Get("Software\\WeldeLio\\CurrentWlan", "HomeNet;;00:11:22:33:44:55"));
+            Assert.Equal(1, Get("Software\\WeldeLio", "wlan.updated"));
+            Assert.Equal(1, Get("Software\\HTC\\Manila", "CHTI.CHTL.IsLookingForWifi"));
+            Assert.Equal(0, Get("Software\\HTC\\Manila", "CHTI.CHTL.WifiWasAlreadyOn"));
         }
 
         [Fact]
         public void ScanThatFindsNothingLeavesAnEmptyListAndStillMarksTheUpdate()
         {
-            SetValue("Software\\WeldeLio\\CurrentWlan", "Old;;00:00:00:00:00:01", "20200101;000000((0))-50");
-            SetValue("Software\\WeldeLio", "wlan.updated", 0);
+            Set("Software\\WeldeLio\\CurrentWlan", "Old;;00:00:00:00:00:01", "20200101;000000((0))-50");
+            Set("Software\\WeldeLio", "wlan.updated", 0);
 
             RunZendeDex("");
 
             using (RegistryKey wlan = Registry.CurrentUser.OpenSubKey("Software\\WeldeLio\\CurrentWlan"))
                 Assert.Empty(wlan.GetValueNames());
-            Assert.Equal(1, GetValue("Software\\WeldeLio", "wlan.updated"));
-        }
-
-        // the keys are closed each time, so that this process and the program see each other's values
-        static void SetValue(string key, string name, object value)
-        {
-            using (RegistryKey k = Registry.CurrentUser.CreateSubKey(key))
-                k.SetValue(name, value);
-        }
-
-        static object GetValue(string key, string name)
-        {
-            using (RegistryKey k = Registry.CurrentUser.OpenSubKey(key))
-                return k.GetValue(name);
+            Assert.Equal(1, Get("Software\\WeldeLio", "wlan.updated"));
         }
 
         static string[] Sorted(string[] a)

@@ -7,10 +7,8 @@ using StedySoft.SenseSDK.DrawingCE;
 using StedySoft.Managed.PocketOutlook;
 
 using Microsoft.Win32;
-using VelriTro.OpenNETCF.Desktop.Communication;
 using StedySoft.Managed.CMWP;
 using System.Xml.Serialization;
-using VelriTro.ICMonitoring;
 using Microsoft.WindowsCE.Forms;
 
 namespace VelriTro

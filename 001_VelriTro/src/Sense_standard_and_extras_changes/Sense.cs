@@ -390,13 +390,13 @@ namespace VelriTro
 
 			if (senseRadioChanged.Name == "AutomaticMode")
 			{
-				temp_img = this.GetCHTSAppImage("automatic");
+				temp_img = GetCHTSAppImage("automatic");
 			} else if (senseRadioChanged.Name == "HalfAutomaticMode")
 			{
-				temp_img = this.GetCHTSAppImage("semiautomatic");
+				temp_img = GetCHTSAppImage("semiautomatic");
 			} else
 			{
-				temp_img = this.GetCHTSAppImage("manually");
+				temp_img = GetCHTSAppImage("manually");
 			}
 			((senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem)).Thumbnail = temp_img;
 			senseListCtrl.EndUpdate();

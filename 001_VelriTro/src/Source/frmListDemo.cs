@@ -10,7 +10,6 @@ using Microsoft.WindowsCE.Forms;
 using Microsoft.WindowsMobile.PocketOutlook;
 using System.Runtime.InteropServices;
 using Ionic.Zip;
-using Microsoft.Drawing;
 
 namespace VelriTro
 {
@@ -120,7 +119,6 @@ namespace VelriTro
         private object lastSenderOfSelectApplication;
 
         private Image temp_img;
-        private ImageInfo imageinfo;
         // sip offset
         private int _sipOffset;
         private bool mSelectingApplication;

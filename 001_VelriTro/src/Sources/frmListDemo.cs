@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using StedySoft.SenseSDK;
 using StedySoft.SenseSDK.UITheme;
-using StedySoft.SenseSDK.SenseListControl;
+using ISenseListItem = StedySoft.SenseSDK.SenseListControl.ISenseListItem;
 using Microsoft.Win32;
 using StedySoft.SenseSDK.Controls;
 using StedySoft.SenseSDK.DrawingCE;

@@ -199,7 +199,7 @@ namespace VelriTro
 			bool isvirginTORREROSstartup = false;
 			if (_RegistryK2 != null)
 			{
-				singleCard = (string)_RegistryK2.GetValue("SDCard", "");
+				singleCard = (string)_RegistryK2.GetValue("SDCard", "thisisanewinstalledchts");
 				if (singleCard.Length < 5)
 				{
 					isSinglecardExisting = false;

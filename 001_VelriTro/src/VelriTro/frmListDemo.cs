@@ -21,12 +21,7 @@ namespace VelriTro
 {
     public partial class frmListDemo : Form
     {
-        private StedySoft.SenseSDK.SenseListControl senseListCtrl;                
-        bool globalExitZuMachen = false;
 
-        public VelriTro_Language lang = null;
-        string[] copyargs;
-        bool globalWarInEinemMoreItem = false;
 
         public frmListDemo(string[] args)
         {
@@ -34,7 +29,6 @@ namespace VelriTro
             InitializeComponent();
         }
 
-        bool IAlreadySaidYes = false;
 
         protected override void OnClosed(System.EventArgs e)
         {
@@ -75,10 +69,8 @@ namespace VelriTro
         private int _itmCounter = -1;
 
 
-        [DllImport("coredll.dll", EntryPoint = "KernelIoControl")]
-        public static extern int KernelIoControl(int dwIoControlCode,IntPtr lpInBuf,int nInBufSize,IntPtr lpOutBuf,int nOutBufSize,ref int lpBytesReturned);
 
-        private bool _isVGA()
+        public static bool _isVGA()
         {
             return StedySoft.SenseSDK.DrawingCE.Resolution.ScreenIsVGA;
         }
@@ -109,7 +101,7 @@ namespace VelriTro
             {
                 try
                 {
-                    using (MemoryStream stream = (MemoryStream)(Assembly.GetExecutingAssembly().GetManifestResourceStream("VelriTro.Resources.settings.png")))
+                    using (Stream stream = (Assembly.GetExecutingAssembly().GetManifestResourceStream("VelriTro.Resources.settings.png")))
                     {
                         bmp = new Bitmap(stream);
                     }
@@ -269,7 +261,7 @@ namespace VelriTro
         public static System.Drawing.Image GetImageFromResource(string resource)
         {
             Image bmp = null;
-            using (MemoryStream stream = (MemoryStream)(Assembly.GetExecutingAssembly().GetManifestResourceStream("VelriTro.Resources." + resource + ".png")))
+            using (Stream stream = (Assembly.GetExecutingAssembly().GetManifestResourceStream("VelriTro.Resources." + resource + ".png")))
             {
                 bmp = new Bitmap(stream);
             }

@@ -6,6 +6,7 @@ using Microsoft.Win32;
 using StedySoft.SenseSDK;
 using Microsoft.WindowsCE.Forms;
 using System.Windows.Forms;
+using static VelriTro.frmListDemo;
 
 namespace WeldeLio
 {

@@ -8,6 +8,7 @@ using StedySoft.SenseSDK.SenseDrawing;
 using StedySoft.SenseSDK.DrawingCE;
 using StedySoft.SenseSDK.DrawingCE.SenseAPIs;
 using Microsoft.Win32;
+using static VelriTro.frmListDemo;
 
 namespace WeldeLio
 {

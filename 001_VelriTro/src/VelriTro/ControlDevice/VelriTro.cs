@@ -7,7 +7,7 @@ using System.Xml;
 using Microsoft.Win32;
 using StedySoft.SenseSDK;
 using StedySoft.SenseSDK.DrawingCE.SenseAPIs;
-using StedySoft.SenseSDK.SenseListControl;
+using ISenseListItem = StedySoft.SenseSDK.SenseListControl.ISenseListItem;
 
 namespace VelriTro
 {

@@ -11,6 +11,7 @@ using StedySoft.SenseSDK.DrawingCE.SenseAPIs;
 using StedySoft.SenseSDK.DrawingCE;
 using Microsoft.WindowsCE.Forms;
 using Microsoft.Win32;
+using static VelriTro.frmListDemo;
 
 namespace WeldeLio
 {

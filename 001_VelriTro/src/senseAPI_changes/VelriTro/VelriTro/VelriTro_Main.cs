@@ -9,46 +9,21 @@ using StedySoft.SenseSDK.ControlsCE.SenseAPIs;
 using StedySoft.SenseSDK.Controls.SenseAPIs;
 using StedySoft.SenseSDK.Hardware;
 using StedySoft.SenseSDK.XmlSerialization;
-using STGP;
 using System.Drawing;
 
 namespace VelriTro
 {
     public partial class frmListDemo : Form
     {
-       private SenseListControl senseListCtrl;
-        private MenuItem mnuExit;       
-        private InputPanel sip;
-        private bool globalExitZuMachen = false;
-        public VelriTro_Language lang;
-        private bool isSwitchModeArgument = false;
 
-        private int globalintretrycounterinitial = 0;
-        private int globalintretrycounterscheduled = 0;
-        private int globalintretrycounterweather = 0;
-        private int globalintretrycounteralloff = 0;
 
-        private bool globalWarInEinemMoreItem = false;
-        private bool globalGeradeExitgeklickt = false;
-        private bool isFullSense2Save = false;
-        private bool isFullTheme2Save = false;
-        private bool isBaselineSaved = false;
-        private bool saveBaselineNow = false;
-        private bool saveLayoutLikeBaselineNow = false;
-        private bool IAlreadySaidYes = false;
-        private bool istRekursiverOnWallpaperAufruf = false;
-        private Image temp_img;
 
 
         //texts / initilial values
-        int _sipOffset;
-        public string nameLangExit = "";
 
        
         #region wallpaper settings
 
-        int walli_height = Convert.ToInt32(((29) * (Main2.currentScale)) + 1);
-        int checkbox_height = Convert.ToInt32(((37) * (Main2.currentScale)) + 1);
 
         private void OnCheckWallpaperStatusChanged(object Sender, ItemStatus Status)
         {

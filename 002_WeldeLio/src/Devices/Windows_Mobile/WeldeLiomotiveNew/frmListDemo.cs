@@ -2,6 +2,8 @@ using System;
 using System.Windows.Forms;
 using StedySoft.SenseSDK;
 using StedySoft.SenseSDK.DrawingCE;
+using static VelriTro.frmListDemo;
+using WeldeLio_Language = VelriTro.VelriTro_Language;
 
 namespace WeldeLio
 {

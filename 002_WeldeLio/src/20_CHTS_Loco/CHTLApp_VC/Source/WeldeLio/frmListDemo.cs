@@ -1,11 +1,12 @@
 using System;
 using Microsoft.WindowsCE.Forms;
 using StedySoft.SenseSDK;
-using StedySoft.SenseSDK.SenseListControl;
+using ISenseListItem = StedySoft.SenseSDK.SenseListControl.ISenseListItem;
 using StedySoft.SenseSDK.DrawingCE.SenseAPIs;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using System.IO;
+using static VelriTro.frmListDemo;
 
 namespace WeldeLio
 {
