@@ -90,9 +90,25 @@ namespace VelriTro
                     break;
                 #endregion
 
-                // Pages still to come, one case each: "MainSettings", "MainLocationEvents", "MainRunMode",
-                // "MainInvisibleStoreRestoreSettings", "Main<PROFILE>" (MainInvisibleLayout is filled by its menu handlers).
+                case "MainSettings":
+                    erzeugeGrundausstattungMainSettings(ref item);
+                    break;
+
+                case "MainRunMode":
+                    erzeugeGrundausstattungMainRunMode(ref item);
+                    break;
+
+                case "MainLocationEvents":
+                    erzeugeGrundausstattungMainLocationEvents(ref item);
+                    break;
+
+                case "MainInvisibleStoreRestoreSettings":
+                    erzeugeGrundausstattungMainInvisibleStoreRestoreSettings(ref item);
+                    break;
+
+                // "Main<PROFILE>" and its pages (MainInvisibleLayout is filled by its menu handlers)
                 default:
+                    erzeugeGrundausstattungMainProfile(ref item);
                     break;
             }
         }
