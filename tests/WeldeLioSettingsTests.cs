@@ -89,6 +89,116 @@ namespace CHTS.Tests
             }
         }
 
+        [Fact]
+        public void ARemindMeIsListedLoadsForEditingAndGoesWhenCheckedAndDeleted()
+        {
+            Fresh();
+            Locations("home", "work");
+            var asked = new List<string>();
+            using (var form = Start(asked, DialogResult.Yes))
+            {
+                SenseListControl list = ListOf(form);
+                Menu(form, "LocoReminder");
+                Assert.Equal("MainInvisibleLocoReminder", list.ParentFocusedItem.Name);
+                ((SensePanelComboItem)list["ComboReminderSettingsWay2Show"]).SelectedValue = "11";
+                var names = (SensePanelComboItem)list["ComboReminderLocoNames"];
+                Assert.Equal(new[] { "home", "work" }, names.Items.Select(i => i.Text));
+                names.SelectedIndex = 1;
+                ((SensePanelTextboxItem)list["TextNewLocoReminder"]).Text = "buy milk";
+                list.PerformClick(list["ButtonRemindMe"]);
+
+                Assert.Equal(1, Get("Software\\WeldeLio\\LocoReminder\\work", "active"));
+                Assert.Equal("buy milk", Get("Software\\WeldeLio\\LocoReminder\\work", "text"));
+                Assert.Equal(11, Get(Settings, "ComboReminderSettingsWay2Show"));
+                // the page is built again: the reminder listed, the way to show kept, the editor empty
+                Assert.Equal("11", ((SensePanelComboItem)list["ComboReminderSettingsWay2Show"]).SelectedValue);
+                Assert.Equal("home", ((SensePanelComboItem)list["ComboReminderLocoNames"]).SelectedText);
+                var reminder = (SensePanelCheckboxItem)list.CurrentItems.Single(i => i.Name.StartsWith("CheckItemReminder"));
+                Assert.Equal("work", reminder.PrimaryText);
+                Assert.Equal("buy milk", reminder.SecondaryText);
+
+                list.PerformClick(reminder);
+                Assert.Equal("work", ((SensePanelComboItem)list["ComboReminderLocoNames"]).SelectedText);
+                Assert.Equal("buy milk", ((SensePanelTextboxItem)list["TextNewLocoReminder"]).Text);
+                list.PerformClick(list["ButtonDeleteCheckedLocoReminders"]);
+
+                Assert.Equal(0, Get("Software\\WeldeLio\\LocoReminder\\work", "active"));
+                Assert.Equal("", Get("Software\\WeldeLio\\LocoReminder\\work", "text"));
+                Assert.DoesNotContain(list.CurrentItems, i => i.Name.StartsWith("CheckItemReminder"));
+                Assert.Equal(new[] { "Delete checked reminders - Proceed" }, asked);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ATooShortReminderTextIsRefused()
+        {
+            Fresh();
+            Locations("home");
+            var asked = new List<string>();
+            using (var form = Start(asked, DialogResult.OK))
+            {
+                SenseListControl list = ListOf(form);
+                Menu(form, "LocoReminder");
+                ((SensePanelTextboxItem)list["TextNewLocoReminder"]).Text = " ab ";
+                list.PerformClick(list["ButtonRemindMe"]);
+                Assert.Equal(new[] { "Please enter a text of at least 3 characters." }, asked);
+                Assert.Null(Get("Software\\WeldeLio\\LocoReminder\\home", "text"));
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void OnlyLocoReminderOpensTheRemindersAndEndsAfterRemindMe()
+        {
+            Fresh();
+            Locations("home");
+            var form = Start(new List<string>(), DialogResult.OK, "-onlylocoreminder");
+            SenseListControl list = ListOf(form);
+            Assert.Equal("MainInvisibleLocoReminder", list.ParentFocusedItem.Name);
+            ((SensePanelTextboxItem)list["TextNewLocoReminder"]).Text = "call mum";
+            list.PerformClick(list["ButtonRemindMe"]);
+            Assert.Equal("call mum", Get("Software\\WeldeLio\\LocoReminder\\home", "text"));
+            Assert.False(form.Visible);
+        }
+
+        [Fact]
+        public void TheXCellListShowsDateAndLocationAndDeletesTheCheckedOnesAfterTheQuestion()
+        {
+            Fresh();
+            Locations("home");
+            Set("Software\\WeldeLio\\Location", "262-01-1-11", "home:20260101;120000");
+            Set("Software\\WeldeLio\\XCell", "262-01-1-11", "20261201;083000");
+            Set("Software\\WeldeLio\\XCell", "262-01-2-22", "20261202;093000");
+            var asked = new List<string>();
+            using (var form = Start(asked, DialogResult.Yes))
+            {
+                SenseListControl list = ListOf(form);
+                Menu(form, "X-Cell List");
+                var cells = list.CurrentItems.OfType<SensePanelCheckboxItem>().ToDictionary(c => c.PrimaryText);
+                Assert.Equal(new DateTime(2026, 12, 1, 8, 30, 0) + " (home)", cells["262-01-1-11"].SecondaryText);
+                Assert.Equal(new DateTime(2026, 12, 2, 9, 30, 0) + " (-)", cells["262-01-2-22"].SecondaryText);
+                list.PerformClick(cells["262-01-1-11"]);
+                list.PerformClick(list["ButtonDeleteCheckedXCells"]);
+
+                Assert.Null(Get("Software\\WeldeLio\\XCell", "262-01-1-11"));
+                Assert.Equal("20261202;093000", Get("Software\\WeldeLio\\XCell", "262-01-2-22"));
+                Assert.Equal(new[] { "262-01-2-22" }, list.CurrentItems.OfType<SensePanelCheckboxItem>().Select(c => c.PrimaryText));
+                Assert.Equal(new[] { "Delete checked X-cells. Proceed" }, asked);
+                form.Close();
+            }
+        }
+
+        static void Menu(Form form, string text)
+        {
+            form.Menu.MenuItems[0].MenuItems.Cast<MenuItem>().Single(m => m.Text == text).PerformClick();
+        }
+
+        static void Locations(params string[] names)
+        {
+            foreach (string name in names) Set("Software\\WeldeLio\\Names\\" + name, "OnOffActive", 1);
+        }
+
         static bool Shown(SenseListControl list, string name) { return ((SenseListItemBase)list[name]).Visible; }
 
         static string sdcard;
