@@ -184,7 +184,7 @@ namespace CHTS.Tests
                 Assert.Null(Get("Software\\WeldeLio\\XCell", "262-01-1-11"));
                 Assert.Equal("20261202;093000", Get("Software\\WeldeLio\\XCell", "262-01-2-22"));
                 Assert.Equal(new[] { "262-01-2-22" }, list.CurrentItems.OfType<SensePanelCheckboxItem>().Select(c => c.PrimaryText));
-                Assert.Equal(new[] { "Delete checked X-cells. Proceed" }, asked);
+                Assert.Equal(new[] { "Delete checked X-Cells. Proceed" }, asked);
                 form.Close();
             }
         }
