@@ -189,6 +189,109 @@ namespace CHTS.Tests
             }
         }
 
+        [Fact]
+        public void ABackupIsWrittenListedAndShowsItsDate()
+        {
+            Fresh();
+            Locations("home");
+            Set("Software\\WeldeLio\\Location", "262-01-1-11", "home:20260101;120000");
+            var asked = new List<string>();
+            using (var form = Start(asked, DialogResult.OK))
+            {
+                SenseListControl list = ListOf(form);
+                foreach (string name in new[] { "one", "two" })
+                {
+                    Menu(form, "Backup + Restore Settings");
+                    ((SensePanelTextboxItem)list["TextInvisibleSettingsFilename"]).Text = name;
+                    list.PerformClick(list["ButtonBackupInvisibleSettings"]);
+                }
+                // <SDCard>_VelriTro\Loco_<text>.loco: under Mono one file name in the SDCard folder
+                string[] lines = File.ReadAllLines(sdcard + "_VelriTro\\Loco_one.loco");
+                Assert.Equal(new[] { "-HKCU\\Software\\WeldeLio\\location", "262-01-1-11", "shome:20260101;120000" },
+                    lines.SkipWhile(l => l != "-HKCU\\Software\\WeldeLio\\location").Take(3));
+                Assert.Equal(new[] { "-HKCU\\Software\\WeldeLio\\Names\\home", "OnOffActive", "d1" },
+                    lines.SkipWhile(l => l != "-HKCU\\Software\\WeldeLio\\Names\\home").Take(3));
+                Assert.Equal(new[] { "Settings saved: one", "Settings saved: two" }, asked);
+
+                File.SetLastWriteTime(sdcard + "_VelriTro\\Loco_one.loco", new DateTime(2026, 11, 2, 10, 15, 0));
+                Menu(form, "Backup + Restore Settings");
+                var files = (SensePanelComboItem)list["ComboBackupFilesLoco"];
+                Assert.Equal(new[] { "one", "two" }, files.Items.Select(i => i.Text).OrderBy(t => t));
+                files.SelectedText = "one";
+                DateTime made = new DateTime(2026, 11, 2, 10, 15, 0);
+                Assert.Equal("Date of backup: " + made.ToShortDateString() + " " + made.ToShortTimeString(), files.LabelText);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ARestoreBringsBackTheBackedUpLocationsAndEnds()
+        {
+            Fresh();
+            Locations("home", "work");
+            Set("Software\\WeldeLio\\Names\\work", "TextLocoComment", "office");
+            Set("Software\\WeldeLio\\LocoReminder\\work", "text", "take keys");
+            Set("Software\\WeldeLio\\LocationWlan", "Net;;00:11", "work:20260101;120000");
+            var asked = new List<string>();
+            using (var form = Start(asked, DialogResult.OK))
+            {
+                SenseListControl list = ListOf(form);
+                Menu(form, "Backup + Restore Settings");
+                ((SensePanelTextboxItem)list["TextInvisibleSettingsFilename"]).Text = "trip";
+                list.PerformClick(list["ButtonBackupInvisibleSettings"]);
+                form.Close();
+            }
+            DeleteKeys("Software\\WeldeLio");
+            Locations("other");
+
+            // a new start lists the backup found on the storage card; restore asks, replaces WeldeLio's keys and ends
+            var form2 = Start(asked, DialogResult.Yes);
+            SenseListControl list2 = ListOf(form2);
+            Menu(form2, "Backup + Restore Settings");
+            ((SensePanelComboItem)list2["ComboBackupFilesLoco"]).SelectedText = "trip";
+            list2.PerformClick(list2["ButtonRestoreInvisibleStoredSettings"]);
+            Assert.False(form2.Visible);
+            Assert.Contains("Really override the current WeldeLio settings?", asked);
+            Assert.Contains("Settings restored. Please start WeldeLio again.", asked);
+            Assert.Equal("office", Get("Software\\WeldeLio\\Names\\work", "TextLocoComment"));
+            Assert.Equal("take keys", Get("Software\\WeldeLio\\LocoReminder\\work", "text"));
+            Assert.Equal("work:20260101;120000", Get("Software\\WeldeLio\\LocationWlan", "Net;;00:11"));
+
+            using (var form3 = Start(asked, DialogResult.No))
+            {
+                Assert.Equal(new[] { "MainLocoNamehome", "MainLocoNamework" },
+                    ListOf(form3).CurrentItems.Select(i => i.Name).Where(n => n.StartsWith("MainLocoName")).ToArray());
+                form3.Close();
+            }
+        }
+
+        [Fact]
+        public void DeletingOlderBackupsAndLogsRemovesOnlyFilesPastTheLimitsAndSaysHowMany()
+        {
+            Fresh();
+            string logs = sdcard + "_VelriTro\\Logging\\WeldeLio_LocationChanges";
+            Directory.CreateDirectory(logs);
+            var ages = new Dictionary<string, int> { { sdcard + "_VelriTro\\Loco_old.loco", 15 }, { sdcard + "_VelriTro\\Loco_recent.loco", 13 },
+                { logs + "/a.txt", 2 }, { logs + "/b.txt", 0 }, { logs + "/c.txt", 3 } };
+            foreach (var f in ages)
+            {
+                File.WriteAllText(f.Key, "");
+                File.SetLastWriteTime(f.Key, DateTime.Now.AddDays(-f.Value).AddHours(-1));
+            }
+            var asked = new List<string>();
+            using (var form = Start(asked, DialogResult.Yes))
+            {
+                SenseListControl list = ListOf(form);
+                Menu(form, "Backup + Restore Settings");
+                list.PerformClick(list["ButtonDeleteAllOlderStoredSettings"]);
+                list.PerformClick(list["ButtonDeleteAllOlderLogFiles"]);
+                Assert.Equal(new[] { "Really delete all backups older than 14 days?", "1 files deleted",
+                    "All log files older than one day will be deleted.Proceed", "2 files deleted" }, asked);
+                Assert.Equal(new[] { sdcard + "_VelriTro\\Loco_recent.loco", logs + "/b.txt" }, ages.Keys.Where(File.Exists));
+                form.Close();
+            }
+        }
+
         static void Menu(Form form, string text)
         {
             form.Menu.MenuItems[0].MenuItems.Cast<MenuItem>().Single(m => m.Text == text).PerformClick();

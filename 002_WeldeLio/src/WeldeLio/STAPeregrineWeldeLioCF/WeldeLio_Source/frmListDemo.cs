@@ -424,7 +424,7 @@ namespace WeldeLio
                 string meinSDCard = (string)reg.GetValue("SDCard", @"\Storage Card\");
                 reg.Close();
                 meinSDCard += @"_VelriTro";
-                string[] files = System.IO.Directory.GetFiles(meinSDCard, @"Loco_*.loco");
+                string[] files = System.IO.Directory.GetFiles(Path.GetDirectoryName(meinSDCard + @"\Loco_"), Path.GetFileName(meinSDCard + @"\Loco_*.loco"));
                 DateTime jetzt = DateTime.Now;
                 TimeSpan verglTime;
 

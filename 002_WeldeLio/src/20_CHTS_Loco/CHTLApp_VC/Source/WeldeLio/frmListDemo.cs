@@ -83,7 +83,7 @@ namespace WeldeLio
                     regkeyTemp.Close();
                     tempPath += @"_VelriTro";
 
-                    string[] userNamesInFolder = Directory.Exists(tempPath) ? System.IO.Directory.GetFiles(tempPath, "Loco_*.loco") : new string[0];
+                    string[] userNamesInFolder = Directory.Exists(Path.GetDirectoryName(tempPath + @"\Loco_")) ? System.IO.Directory.GetFiles(Path.GetDirectoryName(tempPath + @"\Loco_"), Path.GetFileName(tempPath + @"\Loco_*.loco")) : new string[0];
                     string tempChoice = "";
 
                     foreach (string str in userNamesInFolder) {
