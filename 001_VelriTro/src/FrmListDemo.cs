@@ -459,7 +459,7 @@ namespace VelriTro
 				var velocity = houseCleaned.Children.Single(i => i.Name == "TextInvisibleSettingsFilename");
 				comboFiles = velocity as StedySoft.SenseSDK.SensePanelTextboxItem;
 				fehlerAbschnitt = 5;
-				pathOutput = path + "\\_VelriTro\\";
+				pathOutput = path + "_VelriTro\\";
 				if (comboFiles.Text.Length < 2)
 				{
 					pathOutput += "CHTSSettingsSaveGeneric";

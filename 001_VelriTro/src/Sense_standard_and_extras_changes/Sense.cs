@@ -202,6 +202,7 @@ namespace VelriTro
 			mnuMenu.Text = "";
 			mnuExit.Text = lang.Get("IDM_BACK");
 			#endregion
+			globalWarInEinemMoreItem = true;
 
 			string nameto;
 			if (Sender.Name.Contains("SAVEMYDAY")) { nameto = "SAVEMYDAY"; }
@@ -228,6 +229,7 @@ namespace VelriTro
 			else if (Sender.Name.Contains("SPECIAL9")) { nameto = "SPECIAL9"; }
 			else if (Sender.Name.Contains("MainMode")) { nameto = "MainMode"; }
 			else { nameto = "CHTS"; }
+			if (nameto == "MainMode") { isCurrentModeMoreItemShown = true; }
 
 			string changedSubName = "";
 			string myName = "SettingsTextProfileName" + nameto;

@@ -231,6 +231,13 @@ namespace VelriTro
             this.mnuMenu.MenuItems.Add(this.mnuDateTime);
 
             this.mnuMenu.MenuItems.Add(this.mnuAbout);
+            this.mnuMenu.MenuItems.Add(this.mnuControls);
+            this.mnuMenu.MenuItems.Add("Date/Time", new System.EventHandler(this.mnuDateTime_Click));
+            this.mnuMenu.MenuItems.Add(this.mnuRemoveItem);
+            this.mnuControls.Text = "Controls";
+            this.mnuControls.Click += new System.EventHandler(this.mnuControls_Click);
+            this.mnuRemoveItem.Text = "Remove Item";
+            this.mnuRemoveItem.Click += new System.EventHandler(this.mnuRemoveItem_Click);
             this.mnuMenu.Text = "Menu";
 
 
