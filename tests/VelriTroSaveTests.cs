@@ -1,0 +1,218 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using StedySoft.SenseSDK;
+using StedySoft.SenseSDK.DrawingCE.SenseAPIs;
+using Xunit;
+using static CHTS.Tests.TestSupport;
+
+namespace CHTS.Tests
+{
+    // VelriTro's settings file: Save & Apply, start from a settings file, store + restore, next schedules.
+    // Each test runs in a working folder of its own with a storage card folder "sd/" in it.
+    public class VelriTroSaveTests : IDisposable
+    {
+        readonly string oldDir = Environment.CurrentDirectory;
+        readonly string work, sd, xml;
+        readonly List<string> asked = new List<string>();
+        readonly List<Exception> errors = new List<Exception>();
+        readonly ThreadExceptionEventHandler onError;
+
+        public VelriTroSaveTests()
+        {
+            work = Path.Combine(Path.GetTempPath(), "velritro-save-" + Guid.NewGuid().ToString("N"));
+            sd = Path.Combine(work, "sd") + "/";
+            xml = sd + "_VelriTro\\CHTSSettings.xml";
+            Directory.CreateDirectory(sd);
+            Environment.CurrentDirectory = work;
+            DeleteKeys("Software\\VelriTro", "Software\\HTC\\Manila");
+            SenseMessageBox.Answer = (text, caption, buttons) =>
+            {
+                asked.Add(text);
+                return buttons == SenseMessageBoxButtons.OK ? DialogResult.OK : DialogResult.Yes;
+            };
+            onError = (s, e) => errors.Add(e.Exception);
+            Application.ThreadException += onError;
+        }
+
+        public void Dispose()
+        {
+            Application.ThreadException -= onError; File.AppendAllText("/tmp/i7debug.txt", "----\n" + string.Join("\n", asked) + "\n" + string.Join("\n", errors));
+            SenseMessageBox.Answer = null;
+            Environment.CurrentDirectory = oldDir;
+            if (Environment.GetEnvironmentVariable("KEEPWORK") == null) try { Directory.Delete(work, true); } catch { }
+        }
+
+        // a machine that ran VelriTro before: storage card folder "sd/", installed in the test's folder (language
+        // file, TORREROMaster stand-in), manual mode
+        void Installed()
+        {
+            Set("Software\\VelriTro", "SDCard", sd);
+            Set("Software\\VelriTro", "InstallDir", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/");
+            Set("Software\\VelriTro", "CurrentMode", 0);
+            Set("Software\\VelriTro\\Settings", "OnOffSettingsSDCardMustBeRemoveable", 0);
+            Set("Software\\VelriTro\\Child", "ManualMode", 1);
+        }
+
+        VelriTro.frmListDemo Start()
+        {
+            var form = new VelriTro.frmListDemo(new string[0]);
+            form.Show();
+            Application.DoEvents();
+            Assert.Empty(errors);
+            return form;
+        }
+
+        static MenuItem Menu(Form form, string text)
+        {
+            return form.Menu.MenuItems.Cast<MenuItem>().SelectMany(m => m.MenuItems.Cast<MenuItem>().Concat(new[] { m })).FirstOrDefault(m => m.Text == text) ?? throw new Exception(string.Join("|", form.Menu.MenuItems.Cast<MenuItem>().SelectMany(m => m.MenuItems.Cast<MenuItem>().Concat(new[] { m })).Select(m => m.Text)));
+        }
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 100 && !done(); i++) Thread.Sleep(100);
+        }
+
+        [Fact]
+        public void SaveAndApplyOnExitWritesTheXmlReloadsTheRegistryAndTheNextStartShowsIt()
+        {
+            Installed();
+            Set("Software\\VelriTro\\Settings", "SettingsTextProfileNameWork4Me", "Office"); // saved from the registry
+            var form = Start();
+            SenseListControl list = ListOf(form);
+
+            // the Mode page: automatic instead of manual, back, Exit: "Save & Apply?" yes, "apply now?" yes
+            list.PerformClick(list["MainMode"]);
+            list.PerformClick(list["AutomaticMode"]);
+            Menu(form, "Back").PerformClick();
+            Menu(form, "Exit").PerformClick();
+            Assert.Empty(errors);
+            Assert.Contains("Save & Apply the changed settings?", asked);
+
+            XElement chts = XDocument.Load(new StreamReader(xml)).Root;
+            Assert.Equal(new[] { "Child", "RunMode", "Settings", "LocationEvents", "SAVEMYDAY", "GOODNITE" }, chts.Elements().Take(6).Select(e => e.Name.LocalName));
+            Assert.Equal(26, chts.Elements().Count());
+            Assert.Equal("1", (string)chts.Element("Child").Attribute("AutomaticMode"));
+            Assert.Equal("0", (string)chts.Element("Child").Attribute("ManualMode"));
+            Assert.Equal("Office", (string)chts.Element("Settings").Attribute("SettingsTextProfileNameWork4Me"));
+            // the registry reloaded from the file, the mode applied and TORREROMaster -callbyCHTS started
+            Assert.Equal(1, Get("Software\\VelriTro\\Child", "AutomaticMode"));
+            Assert.Equal(0, Get("Software\\VelriTro\\Child", "ManualMode"));
+            Assert.Equal(2, Get("Software\\VelriTro", "CurrentMode"));
+            WaitFor(() => "\\windows\\chtsmode_automatic.png".Equals(Get("Software\\HTC\\Manila", "CHTI.CHTS.ModeIcon")));
+            Assert.Equal("\\windows\\chtsmode_automatic.png", Get("Software\\HTC\\Manila", "CHTI.CHTS.ModeIcon"));
+
+            using (var next = Start())
+            {
+                Assert.Equal("Automatic", ((SensePanelMoreItem)ListOf(next)["MainMode"]).SecondaryText);
+                next.Close();
+            }
+        }
+
+        [Fact]
+        public void SaveAndApplyWithoutAStorageCardFolderSavesNothing()
+        {
+            Installed();
+            var form = Start();
+            File.Delete(xml);
+            Directory.Delete(sd, true);
+
+            Menu(form, "Save & Apply Settings").PerformClick();
+            Assert.Empty(errors);
+            Assert.Contains(asked, t => t.Contains("was not found or seems not to be a storage card"));
+            Assert.Contains(asked, t => t.StartsWith("The settings could not be saved"));
+            Assert.False(File.Exists(xml));
+            Assert.Equal(0, Get("Software\\VelriTro", "CurrentMode"));
+            Assert.False(form.Visible);
+        }
+
+        [Fact]
+        public void StartWithASettingsFileInTheInstallFolderAndAnEmptyRegistry()
+        {
+            // only the installer's value; the settings file beside the program, none on the card
+            Set("Software\\VelriTro", "InstallDir", work + "/");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "\\language_default.txt"), Path.Combine(work, "\\language_default.txt"));
+            File.WriteAllText(Path.Combine(work, "\\CHTSSettings.xml"),
+                "<?xml version=\"1.0\" encoding=\"utf-16\"?>\r\n<CHTS>\r\n    <Settings SettingsTextProfileNameSaveMyDay=\"Morning\" />\r\n    <SAVEMYDAY OnOffMonday=\"1\" StartTimeItem01=\"0715\" />\r\n</CHTS>", Encoding.Unicode);
+
+            using (var form = Start())
+            {
+                // copied to the fallback card folder \SD\ and loaded: the main list shows its name
+                Assert.True(File.Exists(Path.Combine(work, "\\SD\\_VelriTro\\CHTSSettings.xml")));
+                Assert.StartsWith("Morning", ((SensePanelMoreItem)ListOf(form)["MainSAVEMYDAY"]).PrimaryText);
+                Assert.Equal(1, Get("Software\\VelriTro\\SAVEMYDAY", "SAVEMYDAYOnOffMonday"));
+                Assert.Equal("0715", Get("Software\\VelriTro\\SAVEMYDAY", "SAVEMYDAYStartTimeItem01"));
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void StoreThenRestoreTheSettings()
+        {
+            Installed();
+            Set("Software\\VelriTro\\Settings", "SettingsTextProfileNameSaveMyDay", "Stored");
+            var form = Start();
+            SenseListControl list = ListOf(form);
+
+            Menu(form, "Store + Restore Settings").PerformClick();
+            ((SensePanelTextboxItem)list["TextInvisibleSettingsFilename"]).Text = "mine";
+            list.PerformClick(list["ButtonStoreInvisibleSettings"]);
+            Assert.True(File.Exists(sd + "_VelriTro\\mine.chts"));
+
+            // changed afterwards, then the stored copy restored: the program ends
+            Set("Software\\VelriTro\\Settings", "SettingsTextProfileNameSaveMyDay", "Changed");
+            Menu(form, "Store + Restore Settings").PerformClick();
+            Assert.Equal("mine", ((SensePanelComboItem)list["ComboStoredFilesCHTS"]).SelectedText);
+            list.PerformClick(list["ButtonRestoreInvisibleStoredSettings"]);
+            Assert.Empty(errors);
+            Assert.True(File.Exists(xml + ".beforerestore.chts"));
+            Assert.Equal("Stored", Get("Software\\VelriTro\\Settings", "SettingsTextProfileNameSaveMyDay"));
+            Assert.False(form.Visible);
+
+            using (var next = Start())
+            {
+                SenseListControl nextList = ListOf(next);
+                Assert.StartsWith("Stored", ((SensePanelMoreItem)nextList["MainSAVEMYDAY"]).PrimaryText);
+                Menu(next, "Store + Restore Settings").PerformClick();
+                Assert.Contains(((SensePanelComboItem)nextList["ComboStoredFilesCHTS"]).Items.Cast<SensePanelComboItem.Item>(), i => i.Text == "mine");
+                next.Close();
+            }
+        }
+
+        [Fact]
+        public void NextSchedulesShowTheScheduledProfileByItsName()
+        {
+            Installed();
+            Set("Software\\VelriTro\\Settings", "SettingsTextProfileNameWork4Me", "Office");
+            Set("Software\\VelriTro\\Child", "ChildWORK4MEScheduleOnOff", 1);
+            string[] days = { "Monday", "Tuesday", "Wednesday", "Thursday", "Friday", "Saturday", "Sunday" };
+            for (int d = 0; d < 7; d++)
+            {
+                Set("Software\\VelriTro\\WORK4ME", "WORK4MEOnOff" + days[d], 1);
+                Set("Software\\VelriTro\\WORK4ME", "WORK4MEStartTimeItem0" + (d + 1), d == 2 ? "0930" : "0800");
+                Set("Software\\VelriTro\\WORK4ME", "WORK4MEEndTimeItem0" + (d + 1), "1700");
+            }
+            using (var form = Start())
+            {
+                SenseListControl list = ListOf(form);
+                list.PerformClick(list["MainMode"]);
+                list.PerformClick(list["ButtonShowNextSchedules"]);
+                Assert.Empty(errors);
+                for (int n = 1; n <= 7; n++)
+                {
+                    var panel = (SensePanelItem)list["PanelNextSchedules" + n];
+                    Assert.True(panel.Visible);
+                    Assert.StartsWith("Office ", panel.PrimaryText);
+                }
+                var wednesday = list.CurrentItems.OfType<SensePanelItem>().Where(p => p.Name.StartsWith("PanelNextSchedules") && p.SecondaryText == "09:30 - 17:00");
+                Assert.Single(wednesday);
+                form.Close();
+            }
+        }
+    }
+}
