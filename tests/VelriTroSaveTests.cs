@@ -42,10 +42,10 @@ namespace CHTS.Tests
 
         public void Dispose()
         {
-            Application.ThreadException -= onError; File.AppendAllText("/tmp/i7debug.txt", "----\n" + string.Join("\n", asked) + "\n" + string.Join("\n", errors));
+            Application.ThreadException -= onError;
             SenseMessageBox.Answer = null;
             Environment.CurrentDirectory = oldDir;
-            if (Environment.GetEnvironmentVariable("KEEPWORK") == null) try { Directory.Delete(work, true); } catch { }
+            try { Directory.Delete(work, true); } catch { }
         }
 
         // a machine that ran VelriTro before: storage card folder "sd/", installed in the test's folder (language
@@ -70,7 +70,7 @@ namespace CHTS.Tests
 
         static MenuItem Menu(Form form, string text)
         {
-            return form.Menu.MenuItems.Cast<MenuItem>().SelectMany(m => m.MenuItems.Cast<MenuItem>().Concat(new[] { m })).FirstOrDefault(m => m.Text == text) ?? throw new Exception(string.Join("|", form.Menu.MenuItems.Cast<MenuItem>().SelectMany(m => m.MenuItems.Cast<MenuItem>().Concat(new[] { m })).Select(m => m.Text)));
+            return form.Menu.MenuItems.Cast<MenuItem>().SelectMany(m => m.MenuItems.Cast<MenuItem>().Concat(new[] { m })).First(m => m.Text == text);
         }
 
         static void WaitFor(Func<bool> done)
