@@ -22,6 +22,7 @@ namespace CHTS.Tests
         readonly List<string> asked = new List<string>();
         readonly List<Exception> errors = new List<Exception>();
         readonly ThreadExceptionEventHandler onError;
+        bool leaving;
 
         public VelriTroSaveTests()
         {
@@ -34,7 +35,7 @@ namespace CHTS.Tests
             SenseMessageBox.Answer = (text, caption, buttons) =>
             {
                 asked.Add(text);
-                return buttons == SenseMessageBoxButtons.OK ? DialogResult.OK : DialogResult.Yes;
+                return buttons == SenseMessageBoxButtons.OK ? DialogResult.OK : leaving ? DialogResult.No : DialogResult.Yes;
             };
             onError = (s, e) => errors.Add(e.Exception);
             Application.ThreadException += onError;
@@ -66,6 +67,13 @@ namespace CHTS.Tests
             Application.DoEvents();
             Assert.Empty(errors);
             return form;
+        }
+
+        // closes a form whose job is done, without saving again on the way out
+        void Leave(Form form)
+        {
+            leaving = true;
+            form.Close();
         }
 
         static MenuItem Menu(Form form, string text)
@@ -110,7 +118,7 @@ namespace CHTS.Tests
             using (var next = Start())
             {
                 Assert.Equal("Automatic", ((SensePanelMoreItem)ListOf(next)["MainMode"]).SecondaryText);
-                next.Close();
+                Leave(next);
             }
         }
 
@@ -147,7 +155,7 @@ namespace CHTS.Tests
                 Assert.StartsWith("Morning", ((SensePanelMoreItem)ListOf(form)["MainSAVEMYDAY"]).PrimaryText);
                 Assert.Equal(1, Get("Software\\VelriTro\\SAVEMYDAY", "SAVEMYDAYOnOffMonday"));
                 Assert.Equal("0715", Get("Software\\VelriTro\\SAVEMYDAY", "SAVEMYDAYStartTimeItem01"));
-                form.Close();
+                Leave(form);
             }
         }
 
@@ -180,7 +188,7 @@ namespace CHTS.Tests
                 Assert.StartsWith("Stored", ((SensePanelMoreItem)nextList["MainSAVEMYDAY"]).PrimaryText);
                 Menu(next, "Store + Restore Settings").PerformClick();
                 Assert.Contains(((SensePanelComboItem)nextList["ComboStoredFilesCHTS"]).Items.Cast<SensePanelComboItem.Item>(), i => i.Text == "mine");
-                next.Close();
+                Leave(next);
             }
         }
 
@@ -211,7 +219,7 @@ namespace CHTS.Tests
                 }
                 var wednesday = list.CurrentItems.OfType<SensePanelItem>().Where(p => p.Name.StartsWith("PanelNextSchedules") && p.SecondaryText == "09:30 - 17:00");
                 Assert.Single(wednesday);
-                form.Close();
+                Leave(form);
             }
         }
     }
