@@ -75,7 +75,7 @@ namespace CHTS.Tests
                 Assert.Equal("\\SD\\", Get("Software\\VelriTro", "SDCard"));
                 Assert.Equal("\\SD\\_VelriTro", Get("Software\\VelriTro", "SDCardCHTSPath"));
                 Assert.Equal(1, Get("Software\\VelriTro\\RunMode", "RunModeComboSettingsCurrentRunMode"));
-                Assert.Equal(0, Get("Software\\VelriTro\\Main", "MainGOODNITE")); // settings file written anew: Child\\ChildGOODNITEScheduleOnOff "--NULL--" loads as 0
+                Assert.Equal(0, Get("Software\\VelriTro\\Main", "MainGOODNITE")); // settings file written anew: Child\ChildGOODNITEScheduleOnOff "--NULL--" loads as 0
                 Assert.True(File.Exists(Path.Combine(work, "\\SD\\_VelriTro\\CHTSSettings.xml")));
                 // the fresh-install path says that it found no storage card and goes on
                 Assert.Contains(asked, t => t.Contains("was not found or seems not to be a storage card"));
