@@ -58,7 +58,7 @@ namespace CHTSPrograms
             using (RegistryKey k = Registry.CurrentUser.CreateSubKey(@"Software\VelriTro"))
                 path = (string)k.GetValue("SDCardCHTSPath", "");
             List<KeyValuePair<DateTime, string>> next = NextSwitches();
-            using (StreamWriter w = new StreamWriter(path + @"\scheduleText.txt", false, System.Text.Encoding.Default))
+            using (StreamWriter w = new StreamWriter(path + @"\scheduleText.txt", false, new System.Text.UTF8Encoding(false)))
                 for (int i = 0; i < next.Count && i < 7; i++)
                     w.WriteLine(next[i].Value);
             return 0;
