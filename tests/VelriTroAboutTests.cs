@@ -93,10 +93,6 @@ namespace CHTS.Tests
             using (RegistryKey ident = Registry.LocalMachine.CreateSubKey("Ident"))
                 ident.SetValue("OrigName", hd2 ? "HTC_HD2" : "HTC_Touch");
             List<string> credits = null;
-            // the runner runs a shadow copy of VelriTro.exe: coredll's stand-in beside it, as the build puts it beside the program
-            string shadow = Path.GetDirectoryName(typeof(VelriTroAbout.VelriTro_About).Assembly.Location);
-            if (!File.Exists(Path.Combine(shadow, "libcoredll.so")))
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libcoredll.so"), Path.Combine(shadow, "libcoredll.so"));
 
             WhileOpen("About", () =>
             {
