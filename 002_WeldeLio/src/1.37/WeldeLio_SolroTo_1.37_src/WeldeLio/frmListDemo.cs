@@ -482,11 +482,12 @@ namespace WeldeLio
             int it = moreCurrentLoco.Children.Count;
             int ij;
             bool change = false;
+            List<ISenseListItem> lillili = moreCurrentLoco.Children.ToList();
             for (ij = 0; ij < it; ij++)
             {
                 try
                 {
-                    si = moreCurrentLoco.Children.ElementAt(ij);
+                    si = lillili.ElementAt(ij);
                 }
                 catch
                 {
