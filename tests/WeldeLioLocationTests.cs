@@ -190,9 +190,8 @@ namespace CHTS.Tests
         [Fact]
         public void RecordedCellsAreSavedToNewAndExistingLocationsOrDeleted()
         {
-            Set(W + "Record", "262-01-3333-0001", "20250101;080000");
-            Set(W + "Record", "262-01-3333-0002", "20250102;080000");
-            Set(W + "Record", "262-01-3333-0003", "20250103;080000");
+            for (int n = 1; n <= 4; n++)
+                Set(W + "Record", "262-01-3333-000" + n, "2025010" + n + ";080000");
             using (Form form = Start())
             {
                 Open("MainLocoModeCell");
@@ -208,17 +207,22 @@ namespace CHTS.Tests
 
                 // the page is built again: the saved cell shows its location, all cells are checked again
                 Assert.Equal("MainLocoModeCell", list.ParentFocusedItem.Name);
+                Assert.EndsWith(" (work)", Records().Single(r => r.PrimaryText == "262-01-3333-0001").SecondaryText);
+                Set(W + "Settings", "OnOffRemoveRecordedFromRecordListAfterAdd", 1);
                 CheckOnlyRecord("262-01-3333-0002");
+                list.PerformClick(Records().Single(r => r.PrimaryText == "262-01-3333-0003"));
                 Item<SensePanelComboItem>("ComboRecordedLocationList").SelectedText = "work";
                 Click("ButtonSaveRecordedLocationsToComboName");
                 Assert.Equal("work:20250102;080000", Get(W + "Location", "262-01-3333-0002"));
-                Assert.Null(Get(W + "Location", "262-01-3333-0003"));
+                Assert.Equal("work:20250103;080000", Get(W + "Location", "262-01-3333-0003"));
+                Assert.Null(Get(W + "Location", "262-01-3333-0004"));
+                Assert.Equal(new[] { "262-01-3333-0001", "262-01-3333-0004" }, Records().Select(r => r.PrimaryText).OrderBy(c => c));
 
-                CheckOnlyRecord("262-01-3333-0003");
+                CheckOnlyRecord("262-01-3333-0004");
                 Click("ButtonDeleteSelectedRecordedLocations");
                 Assert.Equal("All checked cells will be deleted. Proceed?", asked.Last());
-                Assert.Equal(new[] { "262-01-3333-0001", "262-01-3333-0002" }, ValueNames(W + "Record"));
-                Assert.Equal(new[] { " (work)", " (work)" }, Records().Select(r => r.SecondaryText.Substring(r.SecondaryText.IndexOf(" ("))));
+                Assert.Equal(new[] { "262-01-3333-0001" }, ValueNames(W + "Record"));
+                Assert.Equal(new[] { "262-01-3333-0001" }, Records().Select(r => r.PrimaryText));
                 form.Close();
             }
         }

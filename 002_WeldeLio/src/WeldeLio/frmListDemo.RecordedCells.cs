@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using StedySoft.SenseSDK;
@@ -59,12 +60,14 @@ namespace WeldeLio
             SenseListControl.ISenseListItem senseListItemCheckedItem = null;
             SensePanelCheckboxItem panelCheckboxItemChecked = null;
 
-            int count = parentSensePanelMoreItem.Children.Count;
+            // SaveOneCell may take a saved cell off this page (OnOffRemoveRecordedFromRecordListAfterAdd): walk a copy
+            List<SenseListControl.ISenseListItem> recordedCellItems = parentSensePanelMoreItem.Children.ToList();
+            int count = recordedCellItems.Count;
             for (int i = 0; i < count; i++)
             {
                 try
                 {
-                    senseListItemCheckedItem = parentSensePanelMoreItem.Children.ElementAt(i);
+                    senseListItemCheckedItem = recordedCellItems.ElementAt(i);
                 }
                 catch
                 {
