@@ -228,6 +228,8 @@ namespace VelriTro
             {
                 erzeugeSettingsItem(itmMoreOptions, "LocationEvents", optionName, settingsDefaultOn.Contains("|" + optionName + "|") ? "1" : "0");
             }
+            // the default profile can be chosen while a default profile is used (OnOnOffLocationEventsUseADefaultProfileChanged)
+            (itmMoreOptions.Children[3] as SensePanelComboItem).Enabled = (itmMoreOptions.Children[2] as SensePanelOnOffItem).Status == ItemStatus.On;
             #endregion
 
             #region the assignments: assignedaliasloc<stamp> = location, assignedtoloc<stamp> = profile, OnOffLocationassignedtoloc<stamp> = on/off

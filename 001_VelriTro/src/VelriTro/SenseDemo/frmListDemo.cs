@@ -64,7 +64,7 @@ namespace VelriTro
                         SaveCHTSSettingsMain(ref sender);
                 }
                 returnint = 120;
-                XmlTextReader xmlReader = new XmlTextReader(foldername);
+                XmlTextReader xmlReader = new XmlTextReader(System.IO.File.OpenRead(foldername));
                 xmlReader.XmlResolver = null;
                 bool found = false;
                 returnint = 121;
