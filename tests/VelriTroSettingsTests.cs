@@ -49,7 +49,7 @@ namespace CHTS.Tests
         {
             SenseMessageBox.Answer = null;
             Environment.CurrentDirectory = oldDir;
-            if (Environment.GetEnvironmentVariable("KEEP5") == null) try { Directory.Delete(work, true); } catch { }
+            try { Directory.Delete(work, true); } catch { }
         }
 
         static VelriTro.frmListDemo Start(params string[] args)

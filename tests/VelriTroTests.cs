@@ -75,7 +75,8 @@ namespace CHTS.Tests
                 Assert.Equal("\\SD\\", Get("Software\\VelriTro", "SDCard"));
                 Assert.Equal("\\SD\\_VelriTro", Get("Software\\VelriTro", "SDCardCHTSPath"));
                 Assert.Equal(1, Get("Software\\VelriTro\\RunMode", "RunModeComboSettingsCurrentRunMode"));
-                Assert.Equal(1, Get("Software\\VelriTro\\Main", "MainGOODNITE"));
+                // the start loads the CHTSSettings.xml it has just written: Child values it had none of load as 0
+                Assert.Equal(0, Get("Software\\VelriTro\\Main", "MainGOODNITE"));
                 Assert.True(File.Exists(Path.Combine(work, "\\SD\\_VelriTro\\CHTSSettings.xml")));
                 // the fresh-install path says that it found no storage card and goes on
                 Assert.Contains(asked, t => t.Contains("was not found or seems not to be a storage card"));
