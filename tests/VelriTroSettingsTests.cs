@@ -365,22 +365,35 @@ namespace CHTS.Tests
             Set("Software\\WeldeLio\\Names\\work", "ComboIconFiles", "office");
             Directory.CreateDirectory(Path.Combine(work, "\\windows"));
             using (Bitmap icon = new Bitmap(16, 16)) icon.Save(Path.Combine(work, "\\windows\\weldelio_house.png"), ImageFormat.Png);
+            string stamp;
             using (VelriTro.frmListDemo form = Start())
             {
                 SenseListControl list = ListOf(form);
-                SensePanelMoreItem page = Open(list, "MainLocationEvents");
+                Open(list, "MainLocationEvents");
                 SensePanelComboItem location = Item<SensePanelComboItem>(list, "ComboLocoLocations");
                 Assert.Equal(new[] { "<nothing>", "home", "work" }, location.Items.Select(i => (string)i.Value).OrderBy(v => v).ToArray());
                 location.SelectedValue = "home";
                 Item<SensePanelComboItem>(list, "ComboLocoProfileNames").SelectedValue = "GOODNITE";
                 list.PerformClick(list["ButtonAssignLocationToProfile"]);
 
-                string stamp = ((string)RegistryValueNames("Software\\VelriTro\\LocationEvents").Single(n => n.StartsWith("assignedaliasloc"))).Substring(16);
+                stamp = ((string)RegistryValueNames("Software\\VelriTro\\LocationEvents").Single(n => n.StartsWith("assignedaliasloc"))).Substring(16);
                 Assert.Equal("home", Get("Software\\VelriTro\\LocationEvents", "assignedaliasloc" + stamp));
                 SensePanelOnOffItem assigned = Item<SensePanelOnOffItem>(list, "OnOffLocationassignedtoloc" + stamp);
                 Assert.Equal("home", assigned.PrimaryText);
                 Assert.EndsWith("(GoodNite)", assigned.SecondaryText);
                 Assert.NotNull(assigned.Thumbnail);
+                SaveAndApply(form);
+            }
+            Assert.Equal("GoodNite", Get("Software\\VelriTro\\LocationEvents", "assignedtoloc" + stamp));
+
+            // the next start shows the assignment again
+            using (VelriTro.frmListDemo form = Start())
+            {
+                SenseListControl list = ListOf(form);
+                Open(list, "MainLocationEvents");
+                SensePanelOnOffItem assigned = Item<SensePanelOnOffItem>(list, "OnOffLocationassignedtoloc" + stamp);
+                Assert.EndsWith("(GoodNite)", assigned.SecondaryText);
+                Item<SensePanelComboItem>(list, "ComboLocoLocations").SelectedValue = "home";
 
                 // profile <nothing>: the button removes the assignment
                 Item<SensePanelComboItem>(list, "ComboLocoProfileNames").SelectedValue = "<nothing>";
