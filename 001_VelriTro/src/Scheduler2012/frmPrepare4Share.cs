@@ -157,7 +157,7 @@ namespace VelriTro
             comboitemP4S.LabelText = lang.Get("IDCM_DEFINEDIFFERENTSOURCE");
             strSDCard = strSDCard + "_VelriTro";
             string[] filenames;
-            filenames = Directory.GetDirectories(strSDCard, "CHTSLayout_*");
+            filenames = Directory.GetDirectories(Path.GetDirectoryName(Path.GetFullPath(strSDCard)), "_VelriTro\\CHTSLayout_*");
             string newlayoutname = "";
             foreach (string file in filenames)
             {
@@ -226,6 +226,7 @@ namespace VelriTro
                 lang.Get("IDCM_XMLFILES")));
             FillFromManilaXML(ref parent,"prepareprepare4share", 1,false);
             #endregion Add XML Buttons
+            prepare4ShareLoaded = true;
             
             try
             {

@@ -280,7 +280,7 @@ namespace VelriTro
 			#region Remove the items that were inserted once you switch tabs
 			try
 			{
-				if (name == "MainInvisibleLayout")
+				if (name == "MainInvisibleLayout" && !prepare4ShareLoaded)
 				{
 					StedySoft.SenseSDK.SensePanelMoreItem spmi = senseListCtrl["MainInvisibleLayout"] as StedySoft.SenseSDK.SensePanelMoreItem;
 					spmi.Children.Clear();

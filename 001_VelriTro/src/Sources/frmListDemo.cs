@@ -769,7 +769,7 @@ namespace VelriTro
 			    try
 			    {
 				if (Directory.Exists(preparation2zweiterstr))
-				{ dir.MoveTo(oldBLname); }
+				{ Directory.Move(preparation2zweiterstr, oldBLname); }
 			    }
 
 			    catch { }

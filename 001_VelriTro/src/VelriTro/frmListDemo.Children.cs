@@ -106,7 +106,11 @@ namespace VelriTro
                     erzeugeGrundausstattungMainInvisibleStoreRestoreSettings(ref item);
                     break;
 
-                // "Main<PROFILE>" and its pages (MainInvisibleLayout is filled by its menu handlers)
+                case "MainInvisibleLayout":
+                    erzeugeGrundausstattungMainInvisibleLayout(ref item);
+                    break;
+
+                // "Main<PROFILE>" and its pages
                 default:
                     erzeugeGrundausstattungMainProfile(ref item);
                     break;

@@ -545,7 +545,7 @@ namespace VelriTro
 
             // Copy some special files to root dir
             string CHTbasedir = "\\windows";
-            string CHTbasedir_TORREROBasicFile = @"\windows\TORREROWidget_Basic.xml";
+            string CHTbasedir_TORREROBasicFile = System.IO.Path.Combine(CHTbasedir, "TORREROWidget_Basic.xml");
             string CHTbasedir_TORREROReg_Basic = @"\windows\TORREROReg_Basic.txt";
 
             if (!System.IO.File.Exists(CHTbasedir_TORREROBasicFile))
