@@ -638,7 +638,7 @@ namespace VelriTro
                             check4prepare4shareFiles = xitem as SensePanelCheckboxItem;
                             if (check4prepare4shareFiles.Status == ItemStatus.Checked)
                             {
-                                zwlist.Add("\\windows\\" + check4prepare4shareFiles.SecondaryText);
+                                zwlist.Add(System.IO.Path.Combine(CHTbasedir, check4prepare4shareFiles.SecondaryText));
                             }
                         }
                     }
@@ -717,7 +717,7 @@ namespace VelriTro
                             {
                                 try
                                 {
-                                    folder2 = theFileLine.Substring(theFileLine.LastIndexOf("\\") + 1);
+                                    folder2 = System.IO.Path.GetFileName(theFileLine);
                                 }
                                 catch
                                 {
@@ -753,7 +753,7 @@ namespace VelriTro
                         {
                             xmlnames4reg.Add(folder.Substring(0, folder.Length - 4));
                         }
-                        xmlReader = new XmlTextReader(theFileLine);
+                        xmlReader = new XmlTextReader(System.IO.File.OpenRead(theFileLine));
                         xmlReader.XmlResolver = null;
 
                         bool found = false;

@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using StedySoft.SenseSDK;
+using StedySoft.SenseSDK.DrawingCE.SenseAPIs;
+using Xunit;
+using static CHTS.Tests.TestSupport;
+
+namespace CHTS.Tests
+{
+    // VelriTro's layout saving (Home-screen layout, baseline, full Sense / full theme backup, Prepare4Share), started in a
+    // working folder of its own. Under Mono the code's "\windows" is a folder of that name there (Directory.GetFiles lists
+    // the widget XMLs in it) while "\windows\<file>" is one file name there; "<SD>_VelriTro\<folder>\<file>" is one file
+    // name in the storage card folder.
+    public class VelriTroLayoutTests : IDisposable
+    {
+        readonly string oldDir = Environment.CurrentDirectory;
+        readonly string work, sd;
+        readonly List<string> asked = new List<string>();
+        readonly List<Exception> errors = new List<Exception>();
+        readonly ThreadExceptionEventHandler onError;
+        VelriTro.frmListDemo form;
+
+        public VelriTroLayoutTests()
+        {
+            work = Path.Combine(Path.GetTempPath(), "velritro-layout-" + Guid.NewGuid().ToString("N"));
+            sd = Path.Combine(work, "sd") + "/";
+            Directory.CreateDirectory(sd);
+            Environment.CurrentDirectory = work;
+            DeleteKeys("Software\\VelriTro", "Software\\HTC\\Manila");
+            // a machine that has run VelriTro before: the storage card and the program folder are folders of this machine
+            Set("Software\\VelriTro", "SDCard", sd);
+            Set("Software\\VelriTro", "InstallDir", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/");
+            Set("Software\\VelriTro\\Settings", "OnOffSettingsSDCardMustBeRemoveable", 0);
+            Set("Software\\VelriTro\\Settings", "OnOffSettingsBetaMode", 1);
+            Set("Software\\HTC\\Manila", "Home.Color", "blue");
+            using (RegistryKey k = Registry.LocalMachine.CreateSubKey("Software\\HTC\\Manila"))
+                k.SetValue("Version", "3.1.2");
+
+            // the theme: one widget XML naming two \windows files, its registry list, a full-theme XML, a *_manila file
+            Directory.CreateDirectory("\\windows");
+            File.WriteAllText("\\windows/TORREROWidget_Clock.xml", "<?xml version=\"1.0\"?>\n<CHTSMANILA>\n  <Clock name=\"Clock.xml\" description=\"clock\" f1=\"clock.png\" f2=\"clock_manila\" />\n</CHTSMANILA>\n");
+            File.WriteAllText("\\windows\\chtfulltheme_fullthemebasic.xml", "<CHTSMANILA>\n  <Full name=\"Full.xml\" description=\"theme\" f1=\"theme.png\" />\n</CHTSMANILA>\n");
+            File.WriteAllText("\\windows\\TORREROReg_Clock.txt", "HKCU\\Software\\HTC\\Manila\n:Home.*\n");
+            foreach (string f in new[] { "clock.png", "clock_manila", "theme.png" })
+                File.WriteAllText("\\windows\\" + f, f);
+            File.WriteAllText("\\windows/clock_manila", "zip me");
+
+            SenseMessageBox.Answer = (text, caption, buttons) =>
+            {
+                asked.Add(text);
+                if (text.Contains("no baseline yet")) return DialogResult.No;
+                return buttons == SenseMessageBoxButtons.YesNo || buttons == SenseMessageBoxButtons.YesNoCancel ? DialogResult.Yes : DialogResult.OK;
+            };
+            onError = (s, e) => errors.Add(e.Exception);
+            Application.ThreadException += onError;
+        }
+
+        public void Dispose()
+        {
+            if (form != null) form.Dispose();
+            Application.ThreadException -= onError;
+            SenseMessageBox.Answer = null;
+            Environment.CurrentDirectory = oldDir;
+            try { Directory.Delete(work, true); } catch { }
+        }
+
+        SenseListControl Start(params string[] args)
+        {
+            form = new VelriTro.frmListDemo(args);
+            form.Show();
+            Application.DoEvents();
+            Assert.Empty(errors);
+            return ListOf(form);
+        }
+
+        void Menu(string text)
+        {
+            MenuItem found = form.Menu.MenuItems.Cast<MenuItem>().SelectMany(m => m.MenuItems.Cast<MenuItem>()).Single(m => m.Text == text);
+            found.PerformClick();
+            Application.DoEvents();
+        }
+
+        // a file the save left: "<SD>_VelriTro\<folder>\<name>"
+        string Saved(string folder, string name)
+        {
+            return Path.Combine(sd, "_VelriTro\\" + folder + "\\" + name);
+        }
+
+        [Fact]
+        public void SaveLayoutOfAProfile()
+        {
+            SenseListControl list = Start();
+            list.PerformClick(list["MainSAVEMYDAY"]);
+            list.PerformClick(list["ChildSAVEMYDAYTORRERO"]);
+            list.PerformClick(list["SAVEMYDAYCheckCreateNewSaveLayout"]);
+            Assert.True((list["SAVEMYDAYButtonSaveLayout"] as SensePanelButtonItem).Visible);
+            (list["SAVEMYDAYTextLayoutName"] as SensePanelTextboxItem).Text = "Evening";
+            (list["SAVEMYDAYTextLayoutNotes"] as SensePanelTextboxItem).Text = "my evening";
+            list.PerformClick(list["SAVEMYDAYCheckSaveAlsoIcons"]);
+            list.PerformClick(list["SAVEMYDAYButtonSaveLayout"]);
+            Assert.Empty(errors);
+
+            Assert.Contains("Home.Color", File.ReadAllLines(Saved("CHTSLayout_Evening", "RegSettings.txt")));
+            Assert.True(File.Exists(Saved("CHTSLayout_Evening", "RegQuicklinks.txt")));
+            Assert.Contains("CHTI.AddonWidgets.Slot0", File.ReadAllLines(Saved("CHTSLayout_Evening", "RegAddOn.txt")));
+            Assert.Equal("my evening", File.ReadAllLines(Saved("CHTSLayout_Evening", "layout_description.txt"))[0]);
+            Assert.Equal("clock.png", File.ReadAllText(Saved("CHTSLayout_Evening", "clock.png")));
+            Assert.True(File.Exists(Saved("CHTSLayout_Evening", "LayoutIcons\\RegIcons.txt")));
+            Assert.Equal("Evening", (list["SAVEMYDAYComboExistingSaves"] as SensePanelComboItem).SelectedText);
+        }
+
+        [Fact]
+        public void MenuSaveLayoutAndFullSenseAndFullTheme()
+        {
+            SenseListControl list = Start();
+            Menu("Save Layout");
+            Assert.Equal("MainInvisibleLayout", list.ParentFocusedItem.Name);
+            (list["TextInvisibleLayoutName"] as SensePanelTextboxItem).Text = "Day";
+            list.PerformClick(list["ButtonSaveExtendedInvisible"]);
+            Assert.Equal("clock.png", File.ReadAllText(Saved("CHTSLayout_Day", "clock.png")));
+            Assert.True(File.Exists(Saved("CHTSLayout_Day", "RegSettings.txt")));
+            Assert.Contains(asked, t => t.StartsWith("Layout: Day saved (2 items)"));
+
+            Menu("Full Sense Backup");
+            Assert.False((list["ButtonSaveInvisible"] as SensePanelButtonItem).Visible);
+            (list["TextInvisibleLayoutName"] as SensePanelTextboxItem).Text = "All";
+            list.PerformClick(list["ButtonSaveFullSenseInvisible"]);
+            string zip = Path.Combine(sd, "_VelriTro\\FULLSENSE_All", "FullSense", "CHTS_FullSense.zip");
+            using (Ionic.Zip.ZipFile z = Ionic.Zip.ZipFile.Read(zip))
+                Assert.Contains(z.Entries, e => e.FileName.EndsWith("clock_manila"));
+            Assert.Equal("clock.png", File.ReadAllText(Saved("FULLSENSE_All", "clock.png")));
+            Assert.False(File.Exists(Saved("FULLSENSE_All", "clock_manila")));   // the *_manila files go into the zip
+            Assert.Contains(asked, t => t.StartsWith("Full Sense saved as: All  (3 items)"));
+
+            Menu("Full Theme Backup");
+            list.PerformClick(list["ButtonSaveFullThemeInvisible"]);
+            Assert.Equal("theme.png", File.ReadAllText(Saved("FULLTHEME_original", "theme.png")));
+            Assert.Contains(asked, t => t.StartsWith("Full theme saved as: original  (3 items)"));
+            Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void SaveBaselineMovesTheOldOneAside()
+        {
+            // the baseline of this ROM version was saved under TORRERO 1.0, now TORRERO 2.0 runs
+            Set("Software\\VelriTro", "LastBaselinedTORRERO", "1.0");
+            Set("Software\\HTC\\Manila", "TORRERO._Version", "2.0");
+            Directory.CreateDirectory(Path.Combine(sd, "_VelriTro\\Baseline.3.1.2"));
+            Start();
+            Menu("Save Baseline");
+            Assert.Empty(errors);
+
+            Assert.True(Directory.Exists(Path.Combine(sd, "_VelriTro\\Baseline.TORRERO-1.0-3.1.2")));
+            Assert.True(Directory.Exists(Path.Combine(sd, "_VelriTro\\Baseline.3.1.2")));
+            Assert.Contains("Home.Color", File.ReadAllLines(Saved("Baseline.3.1.2", "RegSettings.txt")));
+            Assert.Equal("clock.png", File.ReadAllText(Saved("Baseline.3.1.2", "clock.png")));
+            Assert.Equal("2.0", Get("Software\\VelriTro", "LastBaselinedTORRERO"));
+            Assert.Contains(asked, t => t.StartsWith("Baseline for 3.1.2 saved (2 items)"));
+        }
+
+        [Fact]
+        public void PrepareForShareFromWindows()
+        {
+            SenseListControl list = Start();
+            Menu("Save Layout");
+            list.PerformClick(list["CheckShowPrepare4Share"]);
+            Assert.Empty(errors);
+            Assert.Contains(list.CurrentItems.OfType<SensePanelCheckboxItem>(), c => c.SecondaryText == "TORREROWidget_Clock.xml");
+            (list["TextInvisibleLayoutName"] as SensePanelTextboxItem).Text = "Shared";
+            list.PerformClick(list["ButtonSavePrepare4Share"]);
+            Assert.Empty(errors);
+
+            string[] description = File.ReadAllLines(Saved("CHTSLayout_Shared", "layout_description.txt"));
+            Assert.Equal(new[] { "Prepare4Share", "Source: Windows" }, description.Skip(2));
+            Assert.Equal("clock.png", File.ReadAllText(Saved("CHTSLayout_Shared", "clock.png")));
+            Assert.False(File.Exists(Saved("CHTSLayout_Shared", "theme.png")));
+            Assert.Contains("Home.Color", File.ReadAllLines(Saved("CHTSLayout_Shared", "RegSettings.txt")));
+        }
+
+        [Fact]
+        public void SaveOnlySettingsFromTheCommandLineCopiesNoFiles()
+        {
+            SenseListControl list = Start("-saveonlysettings");
+            Assert.Equal("MainInvisibleLayout", list.ParentFocusedItem.Name);
+            Assert.Equal(ItemStatus.On, (list["CheckInvisibleSaveOnlyCHTESettings"] as SensePanelCheckboxItem).Status);
+            (list["TextInvisibleLayoutName"] as SensePanelTextboxItem).Text = "Settings";
+            list.PerformClick(list["ButtonSaveExtendedInvisible"]);
+            Assert.Empty(errors);
+
+            Assert.True(File.Exists(Saved("CHTSLayout_Settings", "RegSettings.txt")));
+            Assert.False(File.Exists(Saved("CHTSLayout_Settings", "clock.png")));
+            Assert.Contains(asked, t => t.StartsWith("Settings saved (only settings)"));
+        }
+    }
+}
