@@ -164,7 +164,7 @@ namespace CHTS.Tests
         }
 
         [Fact]
-        public void PrepareForShareFromWindows()
+        public void PrepareForShareFromWindowsAndFromASavedLayout()
         {
             SenseListControl list = Start();
             Menu("Save Layout");
@@ -180,6 +180,18 @@ namespace CHTS.Tests
             Assert.Equal("clock.png", File.ReadAllText(Saved("CHTSLayout_Shared", "clock.png")));
             Assert.False(File.Exists(Saved("CHTSLayout_Shared", "theme.png")));
             Assert.Contains("Home.Color", File.ReadAllLines(Saved("CHTSLayout_Shared", "RegSettings.txt")));
+
+            // again, from the layout just saved: the options are switched off and on to list it
+            Menu("Save Layout");
+            list.PerformClick(list["CheckShowPrepare4Share"]);
+            list.PerformClick(list["CheckShowPrepare4Share"]);
+            (list["ComboLayoutSourcesPrepare4Share"] as SensePanelComboItem).SelectedText = "Shared";
+            (list["TextInvisibleLayoutName"] as SensePanelTextboxItem).Text = "Again";
+            list.PerformClick(list["ButtonSavePrepare4Share"]);
+            Assert.Empty(errors);
+            Assert.Equal("Source: " + sd + "_VelriTro\\CHTSLayout_Shared\\", File.ReadAllLines(Saved("CHTSLayout_Again", "layout_description.txt"))[3]);
+            Assert.Equal("clock.png", File.ReadAllText(Saved("CHTSLayout_Again", "clock.png")));
+            Assert.Equal(File.ReadAllText(Saved("CHTSLayout_Shared", "RegSettings.txt")), File.ReadAllText(Saved("CHTSLayout_Again", "RegSettings.txt")));   // the registry files come from the layout
         }
 
         [Fact]
