@@ -18,8 +18,6 @@ namespace CHTSPrograms
                     return RadioTools.Run(args);
                 case "manila":
                     return Manila.Run(args);
-                case "torreroloca":
-                    return TORREROLoca.Run(args);
                 default:
                     Console.Error.WriteLine("started under an unknown name: " + AppDomain.CurrentDomain.FriendlyName);
                     return 1;
