@@ -14,39 +14,27 @@ using static CHTS.Tests.TestSupport;
 namespace CHTS.Tests
 {
     // VelriTro's About screen and the menu items that open the SenseSDK control and date/time screens and remove an item.
-    public class VelriTroAboutTests : IDisposable
+    public class VelriTroAboutTests : ProgramTest
     {
-        readonly string oldDir = Environment.CurrentDirectory;
-        readonly string work;
-        readonly List<Exception> errors = new List<Exception>();
-        readonly ThreadExceptionEventHandler onError;
         readonly VelriTro.frmListDemo form;
 
         public VelriTroAboutTests()
         {
-            work = Path.Combine(Path.GetTempPath(), "velritro-about-" + Guid.NewGuid().ToString("N"));
-            string sd = Path.Combine(work, "sd") + "/";
-            Directory.CreateDirectory(sd);
-            Environment.CurrentDirectory = work;
-            DeleteKeys("Software\\VelriTro", "Software\\HTC\\Manila");
-            Set("Software\\VelriTro", "SDCard", sd);
-            Set("Software\\VelriTro", "InstallDir", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/");
-            Set("Software\\VelriTro\\Settings", "OnOffSettingsSDCardMustBeRemoveable", 0);
-            SenseMessageBox.Answer = (text, caption, buttons) => buttons == SenseMessageBoxButtons.OK ? DialogResult.OK : DialogResult.No;
-            onError = (s, e) => errors.Add(e.Exception);
-            Application.ThreadException += onError;
+            Installed();
             form = new VelriTro.frmListDemo(new string[0]);
             form.Show();
             Application.DoEvents();
         }
 
-        public void Dispose()
+        protected override DialogResult Answer(string text, SenseMessageBoxButtons buttons)
+        {
+            return buttons == SenseMessageBoxButtons.OK ? DialogResult.OK : DialogResult.No;
+        }
+
+        public override void Dispose()
         {
             form.Close();
-            Application.ThreadException -= onError;
-            SenseMessageBox.Answer = null;
-            Environment.CurrentDirectory = oldDir;
-            try { Directory.Delete(work, true); } catch { }
+            base.Dispose();
         }
 
         void ClickMenu(string text)

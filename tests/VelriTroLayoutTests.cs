@@ -16,26 +16,14 @@ namespace CHTS.Tests
     // working folder of its own. Under Mono the code's "\windows" is a folder of that name there (Directory.GetFiles lists
     // the widget XMLs in it) while "\windows\<file>" is one file name there; "<SD>_VelriTro\<folder>\<file>" is one file
     // name in the storage card folder.
-    public class VelriTroLayoutTests : IDisposable
+    public class VelriTroLayoutTests : ProgramTest
     {
-        readonly string oldDir = Environment.CurrentDirectory;
-        readonly string work, sd;
-        readonly List<string> asked = new List<string>();
-        readonly List<Exception> errors = new List<Exception>();
-        readonly ThreadExceptionEventHandler onError;
         VelriTro.frmListDemo form;
 
         public VelriTroLayoutTests()
         {
-            work = Path.Combine(Path.GetTempPath(), "velritro-layout-" + Guid.NewGuid().ToString("N"));
-            sd = Path.Combine(work, "sd") + "/";
-            Directory.CreateDirectory(sd);
-            Environment.CurrentDirectory = work;
-            DeleteKeys("Software\\VelriTro", "Software\\HTC\\Manila");
             // a machine that has run VelriTro before: the storage card and the program folder are folders of this machine
-            Set("Software\\VelriTro", "SDCard", sd);
-            Set("Software\\VelriTro", "InstallDir", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/");
-            Set("Software\\VelriTro\\Settings", "OnOffSettingsSDCardMustBeRemoveable", 0);
+            Installed();
             Set("Software\\VelriTro\\Settings", "OnOffSettingsBetaMode", 1);
             Set("Software\\HTC\\Manila", "Home.Color", "blue");
             using (RegistryKey k = Registry.LocalMachine.CreateSubKey("Software\\HTC\\Manila"))
@@ -49,24 +37,17 @@ namespace CHTS.Tests
             foreach (string f in new[] { "clock.png", "clock_manila", "theme.png" })
                 File.WriteAllText("\\windows\\" + f, f);
             File.WriteAllText("\\windows/clock_manila", "zip me");
-
-            SenseMessageBox.Answer = (text, caption, buttons) =>
-            {
-                asked.Add(text);
-                if (text.Contains("no baseline yet")) return DialogResult.No;
-                return buttons == SenseMessageBoxButtons.YesNo || buttons == SenseMessageBoxButtons.YesNoCancel ? DialogResult.Yes : DialogResult.OK;
-            };
-            onError = (s, e) => errors.Add(e.Exception);
-            Application.ThreadException += onError;
         }
 
-        public void Dispose()
+        protected override DialogResult Answer(string text, SenseMessageBoxButtons buttons)
+        {
+            return text.Contains("no baseline yet") ? DialogResult.No : base.Answer(text, buttons);
+        }
+
+        public override void Dispose()
         {
             if (form != null) form.Dispose();
-            Application.ThreadException -= onError;
-            SenseMessageBox.Answer = null;
-            Environment.CurrentDirectory = oldDir;
-            try { Directory.Delete(work, true); } catch { }
+            base.Dispose();
         }
 
         SenseListControl Start(params string[] args)

@@ -15,48 +15,27 @@ namespace CHTS.Tests
 {
     // VelriTro's settings file: Save & Apply, start from a settings file, store + restore, next schedules.
     // Each test runs in a working folder of its own with a storage card folder "sd/" in it.
-    public class VelriTroSaveTests : IDisposable
+    public class VelriTroSaveTests : ProgramTest
     {
-        readonly string oldDir = Environment.CurrentDirectory;
-        readonly string work, sd, xml;
-        readonly List<string> asked = new List<string>();
-        readonly List<Exception> errors = new List<Exception>();
-        readonly ThreadExceptionEventHandler onError;
+        readonly string xml;
         bool leaving;
 
         public VelriTroSaveTests()
         {
-            work = Path.Combine(Path.GetTempPath(), "velritro-save-" + Guid.NewGuid().ToString("N"));
-            sd = Path.Combine(work, "sd") + "/";
             xml = sd + "_VelriTro\\CHTSSettings.xml";
-            Directory.CreateDirectory(sd);
-            Environment.CurrentDirectory = work;
-            DeleteKeys("Software\\VelriTro", "Software\\HTC\\Manila");
-            SenseMessageBox.Answer = (text, caption, buttons) =>
-            {
-                asked.Add(text);
-                return buttons == SenseMessageBoxButtons.OK ? DialogResult.OK : leaving ? DialogResult.No : DialogResult.Yes;
-            };
-            onError = (s, e) => errors.Add(e.Exception);
-            Application.ThreadException += onError;
         }
 
-        public void Dispose()
+        protected override DialogResult Answer(string text, SenseMessageBoxButtons buttons)
         {
-            Application.ThreadException -= onError;
-            SenseMessageBox.Answer = null;
-            Environment.CurrentDirectory = oldDir;
-            try { Directory.Delete(work, true); } catch { }
+            return buttons == SenseMessageBoxButtons.OK ? DialogResult.OK : leaving ? DialogResult.No : DialogResult.Yes;
         }
 
-        // a machine that ran VelriTro before: storage card folder "sd/", installed in the test's folder (language
-        // file, TORREROMaster stand-in), manual mode
-        void Installed()
+        // a machine that ran VelriTro before (storage card folder "sd/", installed in the tests' folder: language file,
+        // TORREROMaster stand-in), in manual mode
+        void InstalledInManualMode()
         {
-            Set("Software\\VelriTro", "SDCard", sd);
-            Set("Software\\VelriTro", "InstallDir", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/");
+            Installed();
             Set("Software\\VelriTro", "CurrentMode", 0);
-            Set("Software\\VelriTro\\Settings", "OnOffSettingsSDCardMustBeRemoveable", 0);
             Set("Software\\VelriTro\\Child", "ManualMode", 1);
         }
 
@@ -89,7 +68,7 @@ namespace CHTS.Tests
         [Fact]
         public void SaveAndApplyOnExitWritesTheXmlReloadsTheRegistryAndTheNextStartShowsIt()
         {
-            Installed();
+            InstalledInManualMode();
             Set("Software\\VelriTro\\Settings", "SettingsTextProfileNameWork4Me", "Office"); // saved from the registry
             var form = Start();
             SenseListControl list = ListOf(form);
@@ -125,7 +104,7 @@ namespace CHTS.Tests
         [Fact]
         public void SaveAndApplyWithoutAStorageCardFolderSavesNothing()
         {
-            Installed();
+            InstalledInManualMode();
             var form = Start();
             File.Delete(xml);
             Directory.Delete(sd, true);
@@ -162,7 +141,7 @@ namespace CHTS.Tests
         [Fact]
         public void StoreThenRestoreTheSettings()
         {
-            Installed();
+            InstalledInManualMode();
             Set("Software\\VelriTro\\Settings", "SettingsTextProfileNameSaveMyDay", "Stored");
             var form = Start();
             SenseListControl list = ListOf(form);
@@ -195,7 +174,7 @@ namespace CHTS.Tests
         [Fact]
         public void NextSchedulesShowTheScheduledProfileByItsName()
         {
-            Installed();
+            InstalledInManualMode();
             Set("Software\\VelriTro\\Settings", "SettingsTextProfileNameWork4Me", "Office");
             Set("Software\\VelriTro\\Child", "ChildWORK4MEScheduleOnOff", 1);
             string[] days = { "Monday", "Tuesday", "Wednesday", "Thursday", "Friday", "Saturday", "Sunday" };

@@ -15,41 +15,27 @@ namespace CHTS.Tests
 {
     // The Settings, Run-Mode and Location-events pages of VelriTro, each job from the main list of a started VelriTro
     // on a machine that has run it before: storage card folder and install folder (language file) of the test's own.
-    public class VelriTroSettingsTests : IDisposable
+    public class VelriTroSettingsTests : ProgramTest
     {
-        readonly string oldDir = Environment.CurrentDirectory;
-        readonly string work, sd, inst;
-        readonly List<string> asked = new List<string>();
+        readonly string inst;
         DialogResult yesNoAnswer = DialogResult.Yes;
 
         public VelriTroSettingsTests()
         {
-            work = Path.Combine(Path.GetTempPath(), "velritro-settings-" + Guid.NewGuid().ToString("N"));
-            sd = Path.Combine(work, "sd") + "/";
             inst = Path.Combine(work, "inst") + "/";
-            Directory.CreateDirectory(sd);
             Directory.CreateDirectory(inst);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "language_default.txt"), inst + "\\language_default.txt");
-            Environment.CurrentDirectory = work;
 
-            DeleteKeys("Software\\VelriTro", "Software\\HTC\\Manila", "Software\\WeldeLio", "Software\\CHTSPrograms");
+            DeleteKeys("Software\\CHTSPrograms");
             Set("Software\\VelriTro", "SDCard", sd);
             Set("Software\\VelriTro", "InstallDir", inst);
             Set("Software\\VelriTro", "CurrentMode", 0);
             Set("Software\\VelriTro\\Settings", "OnOffSettingsSDCardMustBeRemoveable", 0);
-
-            SenseMessageBox.Answer = (text, caption, buttons) =>
-            {
-                asked.Add(text);
-                return buttons == SenseMessageBoxButtons.YesNo || buttons == SenseMessageBoxButtons.YesNoCancel ? yesNoAnswer : DialogResult.OK;
-            };
         }
 
-        public void Dispose()
+        protected override DialogResult Answer(string text, SenseMessageBoxButtons buttons)
         {
-            SenseMessageBox.Answer = null;
-            Environment.CurrentDirectory = oldDir;
-            try { Directory.Delete(work, true); } catch { }
+            return buttons == SenseMessageBoxButtons.YesNo || buttons == SenseMessageBoxButtons.YesNoCancel ? yesNoAnswer : DialogResult.OK;
         }
 
         static VelriTro.frmListDemo Start(params string[] args)

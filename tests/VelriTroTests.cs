@@ -13,41 +13,12 @@ namespace CHTS.Tests
 {
     // VelriTro (program 001) through frmListDemo as VelriTro.Program.Main creates it, in a working folder of its own
     // (the code's paths are relative ones under Mono) that holds the language file where a fresh start reads it.
-    public class VelriTroTests : IDisposable
+    public class VelriTroTests : ProgramTest
     {
-        readonly string oldDir = Environment.CurrentDirectory;
-        readonly string work;
-        readonly List<string> asked = new List<string>();
-        readonly List<Exception> errors = new List<Exception>();
-        readonly ThreadExceptionEventHandler onError;
-
         public VelriTroTests()
         {
-            work = Path.Combine(Path.GetTempPath(), "velritro-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(work);
             string lang = "\\program files\\VelriTro\\language_default.txt";
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, lang), Path.Combine(work, lang));
-            Environment.CurrentDirectory = work;
-
-            // a fresh machine: nothing of VelriTro or Manila in the registry
-            DeleteKeys("Software\\VelriTro", "Software\\HTC\\Manila");
-
-            // every message box is answered as a user going on would: Yes / OK
-            SenseMessageBox.Answer = (text, caption, buttons) =>
-            {
-                asked.Add(text);
-                return buttons == SenseMessageBoxButtons.YesNo || buttons == SenseMessageBoxButtons.YesNoCancel ? DialogResult.Yes : DialogResult.OK;
-            };
-            onError = (s, e) => errors.Add(e.Exception);
-            Application.ThreadException += onError;
-        }
-
-        public void Dispose()
-        {
-            Application.ThreadException -= onError;
-            SenseMessageBox.Answer = null;
-            Environment.CurrentDirectory = oldDir;
-            try { Directory.Delete(work, true); } catch { }
         }
 
         [Fact]
@@ -87,8 +58,6 @@ namespace CHTS.Tests
         public void SwitchModeFromTheCommandLineAppliesAutomatic()
         {
             // a machine that has run VelriTro before, storage card folder on this machine, in manual mode
-            string sd = Path.Combine(work, "sd") + "/";
-            Directory.CreateDirectory(sd);
             Set("Software\\VelriTro", "SDCard", sd);
             Set("Software\\VelriTro", "CurrentMode", 0);
             Set("Software\\VelriTro\\Settings", "OnOffSettingsSDCardMustBeRemoveable", 0);

@@ -17,35 +17,32 @@ namespace CHTS.Tests
     // folder of its own: the code's "\windows" is there the folder of that name (the icons a location page lists) and,
     // in a file name, part of the one name (the icons the code loads, the ZendeDex.exe it starts).
     // Location names are lower case: Mono keeps key names so.
-    public class WeldeLioLocationTests : IDisposable
+    public class WeldeLioLocationTests : ProgramTest
     {
         const string Cell = "262-01-1234-5678";
         const string W = "Software\\WeldeLio\\";
-        readonly string oldDir = Environment.CurrentDirectory;
-        readonly string work = Path.Combine(Path.GetTempPath(), "weldelio-test-" + Guid.NewGuid().ToString("N"));
-        readonly List<string> asked = new List<string>();
         DialogResult answer = DialogResult.Yes;
         SenseListControl list;
 
         public WeldeLioLocationTests()
         {
-            Directory.CreateDirectory(Path.Combine(work, "\\windows"));
+            Directory.CreateDirectory("\\windows");
             Png("\\windows/weldelio_unknown.png", 8);
             Png("\\windows/weldelio_home.png", 8);
-            Environment.CurrentDirectory = work;
-            DeleteKeys("Software\\WeldeLio", "Software\\VelriTro", "Software\\HTC\\Manila");
             Set("Software\\VelriTro", "InstallDir", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/");
             Set("Software\\VelriTro", "SDCard", work + "/");
             Set("Software\\HTC\\Manila", "CHTI.State.Cell", Cell);
-            SenseMessageBox.Answer = (text, caption, buttons) => { asked.Add(text); return buttons == SenseMessageBoxButtons.YesNo ? answer : DialogResult.OK; };
         }
 
-        public void Dispose()
+        protected override DialogResult Answer(string text, SenseMessageBoxButtons buttons)
         {
-            SenseMessageBox.Answer = null;
+            return buttons == SenseMessageBoxButtons.YesNo ? answer : DialogResult.OK;
+        }
+
+        public override void Dispose()
+        {
             Environment.SetEnvironmentVariable("CHTS_WLAN_FILE", null);
-            Environment.CurrentDirectory = oldDir;
-            try { Directory.Delete(work, true); } catch { }
+            base.Dispose();
         }
 
         [Fact]
