@@ -1,9 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading;
+using System.Text;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using StedySoft.SenseSDK;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using StedySoft.SenseSDK;
 using Xunit;
 using static CHTS.Tests.TestSupport;
