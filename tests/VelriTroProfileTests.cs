@@ -91,6 +91,84 @@ namespace CHTS.Tests
             return ((System.Xml.XmlElement)xml.DocumentElement[element]).GetAttribute(attr);
         }
 
+        // the Tree dialog the code opened: the user walks down to <path> and taps OK
+        string ChooseInTree(string path)
+        {
+            Application.DoEvents();
+            VelriTro.Tree tree = Application.OpenForms.OfType<VelriTro.Tree>().Single();
+            TreeNode node = tree.Controls.OfType<TreeView>().Single().Nodes[0];
+            foreach (string part in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                node.Expand();
+                node = node.Nodes.Cast<TreeNode>().Single(n => n.Text == part);
+            }
+            node.TreeView.SelectedNode = node;
+            tree.Menu.MenuItems[0].PerformClick();
+            Application.DoEvents();
+            return path;
+        }
+
+        [Fact]
+        public void WallpaperFileAndFolderChosenInTheTreeExcludeEachOther()
+        {
+            Directory.CreateDirectory(Path.Combine(work, "pics"));
+            File.WriteAllText(Path.Combine(work, "pics/sea.jpg"), "");
+            File.WriteAllText(Path.Combine(work, "pics/notes.txt"), "");
+
+            SensePanelCheckboxItem initial = Open<SensePanelCheckboxItem>("GOODNITE", "Wallpaper", "CheckWallpaperInitial");
+            SensePanelOnOffItem portrait = list["GOODNITEOnOffWallpaperInitialPortrait"] as SensePanelOnOffItem;
+            Assert.False(portrait.Visible);
+            list.PerformClick(initial);
+            Assert.True(portrait.Visible);
+            Assert.Equal(ItemStatus.Off, (list["GOODNITECheckWallpaperNoChange"] as SensePanelCheckboxItem).Status);
+
+            // the picture for the initial portrait wallpaper, chosen in the Tree dialog (it lists only pictures)
+            list.PerformClick(portrait);
+            ChooseInTree(Path.Combine(work, "pics/sea.jpg"));
+            Assert.Equal(Path.Combine(work, "pics/sea.jpg"), Path.GetFullPath(portrait.SecondaryText));
+
+            // a scheduled folder for the same screen switches the initial picture off
+            list.PerformClick(list["GOODNITECheckWallpaperScheduled"]);
+            SensePanelOnOffItem dir = list["GOODNITEOnOffWallpaperDirPortrait"] as SensePanelOnOffItem;
+            list.PerformClick(dir);
+            ChooseInTree(Path.Combine(work, "pics"));
+            Assert.Equal(ItemStatus.Off, portrait.Status);
+
+            // additional options of the folder
+            SensePanelComboItem order = list["GOODNITEComboWallpaperDirPortraitAddFileOrder"] as SensePanelComboItem;
+            Assert.False(order.Visible);
+            list.PerformClick(list["GOODNITECheckShowAdditionalWallpaperOptions"]);
+            Assert.True(order.Visible);
+            order.SelectedIndex = 1;
+
+            SaveAndApply();
+            Assert.Equal("1", Saved("GOODNITE", "CheckWallpaperInitial"));
+            Assert.Equal("0", Saved("GOODNITE", "OnOffWallpaperInitialPortrait"));
+            Assert.Equal(portrait.SecondaryText, Saved("GOODNITE", "OnOffWallpaperInitialPortrait_2nd"));
+            Assert.Equal("1", Saved("GOODNITE", "OnOffWallpaperDirPortrait"));
+            Assert.Equal(Path.Combine(work, "pics"), Path.GetFullPath(Saved("GOODNITE", "OnOffWallpaperDirPortrait_2nd")));
+            Assert.Equal("1", Saved("GOODNITE", "ComboWallpaperDirPortraitAddFileOrder"));
+        }
+
+        [Fact]
+        public void WallpaperUnchangedSwitchesTheOtherWaysOff()
+        {
+            Set("Software\\VelriTro\\SPECIAL1", "SPECIAL1CheckWallpaperNoChange", 0);
+            Set("Software\\VelriTro\\SPECIAL1", "SPECIAL1CheckWallpaperScheduled", 1);
+            SensePanelCheckboxItem noChange = Open<SensePanelCheckboxItem>("SPECIAL1", "Wallpaper", "CheckWallpaperNoChange");
+            SensePanelItemVisible(true, "SPECIAL1OnOffWallpaperDirLandscape");
+
+            list.PerformClick(noChange);
+            Assert.Equal(ItemStatus.Off, (list["SPECIAL1CheckWallpaperScheduled"] as SensePanelCheckboxItem).Status);
+            SensePanelItemVisible(false, "SPECIAL1OnOffWallpaperDirLandscape");
+            SensePanelItemVisible(false, "SPECIAL1TimeWallpaper");
+        }
+
+        void SensePanelItemVisible(bool visible, string name)
+        {
+            Assert.Equal(visible, ((SenseListItemBase)list[name]).Visible);
+        }
+
         [Fact]
         public void ScheduleDaySwitchedOffHidesItsTimesAndMondayIsCopied()
         {

@@ -94,7 +94,7 @@ namespace VelriTro
             this.senseListCtrl.BeginUpdate();
             name = sender.ToString();
 
-            if ((name == "") || (name == "\\"))
+            if ((name == "") || (name == System.IO.Path.DirectorySeparatorChar.ToString()))
             {
                 this.senseListCtrl.EndUpdate();
                 return;

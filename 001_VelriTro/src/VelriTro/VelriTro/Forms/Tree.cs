@@ -87,6 +87,7 @@ namespace VelriTro
             this.treeView1.ImageIndex = 0;
             this.treeView1.ImageList = this.imageList2;
             this.treeView1.Indent = 20;
+            this.treeView1.PathSeparator = Path.DirectorySeparatorChar.ToString();
             this.treeView1.Location = new System.Drawing.Point(0, 0);
             this.treeView1.SelectedImageIndex = 0;
             this.treeView1.Size = new System.Drawing.Size(w, h);
@@ -129,8 +130,8 @@ namespace VelriTro
         public string stripExtraSlash(String str)
         {
             String strStrip = String.Empty;
-            if (str.Length > 1 && str.StartsWith("\\")) // remove extra '\' at beginning
-                strStrip = str.Substring(2, str.Length - 2);
+            if (str.Length > 1 && str.StartsWith(Path.DirectorySeparatorChar.ToString() + Path.DirectorySeparatorChar)) // remove extra '\' at beginning
+                strStrip = str.Substring(1, str.Length - 1);
             else
                 strStrip = str;
             return strStrip;
@@ -193,7 +194,7 @@ namespace VelriTro
             {
                 rootNode.ImageIndex = icoClose;
                 rootNode.SelectedImageIndex = icoOpen;
-                rootNode.Text = "\\";
+                rootNode.Text = Path.DirectorySeparatorChar.ToString();
                 treeView1.Nodes.Add(rootNode);
                 rootNode.Nodes.Add("");
                 treeView1.SelectedNode = rootNode;
