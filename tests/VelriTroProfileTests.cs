@@ -170,6 +170,119 @@ namespace CHTS.Tests
         }
 
         [Fact]
+        public void SoundProfileVolumesAndToneAreSaved()
+        {
+            Directory.CreateDirectory(Path.Combine(work, "rings"));
+            File.WriteAllText(Path.Combine(work, "rings/bell.wav"), "");
+            Set("Software\\VelriTro\\Settings", "OnOffSettingsAudioFolder1_2nd", Path.Combine(work, "rings"));
+
+            SensePanelRadioItem vibrate = Open<SensePanelRadioItem>("SPARETIME", "System", "RadioProfileVibrate");
+            list.PerformClick(vibrate);
+            Assert.Equal(ItemStatus.Off, (list["SPARETIMERadioProfileNormal"] as SensePanelRadioItem).Status);
+
+            // one volume for ring and notifications: the notification trackbar takes the ring one along
+            list.PerformClick(list["SPARETIMEOnOffOneVolume"]);
+            (list["SPARETIMETrackItemProfile02"] as SensePanelTrackbarItem).Value = 5;
+            Assert.Equal(5, (list["SPARETIMETrackItemProfile01"] as SensePanelTrackbarItem).Value);
+
+            // a ring tone of the audio folder
+            SensePanelComboItem ring = list["SPARETIMEComboRingToneFile"] as SensePanelComboItem;
+            ring.SelectedIndex = ring.Items.FindIndex(i => i.Text == "bell.wav");
+            Assert.EndsWith(" : " + Path.Combine(work, "rings/bell.wav"), ring.LabelText);
+
+            SaveAndApply();
+            Assert.Equal("1", Saved("SPARETIME", "RadioProfileVibrate"));
+            Assert.Equal("0", Saved("SPARETIME", "RadioProfileNormal"));
+            Assert.Equal("1", Saved("SPARETIME", "OnOffOneVolume"));
+            Assert.Equal("5", Saved("SPARETIME", "TrackItemProfile01"));
+            Assert.Equal(Path.Combine(work, "rings/bell.wav"), Saved("SPARETIME", "ComboRingToneFile"));
+        }
+
+        [Fact]
+        public void ConnectionTogglesAnd3GWithoutWMLongLife()
+        {
+            // Wi-Fi set to "on" before; 3G left as it is
+            Set("Software\\VelriTro\\NODATA", "NODATAOnOffWIFI", 1);
+            Set("Software\\VelriTro\\NODATA", "NODATAOnOffWIFI_33oo", 1);
+            SensePanelOnOffItem atAll = Open<SensePanelOnOffItem>("NODATA", "Data", "DataOnOffAtAll");
+            list.PerformClick(atAll);
+
+            // tapping Wi-Fi's name: left as it is from now on
+            SensePanelOnOffItem wifi = list["NODATAOnOffWIFI"] as SensePanelOnOffItem;
+            Assert.False(wifi.SecondaryText.StartsWith(" "));
+            list.PerformClick(wifi);
+            Assert.StartsWith(" ", wifi.SecondaryText);
+
+            // 3G needs WMLongLife (HKLM\Services\WMLongLife), which this machine has not
+            SensePanelOnOffItem g3 = list["NODATAOnOff3G"] as SensePanelOnOffItem;
+            list.PerformClick(g3);
+            Assert.Contains("WMLongLife is not installed.", asked);
+            Assert.Equal(ItemStatus.Off, g3.Status);
+
+            SaveAndApply();
+            Assert.Equal("1", Saved("NODATA", "DataOnOffAtAll"));
+            Assert.Equal("0", Saved("NODATA", "OnOffWIFI_33oo"));
+            Assert.Equal("0", Saved("NODATA", "OnOff3G"));
+            Assert.Equal("0", Saved("NODATA", "OnOff3G_33oo"));
+        }
+
+        [Fact]
+        public void ProgramChosenInManilaStartsAtTheSwitchAndARunningProcessIsWhitelisted()
+        {
+            // Manila's program list: a shortcut of the start menu; the stand-in manila.exe beside VelriTro (README)
+            Directory.CreateDirectory(Path.Combine(work, "\\Windows\\Start Menu\\Programs"));
+            string lnk = Path.Combine(work, "\\Windows\\Start Menu\\Programs/Notes.lnk");
+            File.WriteAllText(lnk, "22#\"\\Windows\\notes.exe\"\r\n");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "manila.exe"), Path.Combine(work, "manila.exe"));
+
+            SensePanelButtonItem choose = Open<SensePanelButtonItem>("AFTERNOON", "Execute", "ButtonChooseExe");
+            list.PerformClick(choose);
+            int manila = WaitForProcess("manila.exe");
+
+            // the user picks "Notes" in Manila (it leaves the shortcut in CHTE.Temp) and VelriTro's window is active again
+            Set("Software\\HTC\\Manila", "CHTE.Temp", lnk);
+            System.Diagnostics.Process.GetProcessById(manila).Kill();
+            typeof(Form).GetMethod("OnActivated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { EventArgs.Empty });
+            Assert.Equal("\\Windows\\notes.exe", (list["AFTERNOONTextExecuteApp"] as SensePanelTextboxItem).Text);
+            Assert.Null(Get("Software\\HTC\\Manila", "CHTE.Temp"));
+
+            list.PerformClick(list["AFTERNOONButtonAddExeTo2"]);
+            Assert.Equal(ItemStatus.On, (list["AFTERNOONCheckItemTORREROQuicklinks2"] as SensePanelCheckboxItem).Status);
+
+            // whitelist: the running processes TORREROMaster lists; the chosen one becomes a list entry
+            list.PerformClick(list["AFTERNOONButtonRefresh"]);
+            SensePanelComboItem processes = list["AFTERNOONComboWhitelistProcess"] as SensePanelComboItem;
+            Assert.True(processes.Items.Count > 1);
+            processes.SelectedIndex = 1;
+            Assert.Equal(processes.Items[1].Text, ((SenseListItemBase)list["AFTERNOONListWhitelistProcess1"]).PrimaryText);
+
+            SaveAndApply();
+            Assert.Equal("1", Saved("AFTERNOON", "CheckItemTORREROQuicklinks2"));
+            Assert.Equal("\\Windows\\notes.exe", Saved("AFTERNOON", "CheckItemTORREROQuicklinks2_2nd"));
+            Assert.Equal("0", Saved("AFTERNOON", "CheckItemTORREROQuicklinks1"));
+        }
+
+        // the id of the process started with <exe> in its command line (this machine's /proc)
+        static int WaitForProcess(string exe)
+        {
+            for (int wait = 0; wait < 50; wait++)
+            {
+                foreach (string dir in Directory.GetDirectories("/proc"))
+                {
+                    int id;
+                    try
+                    {
+                        if (int.TryParse(Path.GetFileName(dir), out id) && File.ReadAllText(dir + "/cmdline").Contains(exe))
+                            return id;
+                    }
+                    catch (IOException) { }
+                }
+                Thread.Sleep(100);
+            }
+            throw new Exception(exe + " was not started");
+        }
+
+        [Fact]
         public void ScheduleDaySwitchedOffHidesItsTimesAndMondayIsCopied()
         {
             SensePanelOnOffItem tuesday = Open<SensePanelOnOffItem>("WORK4ME", "Schedule", "OnOffTuesday");

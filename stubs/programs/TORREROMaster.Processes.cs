@@ -1,5 +1,11 @@
-// Stand-in for TORREROMaster.exe -CreateProcessText: the running processes into <SDCardCHTSPath>\processText.txt.
+// Stand-in for TORREROMaster.exe -CreateProcessText: the running processes into <SDCardCHTSPath>\processText.txt,
+// one name a line (VelriTro's fillProcessCombo reads up to 31 lines and leaves out TORREROMaster itself).
 using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Microsoft.Win32;
 
 namespace CHTSPrograms
 {
@@ -7,6 +13,16 @@ namespace CHTSPrograms
     {
         static int CreateProcessText()
         {
+            string path;
+            using (RegistryKey velritro = Registry.CurrentUser.OpenSubKey("Software\\VelriTro"))
+                path = velritro == null ? null : (string)velritro.GetValue("SDCardCHTSPath");
+            if (path == null)
+                return 1;
+
+            // written the way VelriTro reads it: the same path string, Encoding.Default
+            string[] names = Process.GetProcesses().Select(p => { try { return p.ProcessName; } catch { return null; } })
+                .Where(n => !string.IsNullOrEmpty(n)).Distinct().OrderBy(n => n, StringComparer.OrdinalIgnoreCase).ToArray();
+            File.WriteAllLines(path + "\\processText.txt", names, Encoding.Default);
             return 0;
         }
     }

@@ -161,6 +161,7 @@ namespace VelriTro
             this.mnuSaveSettings = new System.Windows.Forms.MenuItem();
             this.mnuStoreRestoreSettings = new System.Windows.Forms.MenuItem();
             this.GotFocus += new System.EventHandler(this.CHTS_MainWindow_GotFocus);
+            this.Activated += new System.EventHandler(this.CHTS_MainWindow_GotFocus);
             this.mnuRemoveItem = new System.Windows.Forms.MenuItem();
             this.mnuSep2 = new System.Windows.Forms.MenuItem();
             this.mnuAbout = new System.Windows.Forms.MenuItem();
