@@ -11,6 +11,7 @@ namespace VelriTro
         #region Build the pages behind each profile item Main<PROFILE>
         // the profiles and their pages Child<PROFILE><Section>, as SaveCHTSSettingsMain saves them
         string[] alleProfile = { "SAVEMYDAY", "GOODNITE", "SPARETIME", "WORK4ME", "WAKEMEUP", "GOODMORNING", "AFTERNOON", "BONAPETIT", "GOODEVENING", "ONTHEROAD", "LETSGETLOUD", "ENJOYTHESILENCE", "NODATA", "SPECIAL1", "SPECIAL2", "SPECIAL3", "SPECIAL4", "SPECIAL5", "SPECIAL6", "SPECIAL7", "SPECIAL8", "SPECIAL9" };
+        string[] wochenTage = { "Monday", "Tuesday", "Wednesday", "Thursday", "Friday", "Saturday", "Sunday" };
         string[] profilSeiten = { "Schedule", "Wallpaper", "Sense", "Data", "Data_Part2", "Power", "System", "Execute", "ThirdParty", "TORRERO" };
 
         // the items of each page "<attr>:<sdktyp>" in the order of SaveCHTSSettingsMain (item name = <PROFILE><attr>);
@@ -144,11 +145,12 @@ namespace VelriTro
                     case 3:
                     case 33:
                         SensePanelOnOffItem itmOnOff = new SensePanelOnOffItem(name);
-                        state = (attr.StartsWith("OnOff") && attr.EndsWith("day") && !attr.Contains("Saturday") && !attr.Contains("Sunday")) ? "1" : "0";
+                        bool istTag = attr.StartsWith("OnOff") && Array.IndexOf(wochenTage, attr.Substring(5)) >= 0;
+                        state = (istTag && Array.IndexOf(wochenTage, attr.Substring(5)) < 5) ? "1" : "0";
                         state33oo = 0;
                         initit(itmOnOff, profil, sdktyp, ref state);
                         itmOnOff.Status = (state == "1") ? ItemStatus.On : ItemStatus.Off;
-                        if (attr.EndsWith("day"))
+                        if (istTag)
                         {
                             itmOnOff.PrimaryText = lang.Get("IDSM_" + attr.Substring(5).ToUpper());
                             itmOnOff.Height = timeonoff_height;
@@ -213,7 +215,7 @@ namespace VelriTro
                         state = "*.*";
                         initit(itmText, profil, sdktyp, ref state);
                         itmText.Text = state;
-                        itmText.LabelText = lang.Get("IDI_" + attr);
+                        itmText.LabelText = lang.Get("IDI_" + attr.ToUpper());
                         itmText.Height = textbox_height;
                         neu = itmText;
                         break;
@@ -230,7 +232,7 @@ namespace VelriTro
                             if ((sdktyp == 6 && n.ToString() == state) || (sdktyp != 6 && Convert.ToString(itmCombo.Items[n].Value) == state))
                                 itmCombo.SelectedIndex = n;
                         }
-                        itmCombo.LabelText = lang.Get("IDI_" + attr);
+                        itmCombo.LabelText = lang.Get("IDI_" + attr.ToUpper());
                         itmCombo.Height = combo_height;
                         if (attr.EndsWith("ToneFile"))
                         {
@@ -302,7 +304,7 @@ namespace VelriTro
                 neu.ButtonAnimation = _buttonAnimation;
                 neu.ProcessEntireButton = _processEntireButton;
                 if (neu.PrimaryText == "")
-                    neu.PrimaryText = lang.Get("IDI_" + attr);
+                    neu.PrimaryText = lang.Get("IDI_" + attr.ToUpper());
                 istAn[attr] = (state == "1");
 
                 // hidden until the item that shows it is on (the handlers show and hide them later)
@@ -322,7 +324,7 @@ namespace VelriTro
                 itmCheckShowOptions.ButtonAnimation = _buttonAnimation;
                 itmCheckShowOptions.ProcessEntireButton = _processEntireButton;
                 itmCheckShowOptions.Height = checkbox_height;
-                itmCheckShowOptions.PrimaryText = lang.Get("IDI_CheckShowSpecialScheduleOptions");
+                itmCheckShowOptions.PrimaryText = lang.Get("IDI_CHECKSHOWSPECIALSCHEDULEOPTIONS");
                 itmCheckShowOptions.Status = ItemStatus.Off;
                 itmCheckShowOptions.OnStatusChanged += new SensePanelCheckboxItem.StatusEventHandler(OnCheckboxStatusChangedShowOptions);
                 item.Children.Add(itmCheckShowOptions);
@@ -330,7 +332,7 @@ namespace VelriTro
                 foreach (string kopie in new string[] { "ButtonCopyMoFr", "ButtonCopyMoSu" })
                 {
                     SensePanelButtonItem itmButtonCopy = new SensePanelButtonItem(profil + kopie);
-                    itmButtonCopy.Text = lang.Get("IDI_" + kopie);
+                    itmButtonCopy.Text = lang.Get("IDI_" + kopie.ToUpper());
                     itmButtonCopy.Visible = false;
                     itmButtonCopy.Height = 0;
                     itmButtonCopy.OnClick += new SensePanelButtonItem.ClickEventHandler(OnButtonClickedCopyMonday);
@@ -345,8 +347,7 @@ namespace VelriTro
         {
             if (attr.StartsWith("StartTimeItem") || attr.StartsWith("EndTimeItem"))
             {
-                string[] tage = { "Monday", "Tuesday", "Wednesday", "Thursday", "Friday", "Saturday", "Sunday" };
-                return "OnOff" + tage[Convert.ToInt32(attr.Substring(attr.Length - 1)) - 1];
+                return "OnOff" + wochenTage[Convert.ToInt32(attr.Substring(attr.Length - 1)) - 1];
             }
             if (attr.StartsWith("ComboScheduleLocRestriction"))
                 return "CheckLocationRestrictionForTProfile";
@@ -430,14 +431,14 @@ namespace VelriTro
             foreach (string t in new string[] { "TextExecuteApp", "TextExecutePar" })
             {
                 SensePanelTextboxItem itmText = new SensePanelTextboxItem(profil + t);
-                itmText.LabelText = lang.Get("IDI_" + t);
+                itmText.LabelText = lang.Get("IDI_" + t.ToUpper());
                 itmText.Text = nichts;
                 itmText.Height = textbox_height;
                 item.Children.Add(itmText);
             }
 
             SensePanelButtonItem itmButtonChooseExe = new SensePanelButtonItem(profil + "ButtonChooseExe");
-            itmButtonChooseExe.Text = lang.Get("IDI_ButtonChooseExe");
+            itmButtonChooseExe.Text = lang.Get("IDI_BUTTONCHOOSEEXE");
             itmButtonChooseExe.Height = exebuttons_height;
             itmButtonChooseExe.OnClick += new SensePanelButtonItem.ClickEventHandler(SelectApplication);
             item.Children.Add(itmButtonChooseExe);
@@ -447,7 +448,7 @@ namespace VelriTro
                 for (int n = 1; n <= 3; n++)
                 {
                     SensePanelButtonItem itmButtonAdd = new SensePanelButtonItem(profil + ((k == 0) ? "ButtonAddExeTo" : "ButtonAddKillExeTo") + n.ToString());
-                    itmButtonAdd.Text = lang.Get((k == 0) ? "IDI_ButtonAddExeTo" : "IDI_ButtonAddKillExeTo") + " " + n.ToString();
+                    itmButtonAdd.Text = lang.Get((k == 0) ? "IDI_BUTTONADDEXETO" : "IDI_BUTTONADDKILLEXETO") + " " + n.ToString();
                     itmButtonAdd.Visible = (k == 0);
                     itmButtonAdd.Height = (k == 0) ? exebuttons_height : 0;
                     if (k == 0)
@@ -462,14 +463,14 @@ namespace VelriTro
             itmCheckShowKillButtons.ButtonAnimation = _buttonAnimation;
             itmCheckShowKillButtons.ProcessEntireButton = _processEntireButton;
             itmCheckShowKillButtons.Height = checkbox_height;
-            itmCheckShowKillButtons.PrimaryText = lang.Get("IDI_CheckShowKillButtons");
+            itmCheckShowKillButtons.PrimaryText = lang.Get("IDI_CHECKSHOWKILLBUTTONS");
             itmCheckShowKillButtons.OnStatusChanged += new SensePanelCheckboxItem.StatusEventHandler(OnCheckboxStatusChangedShowKillButtons);
             item.Children.Add(itmCheckShowKillButtons);
 
             #region whitelist: running processes (TORREROMaster) or a program chosen in Manila
             item.Children.Add(new SensePanelDividerItem("DividerItem" + (_itmCounter++).ToString("0#"), lang.Get("IDI_WHITELIST")));
             SensePanelComboItem itmComboWhitelist = new SensePanelComboItem(profil + "ComboWhitelistProcess");
-            itmComboWhitelist.LabelText = lang.Get("IDI_ComboWhitelistProcess");
+            itmComboWhitelist.LabelText = lang.Get("IDI_COMBOWHITELISTPROCESS");
             itmComboWhitelist.Items.Add(new SensePanelComboItem.Item(nichts, "cm"));
             itmComboWhitelist.SelectedIndex = 0;
             itmComboWhitelist.Height = combo_height;
@@ -477,13 +478,13 @@ namespace VelriTro
             item.Children.Add(itmComboWhitelist);
 
             SensePanelButtonItem itmButtonRefresh = new SensePanelButtonItem(profil + "ButtonRefresh");
-            itmButtonRefresh.Text = lang.Get("IDI_ButtonRefresh");
+            itmButtonRefresh.Text = lang.Get("IDI_BUTTONREFRESH");
             itmButtonRefresh.Height = exebuttons_height;
             itmButtonRefresh.OnClick += new SensePanelButtonItem.ClickEventHandler(OnButtonItemClick);
             item.Children.Add(itmButtonRefresh);
 
             SensePanelButtonItem itmButtonAppList = new SensePanelButtonItem(profil + "ButtonAppList");
-            itmButtonAppList.Text = lang.Get("IDI_ButtonAppList");
+            itmButtonAppList.Text = lang.Get("IDI_BUTTONAPPLIST");
             itmButtonAppList.Height = exebuttons_height;
             itmButtonAppList.OnClick += new SensePanelButtonItem.ClickEventHandler(SelectApplication);
             item.Children.Add(itmButtonAppList);
