@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -13,47 +12,27 @@ namespace CHTS.Tests
 {
     // VelriTro's profile pages (Main<PROFILE> -> Child<PROFILE><Section>): a user changes an item and Save & Apply
     // writes it for that profile (CHTSSettings.xml, then HKCU\Software\VelriTro\<PROFILE>).
-    public class VelriTroProfileTests : IDisposable
+    public class VelriTroProfileTests : ProgramTest
     {
-        readonly string oldDir = Environment.CurrentDirectory;
-        readonly string work;
-        readonly List<string> asked = new List<string>();
-        readonly List<Exception> errors = new List<Exception>();
-        readonly ThreadExceptionEventHandler onError;
         VelriTro.frmListDemo form;
         SenseListControl list;
 
         public VelriTroProfileTests()
         {
-            work = Path.Combine(Path.GetTempPath(), "velritro-profile-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(work);
-            Environment.CurrentDirectory = work;
-
             // a machine that has run VelriTro before: storage card folder and install folder on this machine
-            DeleteKeys("Software\\VelriTro", "Software\\HTC\\Manila", "Software\\WeldeLio");
-            Directory.CreateDirectory(Path.Combine(work, "sd"));
-            Set("Software\\VelriTro", "SDCard", Path.Combine(work, "sd") + "/");
-            Set("Software\\VelriTro", "InstallDir", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/");
-            Set("Software\\VelriTro\\Settings", "OnOffSettingsSDCardMustBeRemoveable", 0);
-
-            // boxes answered as a user going on would; the settings are saved, not handed to TORREROMaster
-            SenseMessageBox.Answer = (text, caption, buttons) =>
-            {
-                asked.Add(text);
-                if (buttons == SenseMessageBoxButtons.OK) return DialogResult.OK;
-                return text.StartsWith("The settings were saved") ? DialogResult.No : DialogResult.Yes;
-            };
-            onError = (s, e) => errors.Add(e.Exception);
-            Application.ThreadException += onError;
+            Installed();
         }
 
-        public void Dispose()
+        // boxes answered as a user going on would; the settings are saved, not handed to TORREROMaster
+        protected override DialogResult Answer(string text, SenseMessageBoxButtons buttons)
         {
-            Application.ThreadException -= onError;
-            SenseMessageBox.Answer = null;
+            return buttons != SenseMessageBoxButtons.OK && text.StartsWith("The settings were saved") ? DialogResult.No : base.Answer(text, buttons);
+        }
+
+        public override void Dispose()
+        {
             if (form != null) form.Dispose();
-            Environment.CurrentDirectory = oldDir;
-            try { Directory.Delete(work, true); } catch { }
+            base.Dispose();
         }
 
         // starts VelriTro as Main does and opens a profile's page from the main list
@@ -304,7 +283,10 @@ namespace CHTS.Tests
 
             // the profile's schedule switch off: clock icon off
             list.ShowParent();
-            list.PerformClick(list["ChildWORK4MEScheduleOnOff"]);
+            SensePanelOnOffItem schedule = list["ChildWORK4MEScheduleOnOff"] as SensePanelOnOffItem;
+            if (schedule.Status == ItemStatus.Off)
+                list.PerformClick(schedule);
+            list.PerformClick(schedule);
 
             SaveAndApply();
             Assert.Equal("0", Saved("WORK4ME", "OnOffTuesday"));
