@@ -178,6 +178,24 @@ namespace CHTS.Tests
         }
 
         [Fact]
+        public void AudioFolderIsChosenThroughTheTree()
+        {
+            string rings = Path.Combine(work, "rings");
+            Directory.CreateDirectory(rings);
+            Open<SensePanelOnOffItem>("SPARETIME", "System", "OnOffOneVolume");
+            while (list.ParentFocusedItem != null) list.ShowParent();
+            list.PerformClick(list["MainSettings"]);
+            list.PerformClick(list["SettingsFolders"]);
+            SensePanelOnOffItem folder = list["OnOffSettingsAudioFolder1"] as SensePanelOnOffItem;
+            list.PerformClick(folder);
+            ChooseInTree(rings);
+            Assert.Equal(rings, folder.SecondaryText);
+
+            SaveAndApply();
+            Assert.Equal(rings, Saved("Settings", "OnOffSettingsAudioFolder1_2nd"));
+        }
+
+        [Fact]
         public void ConnectionTogglesAnd3GWithoutWMLongLife()
         {
             // Wi-Fi set to "on" before; 3G left as it is

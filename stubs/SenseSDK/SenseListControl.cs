@@ -312,6 +312,9 @@ namespace StedySoft.SenseSDK
 
         // ---- user input ----
         // Does what a tap on the row does. Combo, numeric, time and date-time items open their chooser.
+        // An on/off or checkbox item is tapped as a whole: its status flips and it is clicked (with the mouse, a tap on
+        // the text of an item that has a click handler and does not process the entire button is only a click, and a
+        // tap on its switch only flips the status).
         public void PerformClick(ISenseListItem item) { PerformClick(item, null); }
 
         void PerformClick(ISenseListItem item, Point? at)
@@ -347,8 +350,12 @@ namespace StedySoft.SenseSDK
             var st = item as SenseStatusItemBase;
             if (st != null)
             {
-                st.Status = st.Status == ItemStatus.On ? ItemStatus.Off : ItemStatus.On;
-                b.RaiseClick();
+                bool apart = at.HasValue && !b.ProcessEntireButton && b.HasClickHandler;
+                bool onSwitch = at.HasValue && at.Value.X >= ClientSize.Width - 80;
+                if (!apart || onSwitch)
+                    st.Status = st.Status == ItemStatus.On ? ItemStatus.Off : ItemStatus.On;
+                if (!apart || !onSwitch)
+                    b.RaiseClick();
                 return;
             }
             var combo = item as SensePanelComboItem;

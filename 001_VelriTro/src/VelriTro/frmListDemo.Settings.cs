@@ -128,8 +128,13 @@ namespace VelriTro
                     string[] arrayPage = Array.Find(arraySettingsPages, p => p[0] == subPage);
                     for (int n = 1; n < arrayPage.Length; n++)
                     {
-                        erzeugeSettingsItem(itmMoreSettings, "Settings", arrayPage[n], settingsDefaultOn.Contains("|" + arrayPage[n] + "|") ? "1" : "0",
-                            "0", lang.Get("IDS_" + arrayPage[n].ToUpper() + "0"), "1", lang.Get("IDS_" + arrayPage[n].ToUpper() + "1"), "2", lang.Get("IDS_" + arrayPage[n].ToUpper() + "2"));
+                        SensePanelOnOffItem itmOnOffFolder = erzeugeSettingsItem(itmMoreSettings, "Settings", arrayPage[n], settingsDefaultOn.Contains("|" + arrayPage[n] + "|") ? "1" : "0",
+                            "0", lang.Get("IDS_" + arrayPage[n].ToUpper() + "0"), "1", lang.Get("IDS_" + arrayPage[n].ToUpper() + "1"), "2", lang.Get("IDS_" + arrayPage[n].ToUpper() + "2")) as SensePanelOnOffItem;
+                        // tapping the name of a folder item chooses its folder (second line)
+                        if (arrayPage[n].StartsWith("OnOffSettingsAudioFolder"))
+                            itmOnOffFolder.OnClick += new SensePanelOnOffItem.ClickEventHandler(OnChooseAudioDir);
+                        else if (arrayPage[n].StartsWith("OnOffSettingsWallFolder"))
+                            itmOnOffFolder.OnClick += new SensePanelOnOffItem.ClickEventHandler(OnChooseWallpaperDir);
                     }
                 }
             }
