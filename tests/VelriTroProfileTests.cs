@@ -280,6 +280,17 @@ namespace CHTS.Tests
         }
 
         [Fact]
+        public void ProfilePageHeaderShowsTheNameTheUserGaveTheProfile()
+        {
+            Set("Software\\VelriTro\\Settings", "SettingsTextProfileNameWork4Me", "Office");
+            Open<SensePanelOnOffItem>("WORK4ME", "Schedule", "OnOffTuesday");
+            SenseHeaderControl header = form.Controls.OfType<SenseHeaderControl>().Single();
+            Assert.Equal("Office", header.Text);
+            list.ShowParent();
+            Assert.Equal("Office", header.Text);
+        }
+
+        [Fact]
         public void ScheduleDaySwitchedOffHidesItsTimesAndMondayIsCopied()
         {
             SensePanelOnOffItem tuesday = Open<SensePanelOnOffItem>("WORK4ME", "Schedule", "OnOffTuesday");

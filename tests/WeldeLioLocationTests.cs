@@ -313,6 +313,28 @@ namespace CHTS.Tests
         }
 
         [Fact]
+        public void LocationTypedWithACapitalKeepsItsCellAndWlanAfterARestartAndWhenRenamed()
+        {
+            Set(W + "LocationWlan", "HomeNet;;00:11:22:33:44:55", "Garden:20250105;120000");
+            using (Form form = Start())
+            {
+                Open("MainLocoLocation");
+                Item<SensePanelTextboxItem>("TextSingleNewLocationName").Text = "Garden";
+                Click("ButtonSaveLocationToTextName");
+                form.Close();
+            }
+            using (Form form = Start())
+            {
+                Open("MainLocoNamegarden");
+                Assert.Equal(new[] { Cell, "HomeNet" }, list.CurrentItems.OfType<SensePanelCheckboxItem>().Select(i => i.PrimaryText));
+                Item<SensePanelTextboxItem>("TextLocoRenameNamegarden").Text = "orchard";
+                Click("ButtonRenameThisLocationgarden");
+                Assert.StartsWith("orchard:", (string)Get(W + "Location", Cell));
+                Assert.Equal("orchard:20250105;120000", Get(W + "LocationWlan", "HomeNet;;00:11:22:33:44:55"));
+            }
+        }
+
+        [Fact]
         public void DeleteLocationAsksAndRemovesItsCellsWlansItemRemindersAndVelriTroAssignments()
         {
             SeedHome();

@@ -236,7 +236,7 @@ namespace VelriTro
 			try
 			{
 				RegistryKey regK = Registry.CurrentUser.OpenSubKey("Software\\VelriTro\\Settings");
-				changedSubName = (string)regK.GetValue(myName, "");
+				changedSubName = (string)regK.GetValue(regK.GetValueNames().FirstOrDefault(n => n.Equals(myName, StringComparison.CurrentCultureIgnoreCase)) ?? myName, "");
 				regK.Close();
 			}
 			catch
@@ -329,7 +329,7 @@ namespace VelriTro
 				try
 				{
 					RegistryKey regK = Registry.CurrentUser.OpenSubKey("Software\\VelriTro\\Settings");
-					changedName = (string)regK.GetValue(myNaaaame, "");
+					changedName = (string)regK.GetValue(regK.GetValueNames().FirstOrDefault(n => n.Equals(myNaaaame, StringComparison.CurrentCultureIgnoreCase)) ?? myNaaaame, "");
 					regK.Close();
 				}
 				catch

@@ -210,7 +210,7 @@ namespace WeldeLio
                                 catch { valLoconame = ""; }
 
                                 //Muss der Moreliste bekannt sein...
-                                if (valLoconame == strendofitemname)
+                                if (valLoconame.Equals(strendofitemname, StringComparison.CurrentCultureIgnoreCase))
                                 {
 
                                     valLocotimestamp = valLocationCHTSLoc.Substring(valLocationCHTSLoc.IndexOf(":") + 1);
@@ -281,7 +281,7 @@ namespace WeldeLio
                                     catch { valLoconame2 = ""; }
 
                                     //Muss der Moreliste bekannt sein...
-                                    if (valLoconame2 == strendofitemname)
+                                    if (valLoconame2.Equals(strendofitemname, StringComparison.CurrentCultureIgnoreCase))
                                     {
                                         valLocotimestampwlan = valLocationWeldeLioWlan.Substring(valLocationWeldeLioWlan.IndexOf(":") + 1);
 

@@ -73,7 +73,7 @@ namespace WeldeLio
                 string l = (string)regkeyWeldeLioLocation.GetValue(name, "");
                 if (l.StartsWith(loconame + ":", StringComparison.CurrentCultureIgnoreCase))
                 {
-                    l = l.Replace(loconame, newlocationname);
+                    l = newlocationname + l.Substring(loconame.Length);
                     regkeyWeldeLioLocation.SetValue(name, l);
                 }
             }
@@ -83,7 +83,7 @@ namespace WeldeLio
                 string l = (string)regkeyWeldeLioLocationWlan.GetValue(name, "");
                 if (l.StartsWith(loconame + ":", StringComparison.CurrentCultureIgnoreCase))
                 {
-                    l = l.Replace(loconame, newlocationname);
+                    l = newlocationname + l.Substring(loconame.Length);
                     regkeyWeldeLioLocationWlan.SetValue(name, l);
                 }
             }
