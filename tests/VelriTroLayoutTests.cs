@@ -126,16 +126,24 @@ namespace CHTS.Tests
         [Fact]
         public void SaveBaselineMovesTheOldOneAside()
         {
-            // the baseline of this ROM version was saved under TORRERO 1.0, now TORRERO 2.0 runs
+            // the baseline of this ROM version was saved under TORRERO 1.0 (its folder and files as a save leaves them), now
+            // TORRERO 2.0 runs
             Set("Software\\VelriTro", "LastBaselinedTORRERO", "1.0");
             Set("Software\\HTC\\Manila", "TORRERO._Version", "2.0");
             Directory.CreateDirectory(Path.Combine(sd, "_VelriTro\\Baseline.3.1.2"));
+            foreach (string f in new[] { "RegSettings.txt", "clock.png", "old.png" })
+                File.WriteAllText(Saved("Baseline.3.1.2", f), "old " + f);
             Start();
+            Assert.DoesNotContain(asked, t => t.StartsWith("No baseline was found"));   // the start found it
             Menu("Save Baseline");
             Assert.Empty(errors);
+            Assert.Contains(asked, t => t.StartsWith("You already have a baseline"));
 
             Assert.True(Directory.Exists(Path.Combine(sd, "_VelriTro\\Baseline.TORRERO-1.0-3.1.2")));
+            Assert.Equal("old clock.png", File.ReadAllText(Saved("Baseline.TORRERO-1.0-3.1.2", "clock.png")));
+            Assert.Equal("old old.png", File.ReadAllText(Saved("Baseline.TORRERO-1.0-3.1.2", "old.png")));
             Assert.True(Directory.Exists(Path.Combine(sd, "_VelriTro\\Baseline.3.1.2")));
+            Assert.False(File.Exists(Saved("Baseline.3.1.2", "old.png")));
             Assert.Contains("Home.Color", File.ReadAllLines(Saved("Baseline.3.1.2", "RegSettings.txt")));
             Assert.Equal("clock.png", File.ReadAllText(Saved("Baseline.3.1.2", "clock.png")));
             Assert.Equal("2.0", Get("Software\\VelriTro", "LastBaselinedTORRERO"));

@@ -770,6 +770,7 @@ namespace VelriTro
 			    {
 				if (Directory.Exists(preparation2zweiterstr))
 				{ Directory.Move(preparation2zweiterstr, oldBLname); }
+				foreach (string datei in Directory.GetFiles(Path.GetDirectoryName(preparation2zweiterstr + "\\*"), Path.GetFileName(preparation2zweiterstr + "\\*"))) { File.Move(datei, oldBLname + datei.Substring(preparation2zweiterstr.Length)); }
 			    }
 
 			    catch { }

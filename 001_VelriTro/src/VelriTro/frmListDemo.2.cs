@@ -1560,7 +1560,7 @@ namespace VelriTro
 
 				String settingFile2 = singleCard + @"\Baseline." + version;
 				if (Directory.Exists(settingFile2) == true &&
-				System.IO.Directory.GetFiles(settingFile2).Length > 2)
+				System.IO.Directory.GetFiles(Path.GetDirectoryName(settingFile2 + @"\*"), Path.GetFileName(settingFile2 + @"\*")).Length > 2)
 				{
 					baselineFilesFound = true;
 					isBaselineSaved = true;
