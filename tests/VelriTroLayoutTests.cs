@@ -151,6 +151,36 @@ namespace CHTS.Tests
         }
 
         [Fact]
+        public void SaveLayoutAgainOverItsNameSavesEveryFileAnew()
+        {
+            SenseListControl list = Start();
+            Menu("Save Layout");
+            (list["TextInvisibleLayoutName"] as SensePanelTextboxItem).Text = "Evening";
+            list.PerformClick(list["CheckInvisibleSaveAlsoIcons"]);
+            list.PerformClick(list["ButtonSaveExtendedInvisible"]);
+
+            // the clock changed: the layout is saved again under its name
+            File.WriteAllText("\\windows\\clock.png", "new clock");
+            Menu("Save Layout");
+            (list["TextInvisibleLayoutName"] as SensePanelTextboxItem).Text = "Evening";
+            list.PerformClick(list["ButtonSaveExtendedInvisible"]);
+            Assert.Empty(errors);
+            Assert.Contains(asked, t => t.StartsWith("The target already exists: CHTSLayout_Evening"));
+            Assert.Equal("new clock", File.ReadAllText(Saved("CHTSLayout_Evening", "clock.png")));
+            Assert.Equal(2, asked.Count(t => t.StartsWith("Layout: Evening saved (2 items)")));
+
+            // the layout lists hold the layout, not its icon folder: Prepare4Share's sources, and at the next start a profile's
+            Menu("Save Layout");
+            list.PerformClick(list["CheckShowPrepare4Share"]);
+            Assert.Equal(new[] { "\\windows (original)", "Evening" }, (list["ComboLayoutSourcesPrepare4Share"] as SensePanelComboItem).Items.Select(i => i.Text));
+            form.Dispose();
+            list = Start();
+            list.PerformClick(list["MainSAVEMYDAY"]);
+            list.PerformClick(list["ChildSAVEMYDAYTORRERO"]);
+            Assert.Equal(new[] { "<no layout>", "Evening" }, (list["SAVEMYDAYComboExistingSaves"] as SensePanelComboItem).Items.Select(i => i.Text));
+        }
+
+        [Fact]
         public void PrepareForShareFromWindowsAndFromASavedLayout()
         {
             SenseListControl list = Start();

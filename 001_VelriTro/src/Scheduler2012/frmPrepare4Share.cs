@@ -157,7 +157,7 @@ namespace VelriTro
             comboitemP4S.LabelText = lang.Get("IDCM_DEFINEDIFFERENTSOURCE");
             strSDCard = strSDCard + "_VelriTro";
             string[] filenames;
-            filenames = Directory.GetDirectories(Path.GetDirectoryName(Path.GetFullPath(strSDCard)), "_VelriTro\\CHTSLayout_*");
+            filenames = Array.FindAll(Directory.GetDirectories(Path.GetDirectoryName(Path.GetFullPath(strSDCard)), "_VelriTro\\CHTSLayout_*"), d => !d.Substring(d.IndexOf(@"\CHTSLayout_") + 12).Contains(@"\"));
             string newlayoutname = "";
             foreach (string file in filenames)
             {

@@ -778,6 +778,7 @@ namespace VelriTro
 			}
 			try
 			{
+			    foreach (string datei in Directory.GetFiles(Path.GetDirectoryName(preparation2zweiterstr + "\\*"), Path.GetFileName(preparation2zweiterstr + "\\*"))) { File.Delete(datei); }
 			    dir.Delete(true);
 			    directoryExistsReset = false;
 			}

@@ -23,7 +23,7 @@ namespace VelriTro
             regkeySDCard.Close();
             try
             {
-                foreach (string file in Directory.GetDirectories(strSDCard, "_VelriTro\\CHTSLayout_*"))
+                foreach (string file in Array.FindAll(Directory.GetDirectories(strSDCard, "_VelriTro\\CHTSLayout_*"), d => !d.Substring(d.IndexOf(@"\CHTSLayout_") + 12).Contains(@"\")))
                 {
                     itmComboExistingSaves.Items.Add(new SensePanelComboItem.Item(file.Substring(file.IndexOf(@"\CHTSLayout_") + 12), "a"));
                 }
