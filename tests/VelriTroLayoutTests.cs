@@ -181,6 +181,23 @@ namespace CHTS.Tests
         }
 
         [Fact]
+        public void SaveLayoutFromTheCommandLineSavesTheFilesOfAWildcard()
+        {
+            // a widget naming its files by a wildcard: matched in the \windows folder, read under the name "\windows\<file>"
+            File.WriteAllText("\\windows/TORREROWidget_Weather.xml", "<CHTSMANILA>\n  <Weather name=\"Weather.xml\" description=\"weather\" f1=\"weather_*.cfg\" />\n</CHTSMANILA>\n");
+            File.WriteAllText("\\windows/weather_a.cfg", "");
+            File.WriteAllText("\\windows\\weather_a.cfg", "weather_a.cfg");
+            SenseListControl list = Start("-savelayout");
+            Assert.Equal("MainInvisibleLayout", list.ParentFocusedItem.Name);
+            (list["TextInvisibleLayoutName"] as SensePanelTextboxItem).Text = "Weather";
+            list.PerformClick(list["ButtonSaveExtendedInvisible"]);
+            Assert.Empty(errors);
+
+            Assert.Equal("weather_a.cfg", File.ReadAllText(Saved("CHTSLayout_Weather", "weather_a.cfg")));
+            Assert.Contains(asked, t => t.StartsWith("Layout: Weather saved (3 items)"));
+        }
+
+        [Fact]
         public void PrepareForShareFromWindowsAndFromASavedLayout()
         {
             SenseListControl list = Start();

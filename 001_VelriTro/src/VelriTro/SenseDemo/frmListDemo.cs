@@ -821,7 +821,7 @@ namespace VelriTro
                                                     string[] dummyfilelisting = System.IO.Directory.GetFiles(@"\windows", zws1);
                                                     foreach (string ss1 in dummyfilelisting)
                                                     {
-                                                        dateiname = ss1.Replace(@"\windows\", "");
+                                                        dateiname = Path.GetFileName(ss1);
                                                         if (prepare4shareFillMode == 2)
                                                         {
                                                             if (!prepare4shareManilaFilesArray.Contains(dateiname))
