@@ -126,20 +126,75 @@ namespace CHTS.Tests
         [Fact]
         public void SaveBaselineMovesTheOldOneAside()
         {
-            // the baseline of this ROM version was saved under TORRERO 1.0, now TORRERO 2.0 runs
+            // the baseline of this ROM version was saved under TORRERO 1.0 (its folder and files as a save leaves them), now
+            // TORRERO 2.0 runs
             Set("Software\\VelriTro", "LastBaselinedTORRERO", "1.0");
             Set("Software\\HTC\\Manila", "TORRERO._Version", "2.0");
             Directory.CreateDirectory(Path.Combine(sd, "_VelriTro\\Baseline.3.1.2"));
+            foreach (string f in new[] { "RegSettings.txt", "clock.png", "old.png" })
+                File.WriteAllText(Saved("Baseline.3.1.2", f), "old " + f);
             Start();
+            Assert.DoesNotContain(asked, t => t.StartsWith("No baseline was found"));   // the start found it
             Menu("Save Baseline");
             Assert.Empty(errors);
+            Assert.Contains(asked, t => t.StartsWith("You already have a baseline"));
 
             Assert.True(Directory.Exists(Path.Combine(sd, "_VelriTro\\Baseline.TORRERO-1.0-3.1.2")));
+            Assert.Equal("old clock.png", File.ReadAllText(Saved("Baseline.TORRERO-1.0-3.1.2", "clock.png")));
+            Assert.Equal("old old.png", File.ReadAllText(Saved("Baseline.TORRERO-1.0-3.1.2", "old.png")));
             Assert.True(Directory.Exists(Path.Combine(sd, "_VelriTro\\Baseline.3.1.2")));
+            Assert.False(File.Exists(Saved("Baseline.3.1.2", "old.png")));
             Assert.Contains("Home.Color", File.ReadAllLines(Saved("Baseline.3.1.2", "RegSettings.txt")));
             Assert.Equal("clock.png", File.ReadAllText(Saved("Baseline.3.1.2", "clock.png")));
             Assert.Equal("2.0", Get("Software\\VelriTro", "LastBaselinedTORRERO"));
             Assert.Contains(asked, t => t.StartsWith("Baseline for 3.1.2 saved (2 items)"));
+        }
+
+        [Fact]
+        public void SaveLayoutAgainOverItsNameSavesEveryFileAnew()
+        {
+            SenseListControl list = Start();
+            Menu("Save Layout");
+            (list["TextInvisibleLayoutName"] as SensePanelTextboxItem).Text = "Evening";
+            list.PerformClick(list["CheckInvisibleSaveAlsoIcons"]);
+            list.PerformClick(list["ButtonSaveExtendedInvisible"]);
+
+            // the clock changed: the layout is saved again under its name
+            File.WriteAllText("\\windows\\clock.png", "new clock");
+            Menu("Save Layout");
+            (list["TextInvisibleLayoutName"] as SensePanelTextboxItem).Text = "Evening";
+            list.PerformClick(list["ButtonSaveExtendedInvisible"]);
+            Assert.Empty(errors);
+            Assert.Contains(asked, t => t.StartsWith("The target already exists: CHTSLayout_Evening"));
+            Assert.Equal("new clock", File.ReadAllText(Saved("CHTSLayout_Evening", "clock.png")));
+            Assert.Equal(2, asked.Count(t => t.StartsWith("Layout: Evening saved (2 items)")));
+
+            // the layout lists hold the layout, not its icon folder: Prepare4Share's sources, and at the next start a profile's
+            Menu("Save Layout");
+            list.PerformClick(list["CheckShowPrepare4Share"]);
+            Assert.Equal(new[] { "\\windows (original)", "Evening" }, (list["ComboLayoutSourcesPrepare4Share"] as SensePanelComboItem).Items.Select(i => i.Text));
+            form.Dispose();
+            list = Start();
+            list.PerformClick(list["MainSAVEMYDAY"]);
+            list.PerformClick(list["ChildSAVEMYDAYTORRERO"]);
+            Assert.Equal(new[] { "<no layout>", "Evening" }, (list["SAVEMYDAYComboExistingSaves"] as SensePanelComboItem).Items.Select(i => i.Text));
+        }
+
+        [Fact]
+        public void SaveLayoutFromTheCommandLineSavesTheFilesOfAWildcard()
+        {
+            // a widget naming its files by a wildcard: matched in the \windows folder, read under the name "\windows\<file>"
+            File.WriteAllText("\\windows/TORREROWidget_Weather.xml", "<CHTSMANILA>\n  <Weather name=\"Weather.xml\" description=\"weather\" f1=\"weather_*.cfg\" />\n</CHTSMANILA>\n");
+            File.WriteAllText("\\windows/weather_a.cfg", "");
+            File.WriteAllText("\\windows\\weather_a.cfg", "weather_a.cfg");
+            SenseListControl list = Start("-savelayout");
+            Assert.Equal("MainInvisibleLayout", list.ParentFocusedItem.Name);
+            (list["TextInvisibleLayoutName"] as SensePanelTextboxItem).Text = "Weather";
+            list.PerformClick(list["ButtonSaveExtendedInvisible"]);
+            Assert.Empty(errors);
+
+            Assert.Equal("weather_a.cfg", File.ReadAllText(Saved("CHTSLayout_Weather", "weather_a.cfg")));
+            Assert.Contains(asked, t => t.StartsWith("Layout: Weather saved (3 items)"));
         }
 
         [Fact]
