@@ -246,12 +246,17 @@ namespace CHTS.Tests
             list.PerformClick(list["AFTERNOONButtonAddExeTo2"]);
             Assert.Equal(ItemStatus.On, (list["AFTERNOONCheckItemTORREROQuicklinks2"] as SensePanelCheckboxItem).Status);
 
-            // whitelist: the running processes TORREROMaster lists; the chosen one becomes a list entry
-            list.PerformClick(list["AFTERNOONButtonRefresh"]);
+            // whitelist: the running programs TORREROMaster lists (31 at most); one the user runs is offered and, chosen,
+            // becomes a list entry
+            using (System.Diagnostics.Process sleep = System.Diagnostics.Process.Start("sleep", "60"))
+            {
+                list.PerformClick(list["AFTERNOONButtonRefresh"]);
+                sleep.Kill();
+            }
             SensePanelComboItem processes = list["AFTERNOONComboWhitelistProcess"] as SensePanelComboItem;
-            Assert.True(processes.Items.Count > 1);
-            processes.SelectedIndex = 1;
-            Assert.Equal(processes.Items[1].Text, ((SenseListItemBase)list["AFTERNOONListWhitelistProcess1"]).PrimaryText);
+            Assert.Contains("sleep", processes.Items.Select(i => i.Text));
+            processes.SelectedText = "sleep";
+            Assert.Equal("sleep", ((SenseListItemBase)list["AFTERNOONListWhitelistProcess1"]).PrimaryText);
 
             SaveAndApply();
             Assert.Equal("1", Saved("AFTERNOON", "CheckItemTORREROQuicklinks2"));
