@@ -161,11 +161,15 @@ namespace CHTS.Tests
         [Fact]
         public void LanguageIsAppliedAndMissingKeysComeFromTheDefaultFile()
         {
+            // beside the loader's "\language_<name>.txt" files the other copies the build puts beside the program
+            File.Copy(inst + "\\language_default.txt", inst + "language_default.txt");
+            File.Copy(inst + "\\language_default.txt", inst + "\\program files\\VelriTro\\language_default.txt");
             File.WriteAllText(inst + "\\language_test.txt", "-test\nIDS_MAINSETTINGS=Einstellungen\n");
             VelriTro.frmListDemo form = Start();
             SenseListControl list = ListOf(form);
             Open(list, "MainSettings");
             SensePanelComboItem language = Item<SensePanelComboItem>(list, "ComboCHTSLanguage");
+            Assert.Equal(new[] { "default", "test" }, language.Items.Select(i => i.Text).OrderBy(t => t));
             Assert.Equal("default", language.SelectedText);
             language.SelectedText = "test";
             list.PerformClick(list["ButtonApplyLanguage"]);

@@ -61,8 +61,9 @@ namespace VelriTro
             itmComboLanguage.LabelText = lang.Get("IDS_COMBOCHTSLANGUAGE");
             try
             {
-                // <InstallDir>\language_<name>.txt
-                foreach (string languageFile in Directory.GetFiles(globInstallDirCHTS, "*language_*.txt"))
+                // <InstallDir>\language_<name>.txt, the files VelriTro_Language opens (under Mono "\language_<name>.txt" in the folder)
+                string languageFiles = globInstallDirCHTS.TrimEnd('\\') + "\\language_*.txt";
+                foreach (string languageFile in Directory.GetFiles(Path.GetDirectoryName(languageFiles), Path.GetFileName(languageFiles)))
                 {
                     string languageName = languageFile.Substring(languageFile.LastIndexOf("language_") + 9);
                     languageName = languageName.Substring(0, languageName.Length - 4);
