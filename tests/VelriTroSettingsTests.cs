@@ -352,7 +352,6 @@ namespace CHTS.Tests
         {
             Set("Software\\WeldeLio\\Names\\home", "ComboIconFiles", "house");
             Set("Software\\WeldeLio\\Names\\work", "ComboIconFiles", "office");
-            Directory.CreateDirectory(Path.Combine(work, "\\windows"));
             using (Bitmap icon = new Bitmap(16, 16)) icon.Save(Path.Combine(work, "\\windows\\weldelio_house.png"), ImageFormat.Png);
             string stamp;
             using (VelriTro.frmListDemo form = Start())

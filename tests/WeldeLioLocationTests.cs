@@ -14,8 +14,8 @@ using SenseMessageBox = StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox;
 namespace CHTS.Tests
 {
     // WeldeLio's location jobs (cells, WLANs, X-cells, a location's page) through the started form, in a working
-    // folder of its own: the code's "\windows" is there the folder of that name (the icons a location page lists) and,
-    // in a file name, part of the one name (the icons the code loads, the ZendeDex.exe it starts).
+    // folder of its own: the code's "\windows\<file>" is there one file name (the icons a location page lists and the
+    // code loads, the ZendeDex.exe it starts).
     // Location names are lower case: Mono keeps key names so.
     public class WeldeLioLocationTests : ProgramTest
     {
@@ -26,9 +26,8 @@ namespace CHTS.Tests
 
         public WeldeLioLocationTests()
         {
-            Directory.CreateDirectory("\\windows");
-            Png("\\windows/weldelio_unknown.png", 8);
-            Png("\\windows/weldelio_home.png", 8);
+            Png("\\windows\\weldelio_unknown.png", 8);
+            Png("\\windows\\weldelio_home.png", 8);
             Set("Software\\VelriTro", "InstallDir", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/");
             Set("Software\\VelriTro", "SDCard", work + "/");
             Set("Software\\HTC\\Manila", "CHTI.State.Cell", Cell);

@@ -52,7 +52,7 @@ namespace WeldeLio
                 var itm_contentprovider = new SensePanelComboItem("ComboIconFiles" + strendofitemname);
                 itm_contentprovider.LabelText = lang.Get("IDLC_ICONFOR") + " " + strendofitemname;
                 String path_chtl = "\\windows";
-                string[] iconproviderkeys = Directory.GetFiles(path_chtl, "weldelio_*.png");
+                string[] iconproviderkeys = Directory.GetFiles(Path.GetDirectoryName(Path.GetFullPath(path_chtl + "\\weldelio_")), Path.GetFileName(path_chtl + "\\weldelio_*.png"));
                 
 
             
