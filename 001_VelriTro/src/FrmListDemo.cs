@@ -212,6 +212,8 @@ namespace VelriTro
 		{
 			RegistryKey regAktuelleWerte = Registry.CurrentUser.CreateSubKey("Software\\VelriTro");
 			string ausfuehrung = string.Empty;
+			StreamReader SR = null;
+			RegistryKey userprofile = null;
 			// Now show next Scheudles locations:
 			// start master to have an uptodate scheduleText.txt
 			senseListCtrl.BeginUpdate();
@@ -221,6 +223,7 @@ namespace VelriTro
 				ausfuehrung += "\\TORREROMaster.exe";
 				if (!System.IO.File.Exists(ausfuehrung))
 				{
+					regAktuelleWerte.Close();
 					senseListCtrl.EndUpdate();
 					return;
 				}
@@ -265,7 +268,6 @@ namespace VelriTro
 					senseListCtrl.EndUpdate();
 					return;
 				}
-				StreamReader SR;
 				SR = new StreamReader(sdpos, System.Text.Encoding.Default);
 				int max;
 				max = 8;
@@ -273,7 +275,7 @@ namespace VelriTro
 				string environment = "";
 				string profilepath = "";
 				string pathround = "";
-				RegistryKey userprofile = Registry.CurrentUser.OpenSubKey("Software\\VelriTro\\Settings");
+				userprofile = Registry.CurrentUser.OpenSubKey("Software\\VelriTro\\Settings");
 				while ((counter < max) && (SR.EndOfStream == false))
 				{
 					string line = SR.ReadLine();
@@ -291,7 +293,7 @@ namespace VelriTro
 						environment = " ";
 					}
 					leftestChar = pathround.IndexOf(' ');
-					if (leftestChar != 0)
+					if (leftestChar > 0)
 					{
 						profilepath = pathround.Substring(0, leftestChar);
 						string derprofilename = "SettingsTextProfileName" + profilepath;
@@ -315,7 +317,10 @@ namespace VelriTro
 				userprofile.Close();
 			}
 			catch
-			{ };
+			{
+				if (SR != null) SR.Close();
+				if (userprofile != null) userprofile.Close();
+			};
 			senseListCtrl.EndUpdate();
 		}
 		#endregion
@@ -564,6 +569,8 @@ namespace VelriTro
 					else
 					{
 						fehlerAbschnitt = 105;
+						if (System.IO.File.Exists(pathOutput + ".beforerestore.chts"))
+							System.IO.File.Copy(pathOutput + ".beforerestore.chts", pathOutput, true);
 					}
 				}
 				catch
