@@ -168,7 +168,7 @@ namespace VelriTro
                                         tempString = null; // nicht uebernehmen
                                     }
                                 }
-                                if (localKey.GetValueKind(tempString) == RegistryValueKind.DWord)
+                                if (tempString != null && localKey.GetValueKind(tempString) == RegistryValueKind.DWord)
                                 {
                                     wert = (int)localKey.GetValue(tempString);
                                     zielFileStream.WriteLine(tempString);
@@ -177,7 +177,7 @@ namespace VelriTro
                                 }
                                 else
                                 {
-                                    if (localKey.GetValueKind(tempString) == RegistryValueKind.String)
+                                    if (tempString != null && localKey.GetValueKind(tempString) == RegistryValueKind.String)
                                     {
                                         zielFileStream.WriteLine(tempString);
                                         tempWert = "s" + localKey.GetValue(tempString);
@@ -225,6 +225,8 @@ namespace VelriTro
             }
             catch
             {
+                if (inputFileStream != null) inputFileStream.Close();
+                if (zielFileStream != null) zielFileStream.Close();
             }
         }
 
@@ -344,6 +346,7 @@ namespace VelriTro
             {
                 return;
             }
+            quellKey.Close();
             quickKeySubPath = "Security\\Shell\\StartInfo";
             RegistryKey quickKey = Registry.LocalMachine.CreateSubKey(quickKeySubPath);
             if (quickKey == null)
@@ -775,7 +778,7 @@ namespace VelriTro
                         string ausdr = lang.Get("ICM_YRSDCARDDIR") + ": ";
                         ausdr += sdcardname;
                         ausdr = ausdr + " " + lang.Get("ICM_NOTFOUNDORSEEMSTOBENOTASDCARD");
-                        if (StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(ausdr, "CHTS", SenseMessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Retry)
+                        if (StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(ausdr, "CHTS", SenseMessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
                         {
                             returnval = 2;
                         }
