@@ -19,6 +19,7 @@ namespace VelriTro
   String CHTSSettingsXmlPath = "";
   int HilfsvariableIntegersave;
   string HilfDatenbankpath = "Software\\VelriTro";
+  XmlTextWriter xmlDoc = null;
    try
   {
    RegistryKey rootKey = Registry.CurrentUser.CreateSubKey(HilfDatenbankpath);
@@ -28,11 +29,12 @@ namespace VelriTro
     int HilfBoolean = testeSDKarte(HilfSDCardPath, false);
     if (HilfBoolean == 0)
     {
+     rootKey.Close();
      return 900;
     }
    }
    catch
-    { return 900; }
+    { rootKey.Close(); return 900; }
    CHTSSettingsXmlPath = (string)rootKey.GetValue("SDCardCHTSPath") + "\\CHTSSettings.xml";
    rootKey.Close();
   }
@@ -52,7 +54,7 @@ namespace VelriTro
    {
     if (errorID != 0) throw new IOException();
     errorID = 12;
-    XmlTextWriter xmlDoc = new XmlTextWriter(CHTSSettingsXmlPath, new UnicodeEncoding());
+    xmlDoc = new XmlTextWriter(CHTSSettingsXmlPath, new UnicodeEncoding());
     xmlDoc.Formatting = Formatting.Indented;
     xmlDoc.Indentation = 4;
     xmlDoc.WriteStartDocument();
@@ -504,6 +506,11 @@ namespace VelriTro
    {
     string HilfStringmsgbox = lang.Get("ICM_SETTINGSCOULDNTSAVED") + ". " + lang.Get("ICM_ERROR") + ": " + errorID.ToString() + "." + lang.Get("ICM_PLZREPORTXDADEVS");
     SenseMessageBox.Show(HilfStringmsgbox, "CHTS - " + lang.Get("ICM_ERROR"), SenseMessageBoxButtons.Ok); // fail
+    try
+    {
+     if (xmlDoc != null) xmlDoc.Close();
+    }
+    catch { }
     try
     {
      File.Copy(CHTSSettingsXmlPath + ".sich", CHTSSettingsXmlPath, true);
