@@ -42,6 +42,7 @@ namespace VelriTro
 	    try
 	    {
 		string sdkarte = (string)rkk.GetValue("SDCard");
+		rkk.Close();
 		int sdkarteok = testeSDKarte(sdkarte, false);
 		if (sdkarteok == 0)
 		{
@@ -198,7 +199,7 @@ namespace VelriTro
 		{
 		    string Werweise = "Software\\HTC" + "\\" + "Manila";
 		    RegistryKey rk7 = Registry.LocalMachine.CreateSubKey(Werweise);
-		    preparation1erster = (string)rk7.GetValue("Version");
+		    preparation1erster = (string)rk7.GetValue("Version", "");
 		    if (preparation1erster.Length < 3) { preparation1erster = "NoVersion"; }
 		    neushortname = "Baseline." + preparation1erster;
 		    if (rk7 != null)
@@ -672,6 +673,7 @@ namespace VelriTro
 		    catch { }
 		    try
 		    {
+			rk.Close();
 			rk = Registry.CurrentUser.CreateSubKey(gempath);
 			if (rk != null)
 			{
@@ -808,6 +810,7 @@ namespace VelriTro
 				{
 				    string encod4 = lang.Get("ICM_COULDNTCREATEDIR") + " " + preparation2zweiterstr;
 				    SenseAPIs.SenseMessageBox.Show(encod4, "File IO Error", SenseMessageBoxButtons.OK);
+				    rk.Close();
 				    rk = Registry.CurrentUser.CreateSubKey(gempath);
 				    if (rk != null)
 				    {
@@ -821,6 +824,7 @@ namespace VelriTro
 		    }
 		}
 	    }
+	    rk.Close();
 
 
 	    int overallFileNames = xmlnames4reg.Count;
@@ -832,7 +836,7 @@ namespace VelriTro
 		{
 		    try
 		    {
-			for (; tr18 < overallFileNames; tr18++)
+			for (; tr18 < prepare4sharexmlnames4reg.Count; tr18++)
 			{
 			    SaveRegistryFiles((string)prepare4sharexmlnames4reg[tr18], preparation2zweiterstr, resetToOld71);
 			    resetToOld71 = true;
@@ -1348,6 +1352,7 @@ namespace VelriTro
 		saveBaselineNow = false;
 		saveLayoutLikeBaselineNow = false;
 		isFullSense2Save = false;
+		isFullTheme2Save = false;
 		try
 		{
 		    senseListCtrl.ShowParent();
