@@ -242,5 +242,36 @@ namespace CHTS.Tests
             Assert.False(File.Exists(Saved("CHTSLayout_Settings", "clock.png")));
             Assert.Contains(asked, t => t.StartsWith("Settings saved (only settings)"));
         }
+
+        [Fact]
+        public void SaveLayoutOfAProfileAfterAFullThemeBackupSavesTheLayout()
+        {
+            SenseListControl list = Start();
+            Menu("Full Theme Backup");
+            list.PerformClick(list["ButtonSaveFullThemeInvisible"]);
+            Assert.Contains(asked, t => t.StartsWith("Full theme saved as: original"));
+
+            list.PerformClick(list["MainSAVEMYDAY"]);
+            list.PerformClick(list["ChildSAVEMYDAYTORRERO"]);
+            list.PerformClick(list["SAVEMYDAYCheckCreateNewSaveLayout"]);
+            (list["SAVEMYDAYTextLayoutName"] as SensePanelTextboxItem).Text = "Evening";
+            list.PerformClick(list["SAVEMYDAYButtonSaveLayout"]);
+            Assert.Empty(errors);
+            Assert.Contains("Home.Color", File.ReadAllLines(Saved("CHTSLayout_Evening", "RegSettings.txt")));
+            Assert.Equal("clock.png", File.ReadAllText(Saved("CHTSLayout_Evening", "clock.png")));
+            Assert.Equal("Evening", (list["SAVEMYDAYComboExistingSaves"] as SensePanelComboItem).SelectedText);
+        }
+
+        [Fact]
+        public void SaveBaselineWithoutAVersionInTheRomSavesItAsNoVersion()
+        {
+            using (RegistryKey k = Registry.LocalMachine.CreateSubKey("Software\\HTC\\Manila"))
+                k.DeleteValue("Version");
+            Start();
+            Menu("Save Baseline");
+            Assert.Empty(errors);
+            Assert.Contains("Home.Color", File.ReadAllLines(Saved("Baseline.NoVersion", "RegSettings.txt")));
+            Assert.Equal("clock.png", File.ReadAllText(Saved("Baseline.NoVersion", "clock.png")));
+        }
     }
 }

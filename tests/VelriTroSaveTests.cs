@@ -200,5 +200,65 @@ namespace CHTS.Tests
                 Leave(form);
             }
         }
+
+        [Fact]
+        public void RestoreOfAStoredNameWhoseFileIsGoneKeepsTheSettingsFile()
+        {
+            InstalledInManualMode();
+            var form = Start();
+            SenseListControl list = ListOf(form);
+            Menu(form, "Store + Restore Settings").PerformClick();
+            ((SensePanelTextboxItem)list["TextInvisibleSettingsFilename"]).Text = "mine";
+            list.PerformClick(list["ButtonStoreInvisibleSettings"]);
+            string before = File.ReadAllText(xml);
+
+            // the stored copy is listed, but gone from the card when the user restores it
+            Menu(form, "Store + Restore Settings").PerformClick();
+            Assert.Equal("mine", ((SensePanelComboItem)list["ComboStoredFilesCHTS"]).SelectedText);
+            File.Delete(sd + "_VelriTro\\mine.chts");
+            list.PerformClick(list["ButtonRestoreInvisibleStoredSettings"]);
+            Assert.Empty(errors);
+            Assert.Contains(asked, t => t.EndsWith(" 105"));
+            Assert.True(File.Exists(xml));
+            Assert.Equal(before, File.ReadAllText(xml));
+        }
+
+        [Fact]
+        public void StartWithoutTheStorageCardGoesOnWhenTheUserAnswersYes()
+        {
+            InstalledInManualMode();
+            Set("Software\\VelriTro", "SDCard", sd + "gone/");
+            using (var form = Start())
+            {
+                Assert.Contains(asked, t => t.Contains("gone/ was not found or seems not to be a storage card"));
+                Assert.True(form.Visible);
+                Assert.NotNull(ListOf(form)["MainMode"]);
+                Leave(form);
+            }
+        }
+
+        [Fact]
+        public void NextSchedulesShowEveryLineOfTheScheduleText()
+        {
+            // TORREROMaster in debug mode leaves the schedule text as it is; its second line has no blank
+            InstalledInManualMode();
+            Set("Software\\VelriTro", "MasterDebugActive", 1);
+            Set("Software\\VelriTro\\Settings", "SettingsTextProfileNameWork4Me", "Office");
+            File.WriteAllText(sd + "_VelriTro\\scheduleText.txt", "Work4Me Mon 08:00/08:00 - 17:00\nNoData/--:--\nWork4Me Tue 09:30/09:30 - 17:00\n");
+            using (var form = Start())
+            {
+                SenseListControl list = ListOf(form);
+                list.PerformClick(list["MainMode"]);
+                list.PerformClick(list["ButtonShowNextSchedules"]);
+                Assert.Empty(errors);
+                Assert.Equal("Office Mon 08:00", ((SensePanelItem)list["PanelNextSchedules1"]).PrimaryText);
+                Assert.True(((SensePanelItem)list["PanelNextSchedules2"]).Visible);
+                var third = (SensePanelItem)list["PanelNextSchedules3"];
+                Assert.True(third.Visible);
+                Assert.Equal("Office Tue 09:30", third.PrimaryText);
+                Assert.Equal("09:30 - 17:00", third.SecondaryText);
+                Leave(form);
+            }
+        }
     }
 }
