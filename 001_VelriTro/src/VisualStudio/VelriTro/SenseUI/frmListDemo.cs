@@ -163,9 +163,9 @@ namespace VelriTro
                 {
                     item.Status = ItemStatus.On;
                 }
-                else
+                else if (num < 10)
                 {
-                    item.Status = ItemStatus.On;
+                    item.Status = ItemStatus.Off;
                 }
             }
             catch
