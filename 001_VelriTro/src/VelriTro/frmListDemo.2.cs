@@ -505,7 +505,7 @@ namespace VelriTro
 				catch
 				{
 				}
-				if (SenseMessageBox.Show(triviaX, "CHTS", SenseMessageBoxButtons.YesNo) == DialogResult.Cancel)
+				if (SenseMessageBox.Show(triviaX, "CHTS", SenseMessageBoxButtons.YesNo) == DialogResult.No)
 				{
 					globalExitZuMachen = true;
 					try
