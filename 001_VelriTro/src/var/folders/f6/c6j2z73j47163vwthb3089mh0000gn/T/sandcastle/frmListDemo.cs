@@ -277,7 +277,7 @@ namespace VelriTro
                     }
                     else if (name.StartsWith("SettingsCheckVisibleProfile"))
                     {
-                        if (name.Contains("Special") && (!name.Contains("Special1") || !name.Contains("Special2") || !name.Contains("Special2")))
+                        if (name.Contains("SPECIAL") && (!name.Contains("SPECIAL1") && !name.Contains("SPECIAL2") && !name.Contains("SPECIAL3")))
                         {
                             text = "0";
                             try
