@@ -760,7 +760,7 @@ namespace VelriTro
                                     {
                                         time = sensePanelTimeItem.Time;
                                     }
-                                    text = System.Convert.ToString(time.Hour) + System.Convert.ToString(time.Minute);
+                                    text = time.Hour.ToString("00") + time.Minute.ToString("00");
                                     break;
                                 }
                             case 5:
