@@ -819,6 +819,7 @@ namespace VelriTro
                     {
                         text = "--NULL--";
                     }
+                    registryKey.Close();
                 }
             }
 
