@@ -156,8 +156,9 @@ namespace VelriTro
                 "windows"));
             comboitemP4S.LabelText = lang.Get("IDCM_DEFINEDIFFERENTSOURCE");
             strSDCard = strSDCard + "_VelriTro";
-            string[] filenames;
-            filenames = Array.FindAll(Directory.GetDirectories(Path.GetDirectoryName(Path.GetFullPath(strSDCard)), "_VelriTro\\CHTSLayout_*"), d => !d.Substring(d.IndexOf(@"\CHTSLayout_") + 12).Contains(@"\"));
+            string[] filenames = new string[0];
+            try { filenames = Array.FindAll(Directory.GetDirectories(Path.GetDirectoryName(Path.GetFullPath(strSDCard)), "_VelriTro\\CHTSLayout_*"), d => !d.Substring(d.IndexOf(@"\CHTSLayout_") + 12).Contains(@"\")); }
+            catch { }
             string newlayoutname = "";
             foreach (string file in filenames)
             {
