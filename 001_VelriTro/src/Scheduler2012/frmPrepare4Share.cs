@@ -386,6 +386,8 @@ namespace VelriTro
                 }
                 catch { }
             }
+            srckey.Close();
+            desKKey.Close();
             // Copy Setting completed
 
 
