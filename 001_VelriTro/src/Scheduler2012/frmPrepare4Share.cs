@@ -492,6 +492,7 @@ namespace VelriTro
                 baseRegistryKey.SetValue(setname, comboLocotext);
                 TheOnOffName = "OnOffLocationassignedtoloc" + altname;
             }
+            baseRegistryKey.Close();
 
             #region if onoff already exists, change SubTitle or in case of nothing remove it
             if ((string)comboProfiles.SelectedValue == "<nothing>")
