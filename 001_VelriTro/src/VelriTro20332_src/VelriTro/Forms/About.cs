@@ -428,13 +428,16 @@ namespace VelriTroAbout
                 Font myFont = this.Font;
                 if(i == 0) myFont = new Font(System.Drawing.FontFamily.GenericSerif, this.Font.Size + 4, FontStyle.Bold);
         
-                gx.DrawString(about[i], myFont, new SolidBrush(Color.White), 20, this.Height - scrollY + (i * CINT_TEXT_HEIGHT));
+                gx.DrawString(about[i], myFont, Brushes.White, 20, this.Height - scrollY + (i * CINT_TEXT_HEIGHT));
+                if (i == 0) myFont.Dispose();
             }
 
             DrawAlphaMask(gx);
+            gx.Dispose();
 
             Graphics gMaster = this.CreateGraphics();
             gMaster.DrawImage(bm, 0, 0);
+            gMaster.Dispose();
             bm.Dispose();
         }
 
