@@ -198,8 +198,8 @@ namespace VelriTroAbout
             about.Add("  for conceptional help");
             about.Add("");
             about.Add("c0ldharbor");
-            about.Add("");
             about.Add("  for cool weather- & artwork");
+            about.Add("");
             about.Add("zigzag3391");
             about.Add("  for conceptional help");
             
