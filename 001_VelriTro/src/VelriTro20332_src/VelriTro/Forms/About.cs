@@ -410,6 +410,7 @@ namespace VelriTroAbout
                     gx.ReleaseHdc(gMain);
                     g.ReleaseHdc(gDraw);
                 }
+                g.Dispose(); g = null;
                 bm.Dispose(); bm = null;
                 brush.Dispose(); brush = null;
             }
