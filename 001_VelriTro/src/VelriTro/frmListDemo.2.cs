@@ -657,7 +657,7 @@ namespace VelriTro
 				_RegistryK3a.SetValue("CHTI.CHTS.callTORREROMaster", (string)tempTORREROSpath);
 			}
 
-			tempTORREROSpath = (string)_RegistryK3a.GetValue("CHTI.CHTS.callTORREROWallpaper", "");
+			tempTORREROSpath = (string)_RegistryK3a.GetValue("CHTI.CHTS.callCHTSWallpaper", "");
 			if (tempTORREROSpath == null)
 				tempTORREROSpath = "";
 			if (tempTORREROSpath.Length < 4)
