@@ -2993,7 +2993,7 @@ namespace VelriTro
 					}
 					if (SenseMessageBox.Show(triviaTest2, triviaTest, SenseMessageBoxButtons.YesNoCancel) == DialogResult.No)
 					{
-						_RegistryK2 = Registry.CurrentUser.CreateSubKey(@"Software\HTC\Manila");
+						_RegistryK2 = Registry.CurrentUser.CreateSubKey(@"Software\VelriTro");
 						_RegistryK2.SetValue("LastBaselinedCHTaskagain", 0);
 					}
 				}
