@@ -1580,7 +1580,7 @@ namespace VelriTro
 				}
 				if (System.IO.Directory.Exists(singleCard + @"null_velritro") == true)
 				{
-					System.IO.Directory.Delete(singleCard + @"\null_velritro", true);
+					System.IO.Directory.Delete(singleCard + @"null_velritro", true);
 				}
 			}
 			catch
