@@ -1843,6 +1843,10 @@ namespace VelriTro
 					itmSPARETIME.Height = 0;
 					itmSPARETIME.Visible = false;
 				}
+				else
+				{
+					atLeastOneSubVisibleblabla = true;
+				}
 				this.senseListCtrl.AddItem(itmSPARETIME);
 
 
