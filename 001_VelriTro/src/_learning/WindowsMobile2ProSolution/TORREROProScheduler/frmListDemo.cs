@@ -502,7 +502,7 @@ namespace VelriTro
       {
           try
           {
-              senseListCtrl.BeginUpdate();
+              senseListCtrl.EndUpdate();
           }
           catch
           {}
