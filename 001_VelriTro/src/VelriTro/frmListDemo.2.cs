@@ -2967,7 +2967,7 @@ namespace VelriTro
 				RegistryK2.SetValue("CHTI.CHTS.NextProfileSwitchTime", (string)tempTORREROSpath);
 
 				this.senseListCtrl.Dispose();
-				Application.Run(new frmListDemo(copyargs));
+				new frmListDemo(copyargs).ShowDialog();
 				doWarning = false;
 				try
 				{
