@@ -178,6 +178,18 @@ namespace CHTS.Tests
         }
 
         [Fact]
+        public void ARingToneNoLongerInTheAudioFolderLeavesTheListRepainting()
+        {
+            Directory.CreateDirectory(Path.Combine(work, "rings"));
+            Set("Software\\VelriTro\\Settings", "OnOffSettingsAudioFolder1_2nd", Path.Combine(work, "rings"));
+            Set("Software\\VelriTro\\SPARETIME", "SPARETIMEComboRingToneFile", Path.Combine(work, "rings/bell.wav")); // chosen once, deleted since
+
+            SensePanelComboItem ring = Open<SensePanelComboItem>("SPARETIME", "System", "ComboRingToneFile");
+            Assert.Equal(-1, ring.SelectedIndex);
+            Assert.False(list.IsUpdating);
+        }
+
+        [Fact]
         public void AudioFolderIsChosenThroughTheTree()
         {
             string rings = Path.Combine(work, "rings");

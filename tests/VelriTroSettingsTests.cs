@@ -400,6 +400,73 @@ namespace CHTS.Tests
             }
         }
 
+        [Fact]
+        public void FreshInstallWithoutAStorageCardEndsWhenTheUserDeclines()
+        {
+            DeleteKeys("Software\\VelriTro");
+            File.Copy(inst + "\\language_default.txt", Path.Combine(work, "\\program files\\VelriTro\\language_default.txt")); // where a fresh start reads it
+            yesNoAnswer = DialogResult.No;
+            using (VelriTro.frmListDemo form = Start())
+            {
+                Assert.Contains(asked, t => t.StartsWith("No storage card path was found. Proceed anyway?"));
+                Assert.False(form.Visible);
+            }
+            Assert.Null(Get("Software\\VelriTro\\RunMode", "RunModeComboSettingsCurrentRunMode"));
+        }
+
+        [Fact]
+        public void UserDefinedRunModeKeepsDayNightAsTheUserSetIt()
+        {
+            VelriTro.frmListDemo form = Start();
+            SenseListControl list = ListOf(form);
+            form.Menu.MenuItems[0].MenuItems.Cast<MenuItem>().Single(m => m.Text == "Define Run-Mode").PerformClick();
+            Item<SensePanelComboItem>(list, "RunModeComboSettingsCurrentRunMode").SelectedValue = "10";
+            SensePanelCheckboxItem dayNight = Item<SensePanelCheckboxItem>(list, "RunModeCheckBoxDayNight");
+            Assert.Equal(ItemStatus.On, dayNight.Status);
+            list.PerformClick(dayNight);
+            Assert.Equal(ItemStatus.Off, dayNight.Status);
+            list.PerformClick(list["ButtonApplyRunMode"]);
+            Assert.Equal(10, Get("Software\\VelriTro\\RunMode", "RunModeComboSettingsCurrentRunMode"));
+            Assert.Equal(0, Get("Software\\VelriTro\\RunMode", "RunModeCheckBoxDayNight"));
+
+            // the page opened again shows the run mode and Day/Night as applied
+            using (VelriTro.frmListDemo again = Start())
+            {
+                list = ListOf(again);
+                again.Menu.MenuItems[0].MenuItems.Cast<MenuItem>().Single(m => m.Text == "Define Run-Mode").PerformClick();
+                Assert.Equal("10", Item<SensePanelComboItem>(list, "RunModeComboSettingsCurrentRunMode").SelectedValue);
+                Assert.Equal(ItemStatus.Off, Item<SensePanelCheckboxItem>(list, "RunModeCheckBoxDayNight").Status);
+                again.Close();
+            }
+        }
+
+        [Fact]
+        public void SaveWithoutTheProfileNamesPageShowsTheFirstThreeSpecialProfiles()
+        {
+            SaveAndApply(Start());
+            Assert.Empty(errors);
+            Assert.Equal(1, Get("Software\\VelriTro\\Settings", "SettingsCheckVisibleProfileSPECIAL1"));
+            Assert.Equal(1, Get("Software\\VelriTro\\Settings", "SettingsCheckVisibleProfileSPECIAL3"));
+            Assert.Equal(0, Get("Software\\VelriTro\\Settings", "SettingsCheckVisibleProfileSPECIAL4"));
+            Assert.Equal(0, Get("Software\\VelriTro\\Settings", "SettingsCheckVisibleProfileSPECIAL9"));
+        }
+
+        [Fact]
+        public void PrepareForShareWhenTheStorageCardIsGone()
+        {
+            using (VelriTro.frmListDemo form = Start())
+            {
+                SenseListControl list = ListOf(form);
+                Directory.Delete(sd, true); // the card taken out while VelriTro runs
+                form.Menu.MenuItems[0].MenuItems.Cast<MenuItem>().Single(m => m.Text == "Save Layout").PerformClick();
+                list.PerformClick(list["CheckShowPrepare4Share"]);
+                Assert.Equal(new object[] { "windows" }, Item<SensePanelComboItem>(list, "ComboLayoutSourcesPrepare4Share").Items.Select(i => i.Value));
+                Assert.NotNull(list["ButtonSavePrepare4Share"]);
+                Assert.False(list.IsUpdating);
+                form.Close();
+            }
+        }
+
         static string[] RegistryValueNames(string key)
         {
             using (Microsoft.Win32.RegistryKey k = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key))
