@@ -156,8 +156,9 @@ namespace VelriTro
                 "windows"));
             comboitemP4S.LabelText = lang.Get("IDCM_DEFINEDIFFERENTSOURCE");
             strSDCard = strSDCard + "_VelriTro";
-            string[] filenames;
-            filenames = Array.FindAll(Directory.GetDirectories(Path.GetDirectoryName(Path.GetFullPath(strSDCard)), "_VelriTro\\CHTSLayout_*"), d => !d.Substring(d.IndexOf(@"\CHTSLayout_") + 12).Contains(@"\"));
+            string[] filenames = new string[0];
+            try { filenames = Array.FindAll(Directory.GetDirectories(Path.GetDirectoryName(Path.GetFullPath(strSDCard)), "_VelriTro\\CHTSLayout_*"), d => !d.Substring(d.IndexOf(@"\CHTSLayout_") + 12).Contains(@"\")); }
+            catch { }
             string newlayoutname = "";
             foreach (string file in filenames)
             {
@@ -385,6 +386,8 @@ namespace VelriTro
                 }
                 catch { }
             }
+            srckey.Close();
+            desKKey.Close();
             // Copy Setting completed
 
 
@@ -489,6 +492,7 @@ namespace VelriTro
                 baseRegistryKey.SetValue(setname, comboLocotext);
                 TheOnOffName = "OnOffLocationassignedtoloc" + altname;
             }
+            baseRegistryKey.Close();
 
             #region if onoff already exists, change SubTitle or in case of nothing remove it
             if ((string)comboProfiles.SelectedValue == "<nothing>")

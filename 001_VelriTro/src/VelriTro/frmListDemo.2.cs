@@ -505,7 +505,7 @@ namespace VelriTro
 				catch
 				{
 				}
-				if (SenseMessageBox.Show(triviaX, "CHTS", SenseMessageBoxButtons.YesNo) == DialogResult.Cancel)
+				if (SenseMessageBox.Show(triviaX, "CHTS", SenseMessageBoxButtons.YesNo) == DialogResult.No)
 				{
 					globalExitZuMachen = true;
 					try
@@ -657,7 +657,7 @@ namespace VelriTro
 				_RegistryK3a.SetValue("CHTI.CHTS.callTORREROMaster", (string)tempTORREROSpath);
 			}
 
-			tempTORREROSpath = (string)_RegistryK3a.GetValue("CHTI.CHTS.callTORREROWallpaper", "");
+			tempTORREROSpath = (string)_RegistryK3a.GetValue("CHTI.CHTS.callCHTSWallpaper", "");
 			if (tempTORREROSpath == null)
 				tempTORREROSpath = "";
 			if (tempTORREROSpath.Length < 4)
@@ -1580,7 +1580,7 @@ namespace VelriTro
 				}
 				if (System.IO.Directory.Exists(singleCard + @"null_velritro") == true)
 				{
-					System.IO.Directory.Delete(singleCard + @"\null_velritro", true);
+					System.IO.Directory.Delete(singleCard + @"null_velritro", true);
 				}
 			}
 			catch
@@ -1842,6 +1842,10 @@ namespace VelriTro
 				{
 					itmSPARETIME.Height = 0;
 					itmSPARETIME.Visible = false;
+				}
+				else
+				{
+					atLeastOneSubVisibleblabla = true;
 				}
 				this.senseListCtrl.AddItem(itmSPARETIME);
 
@@ -2963,7 +2967,7 @@ namespace VelriTro
 				RegistryK2.SetValue("CHTI.CHTS.NextProfileSwitchTime", (string)tempTORREROSpath);
 
 				this.senseListCtrl.Dispose();
-				Application.Run(new frmListDemo(copyargs));
+				new frmListDemo(copyargs).ShowDialog();
 				doWarning = false;
 				try
 				{
@@ -2993,7 +2997,7 @@ namespace VelriTro
 					}
 					if (SenseMessageBox.Show(triviaTest2, triviaTest, SenseMessageBoxButtons.YesNoCancel) == DialogResult.No)
 					{
-						_RegistryK2 = Registry.CurrentUser.CreateSubKey(@"Software\HTC\Manila");
+						_RegistryK2 = Registry.CurrentUser.CreateSubKey(@"Software\VelriTro");
 						_RegistryK2.SetValue("LastBaselinedCHTaskagain", 0);
 					}
 				}

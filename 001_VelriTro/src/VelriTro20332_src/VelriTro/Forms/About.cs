@@ -198,8 +198,8 @@ namespace VelriTroAbout
             about.Add("  for conceptional help");
             about.Add("");
             about.Add("c0ldharbor");
-            about.Add("");
             about.Add("  for cool weather- & artwork");
+            about.Add("");
             about.Add("zigzag3391");
             about.Add("  for conceptional help");
             
@@ -410,6 +410,7 @@ namespace VelriTroAbout
                     gx.ReleaseHdc(gMain);
                     g.ReleaseHdc(gDraw);
                 }
+                g.Dispose(); g = null;
                 bm.Dispose(); bm = null;
                 brush.Dispose(); brush = null;
             }
@@ -428,13 +429,16 @@ namespace VelriTroAbout
                 Font myFont = this.Font;
                 if(i == 0) myFont = new Font(System.Drawing.FontFamily.GenericSerif, this.Font.Size + 4, FontStyle.Bold);
         
-                gx.DrawString(about[i], myFont, new SolidBrush(Color.White), 20, this.Height - scrollY + (i * CINT_TEXT_HEIGHT));
+                gx.DrawString(about[i], myFont, Brushes.White, 20, this.Height - scrollY + (i * CINT_TEXT_HEIGHT));
+                if (i == 0) myFont.Dispose();
             }
 
             DrawAlphaMask(gx);
+            gx.Dispose();
 
             Graphics gMaster = this.CreateGraphics();
             gMaster.DrawImage(bm, 0, 0);
+            gMaster.Dispose();
             bm.Dispose();
         }
 

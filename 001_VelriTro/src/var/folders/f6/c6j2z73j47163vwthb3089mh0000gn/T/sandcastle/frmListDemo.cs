@@ -277,7 +277,7 @@ namespace VelriTro
                     }
                     else if (name.StartsWith("SettingsCheckVisibleProfile"))
                     {
-                        if (name.Contains("Special") && (!name.Contains("Special1") || !name.Contains("Special2") || !name.Contains("Special2")))
+                        if (name.Contains("SPECIAL") && (!name.Contains("SPECIAL1") && !name.Contains("SPECIAL2") && !name.Contains("SPECIAL3")))
                         {
                             text = "0";
                             try
@@ -760,7 +760,7 @@ namespace VelriTro
                                     {
                                         time = sensePanelTimeItem.Time;
                                     }
-                                    text = System.Convert.ToString(time.Hour) + System.Convert.ToString(time.Minute);
+                                    text = time.Hour.ToString("00") + time.Minute.ToString("00");
                                     break;
                                 }
                             case 5:
@@ -819,6 +819,7 @@ namespace VelriTro
                     {
                         text = "--NULL--";
                     }
+                    registryKey.Close();
                 }
             }
 
