@@ -336,7 +336,7 @@ namespace VelriTro
 				{
 					changedName = "";
 				}
-				if (changedName == "")
+				if (changedName == "" || changedName == "0")
 				{
 					this.senseHeaderCtrl.Text = nameze;
 				}
