@@ -176,6 +176,7 @@ namespace VelriTro
             // End showing additional Wallpaper Setup Options
 
             // Begin showing additional Landscape Setup Options
+            senseListCtrl.BeginUpdate();
             // The following code line repalces part of the CheckBox name with part of the
             // Combobox name to help track down the right Combobox to display and hide
             try
@@ -229,6 +230,7 @@ namespace VelriTro
             // End showing additional Landscape Setup Options
 
             // Begin showing additional Lockscreen and All Tabs Setup Options
+            senseListCtrl.BeginUpdate();
             // The following code line repalces part of the CheckBox name with part of the
             // Combobox name to help track down the right Combobox to display and hide
             try
@@ -587,6 +589,7 @@ namespace VelriTro
             catch
             {
             }
+            senseListCtrl.EndUpdate();
             // End showing additional 2 Up 2 Day Landscape Setup Options
         }
         #endregion
