@@ -39,6 +39,7 @@ namespace VelriTro
             const string backFolderName = @"Software\VelriTro";
             string subFolderName = "";
             RegistryKey TryKey;
+            XmlTextReader xmlReader = null;
             try
             {
                 returnint = 105;
@@ -47,9 +48,9 @@ namespace VelriTro
                 {
                     string SDFolderName2 = (string)TryKey.GetValue("SDCard");
                     int testint = testeSDKarte(SDFolderName2, false);
-                    if (testint == 0) return 900;
+                    if (testint == 0) { TryKey.Close(); return 900; }
                 }
-                catch { return 900; }
+                catch { TryKey.Close(); return 900; }
                 theFileLine = (string)TryKey.GetValue("InstallDir");
                 foldername = (string)TryKey.GetValue("SDCardCHTSPath");
                 foldername = foldername + "\\CHTSSettings.xml";
@@ -64,7 +65,7 @@ namespace VelriTro
                         SaveCHTSSettingsMain(ref sender);
                 }
                 returnint = 120;
-                XmlTextReader xmlReader = new XmlTextReader(System.IO.File.OpenRead(foldername));
+                xmlReader = new XmlTextReader(System.IO.File.OpenRead(foldername));
                 xmlReader.XmlResolver = null;
                 bool found = false;
                 returnint = 121;
@@ -184,6 +185,7 @@ namespace VelriTro
             {
                 try
                 {
+                    if (xmlReader != null) xmlReader.Close();
                     string msg4loadingsettings = "";
                     if ((returnint > 119) && (returnint < 130))
                     {
@@ -255,6 +257,7 @@ namespace VelriTro
                 try
                 {
                     regKey.Close();
+                    regKeyLocoAliasNames.Close();
                 }
                 catch { }
 
@@ -281,7 +284,7 @@ namespace VelriTro
                 {
                     try
                     {
-                        RegistryKey regKeyLocoNames = Registry.CurrentUser.CreateSubKey(@"Software\WeldeLio" + "\\Names");
+                        RegistryKey regKeyLocoNames = Registry.CurrentUser.OpenSubKey(@"Software\WeldeLio" + "\\Names");
                         string[] LocoNamesArray = regKeyLocoNames.GetSubKeyNames();
                         regKeyLocoNames.Close();
                         WeldeLioIsLoaded = true;
@@ -684,7 +687,7 @@ namespace VelriTro
                 string[] zwarray = (string[])zw222.ToArray(typeof(string));
                 zwarray.CopyTo(dummy_Array_full_chttheme, anzWidget + anzTheme);
             }
-            XmlTextReader xmlReader;
+            XmlTextReader xmlReader = null;
             string folder = "";
             string folder2 = "";
             int zwlength = dummy_Array_full_chttheme.Length;
@@ -738,7 +741,8 @@ namespace VelriTro
                     }
                     if (!System.IO.File.Exists(theFileLine))
                     {
-                        return;
+                        nichtGeladen = nichtGeladen + 1;
+                        nichtGeladeneWidgets = nichtGeladeneWidgets + " " + folder;
                     }
                     else
                     {
@@ -884,6 +888,7 @@ namespace VelriTro
                 // Analysis disable EmptyGeneralCatchClause
                 catch
                 {
+                    if (xmlReader != null) xmlReader.Close();
                     nichtGeladen = nichtGeladen + 1;
                     nichtGeladeneWidgets = nichtGeladeneWidgets + " " + folder;
                 }
