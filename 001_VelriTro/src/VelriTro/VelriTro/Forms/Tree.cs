@@ -188,6 +188,9 @@ namespace VelriTro
 
         private void Tree_Load(object sender, System.EventArgs e)
         {
+            // the caller sets nurDirectoryWahl after the constructor, so the title follows it here
+            if (this.nurDirectoryWahl)
+                this.Text = "choose Directory";
             // Create root node.
             TreeNode rootNode = new TreeNode();
             try
