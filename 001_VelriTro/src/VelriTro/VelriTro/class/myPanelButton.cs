@@ -20,9 +20,10 @@ namespace VelriTro
         {
         }
 
-        ~myPanelButton()
+        protected override void Dispose(bool disposing)
         {
-            this._destroyBufferGraphics();
+            if (disposing) this._destroyBufferGraphics();
+            base.Dispose(disposing);
         }
 
         private void _createBufferGraphics()
@@ -50,6 +51,7 @@ namespace VelriTro
             this._showPressed = true;
             this._destroyBufferGraphics();
             base.Invalidate();
+            base.OnMouseDown(e);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
@@ -57,6 +59,7 @@ namespace VelriTro
             this._showPressed = false;
             this._destroyBufferGraphics();
             base.Invalidate();
+            base.OnMouseUp(e);
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -95,6 +98,7 @@ namespace VelriTro
         {
             this._destroyBufferGraphics();
             base.Invalidate();
+            base.OnResize(e);
         }
 
         public string PrimaryText
@@ -140,6 +144,8 @@ namespace VelriTro
             set
             {
                 this._showBottomSeparator = value;
+                this._destroyBufferGraphics();
+                base.Invalidate();
             }
         }
 
@@ -152,6 +158,8 @@ namespace VelriTro
             set
             {
                 this._showTopSeparator = value;
+                this._destroyBufferGraphics();
+                base.Invalidate();
             }
         }
     }
