@@ -134,7 +134,7 @@ namespace VelriTro {
         }
 
         private void pbDate_Click(object sender, EventArgs e) {
-            DateTime date = DateTime.Parse((sender as myPanelButton).SecondaryText);
+            DateTime date = DateTime.ParseExact((sender as myPanelButton).SecondaryText, "D", null);
             if (SenseCalendarBox.Show(ref date) == DialogResult.OK) {
                 (sender as myPanelButton).SecondaryText = date.ToLongDateString();
             }
