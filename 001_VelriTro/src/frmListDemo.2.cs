@@ -93,7 +93,6 @@ namespace VelriTro
                     string msg = lang.Get("ICM_WMLLNOTINSTALLED");
 
                     SenseAPIs.SenseMessageBox.Show(msg, lang.Get("ICM_ERROR"), SenseMessageBoxButtons.OK);
-                    senseListCtrl.EndUpdate();
                     return;
                 }
                 try
