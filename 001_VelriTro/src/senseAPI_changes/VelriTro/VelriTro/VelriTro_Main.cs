@@ -1119,6 +1119,7 @@ namespace VelriTro
                 nameLangYesNo = "Baseline saving will overwrite existing Baseline of this ROM, if this already exists. Proceed?";
             if (SenseMessageBox.Show(nameLangYesNo, this.Text, SenseMessageBoxButtons.YesNo) == DialogResult.No)
             {
+                isBaselineSaved = false;
                 saveBaselineNow = false;
                 return;
             }
