@@ -322,11 +322,13 @@ namespace VelriTro
 				iiresult = testeSDKarte(memcard, false);
 				if (iiresult == 0)
 				{
+					WOMeineKey.Close();
 					return;
 				}
 			}
 			catch
 			{
+				WOMeineKey.Close();
 				return;
 			}
 
@@ -338,6 +340,7 @@ namespace VelriTro
 			Startpath += "\\TORREROMaster.exe";
 			if (System.IO.File.Exists(Startpath) == false)
 			{
+				WOMeineKey.Close();
 				senseListCtrl.EndUpdate();
 				return;
 			}
