@@ -66,6 +66,7 @@ namespace VelriTro
                     if (!File.Exists(filename))
                     {
                         SDK.SenseAPIs.SenseMessageBox.Show("No Language file found in programs dir of CHTS", "VelriTro", SenseMessageBoxButtons.OK);
+                        masterLanguage.Close();
                         return;
                     }
                 }
@@ -121,6 +122,7 @@ namespace VelriTro
                         line = "";
                         keybase = Registry.CurrentUser.CreateSubKey("Software\\VelriTro");
                         INSTALL_DIR = (string)keybase.GetValue("InstallDir", "\\program files\\VelriTro");
+                        keybase.Close();
                         LANGUAGE_TYPE = "default";
                         masterLanguage = Registry.CurrentUser.CreateSubKey("Software\\VelriTro\\MasterLanguage");
                         filename = INSTALL_DIR;
@@ -129,6 +131,7 @@ namespace VelriTro
                         if (!File.Exists(filename))
                         {
                             SDK.SenseAPIs.SenseMessageBox.Show("No DEFAULT Language file (language_default.txt) found in programs dir of CHTS", "VelriTro", SenseMessageBoxButtons.OK);
+                            masterLanguage.Close();
                             return;
                         }
                         reader = new StreamReader(filename);
