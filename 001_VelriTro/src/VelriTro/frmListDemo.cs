@@ -54,7 +54,11 @@ namespace VelriTro
                     {
                         SaveCHTSSettings(ref obj);
                     }
-                    catch { }
+                    catch
+                    {
+                        try { StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(lang.Get("ICM_SETTINGSCOULDNTSAVED"), "CHTS - " + lang.Get("ICM_ERROR"), SenseMessageBoxButtons.OK); }
+                        catch { }
+                    }
                 }
             }
             try
@@ -120,7 +124,7 @@ namespace VelriTro
                 int lnNewWidth = 0;
                 int lnNewHeight = 0;
 
-                if (bitmap.Width < bitmap.Height || (float)bitmap.Width / (float)bitmap.Height == 1.2)
+                if (bitmap.Width < bitmap.Height || (float)bitmap.Width / (float)bitmap.Height == 1.2f)
                 {
                     lnRatio = (decimal)lnWidth / bitmap.Width;
                     lnNewWidth = lnWidth;
@@ -140,16 +144,19 @@ namespace VelriTro
 				try { outputImage = new Bitmap(lnNewWidth, lnNewHeight); }
 				catch (OutOfMemoryException ex)
 				{
+					GC.Collect();
 					GC.WaitForPendingFinalizers();
 					outputImage = new Bitmap(lnNewWidth, lnNewHeight); 
 				}
-                Graphics gfx = Graphics.FromImage(outputImage);
-                gfx.FillRectangle(new SolidBrush(Color.Black), 0, 0, lnNewWidth, lnNewHeight);
-                gfx.DrawImage(bitmap, new Rectangle(0, 0, lnNewWidth, lnNewHeight), new Rectangle(0, 0, bitmap.Width, bitmap.Height), GraphicsUnit.Pixel);
+                using (Graphics gfx = Graphics.FromImage(outputImage))
+                using (SolidBrush brush = new SolidBrush(Color.Black))
+                {
+                    gfx.FillRectangle(brush, 0, 0, lnNewWidth, lnNewHeight);
+                    gfx.DrawImage(bitmap, new Rectangle(0, 0, lnNewWidth, lnNewHeight), new Rectangle(0, 0, bitmap.Width, bitmap.Height), GraphicsUnit.Pixel);
+                }
                 bitmap.Dispose();
 
                 bitmap = outputImage;
-                gfx.Dispose();
             }
             catch
             {
