@@ -207,9 +207,9 @@ namespace VelriTro {
 
         private void sip_EnabledChanged(object sender, EventArgs e) {
             if (this.sip.Enabled) {
-                Rectangle controlRect = this.senseTextboxControl1.ClientRectangle;
+                Rectangle controlRect = this.senseTextboxControl1.RectangleToScreen(this.senseTextboxControl1.ClientRectangle);
                 if (controlRect.IntersectsWith(this.sip.VisibleDesktop)) {
-                    controlRect = this.senseTextboxControl1.ClientRectangle;
+                    controlRect = this.senseTextboxControl1.RectangleToScreen(this.senseTextboxControl1.ClientRectangle);
                     if (controlRect.Bottom > this.sip.VisibleDesktop.Height) {
                         _sipOffset = Math.Abs(this.sip.VisibleDesktop.Height - controlRect.Bottom);
                     }
