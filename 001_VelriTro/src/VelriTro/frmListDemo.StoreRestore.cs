@@ -46,7 +46,7 @@ namespace VelriTro
             foreach (string str in storedFiles)
             {
                 string tempChoice = str.Substring(str.LastIndexOf(@"\") + 1);
-                ComboStoredFilesCHTS.Items.Add(new SensePanelComboItem.Item(tempChoice.Substring(0, tempChoice.LastIndexOf(".chts")), "a"));
+                ComboStoredFilesCHTS.Items.Add(new SensePanelComboItem.Item(tempChoice.Substring(0, tempChoice.ToLower().LastIndexOf(".chts")), "a"));
             }
             try
             {
