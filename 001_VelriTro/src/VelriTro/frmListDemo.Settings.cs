@@ -262,9 +262,9 @@ namespace VelriTro
                     string state = "1";
                     initit(itmOnOffLocation, "LocationEvents", 3, ref state);
                     itmOnOffLocation.Status = (state == "1") ? ItemStatus.On : ItemStatus.Off;
-                    RegistryKey _RegistryKI = Registry.CurrentUser.CreateSubKey(@"Software\WeldeLio\Names\" + locationName);
-                    itmOnOffLocation.Thumbnail = GetSmallerCHTLAppImage((string)_RegistryKI.GetValue("ComboIconFiles", "nichterkannt"));
-                    _RegistryKI.Close();
+                    RegistryKey _RegistryKI = Registry.CurrentUser.OpenSubKey(@"Software\WeldeLio\Names\" + locationName);
+                    itmOnOffLocation.Thumbnail = GetSmallerCHTLAppImage((_RegistryKI == null) ? "nichterkannt" : (string)_RegistryKI.GetValue("ComboIconFiles", "nichterkannt"));
+                    if (_RegistryKI != null) _RegistryKI.Close();
                     itmOnOffLocation.OnClick += new SensePanelOnOffItem.ClickEventHandler(OnOnOffLocationClickEvent);
                     item.Children.Add(itmOnOffLocation);
                 }
