@@ -89,10 +89,12 @@ namespace VelriTro
                 RegistryKey wmLL = Registry.LocalMachine.OpenSubKey(@"Services\WMLongLife");
                 if (wmLL == null)
                 {
+                    senseListCtrl.BeginUpdate();
                     sender.Status = ItemStatus.Off;
                     string msg = lang.Get("ICM_WMLLNOTINSTALLED");
 
                     SenseAPIs.SenseMessageBox.Show(msg, lang.Get("ICM_ERROR"), SenseMessageBoxButtons.OK);
+                    senseListCtrl.EndUpdate();
                     return;
                 }
                 try
