@@ -89,6 +89,7 @@ namespace VelriTro
                 RegistryKey wmLL = Registry.LocalMachine.OpenSubKey(@"Services\WMLongLife");
                 if (wmLL == null)
                 {
+                    senseListCtrl.BeginUpdate();
                     sender.Status = ItemStatus.Off;
                     string msg = lang.Get("ICM_WMLLNOTINSTALLED");
 
