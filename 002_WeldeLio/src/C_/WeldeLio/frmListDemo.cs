@@ -185,7 +185,14 @@ namespace WeldeLio
             {
                 try
                 {
-                    mainLocationNameLocationMoreItem = senseListCtrl["MainLocoName" + locationname] as SensePanelMoreItem;
+                    try
+                    {
+                        mainLocationNameLocationMoreItem = senseListCtrl["MainLocoName" + locationname] as SensePanelMoreItem;
+                    }
+                    catch
+                    {
+                        mainLocationNameLocationMoreItem = null;
+                    }
                     if (mainLocationNameLocationMoreItem == null)
                     {
                         int countMoreList = globalMainMoreItemList.Count();
@@ -378,6 +385,7 @@ namespace WeldeLio
                     ProcessStartInfo startinfo = new ProcessStartInfo(temp19, "-callbyLoco");
                     proc.StartInfo = startinfo;
                     proc.Start();
+                    proc.Dispose();
                     System.Threading.Thread.Sleep(100);
                 }
             }
@@ -750,6 +758,7 @@ namespace WeldeLio
                     ProcessStartInfo startinfo = new ProcessStartInfo(temp19, "-callbyLoco");
                     proc.StartInfo = startinfo;
                     proc.Start();
+                    proc.Dispose();
                     System.Threading.Thread.Sleep(100);
                 }
             }
@@ -791,6 +800,7 @@ namespace WeldeLio
                     proc.StartInfo = startinfo;
                     proc.Start();
                     proc.WaitForExit(11000);
+                    proc.Dispose();
                     int wlanupdated = (int)regkeyWeldeLio.GetValue("wlan.updated", 1);
                     if (wlanupdated == 0)
                     {
