@@ -45,7 +45,7 @@ namespace WeldeLio
                 return;
             }
 
-            bool stringok = Regex.IsMatch(newlocationname, "['.',',','\\','*','/','<','>',':',';','\"','?']");                                        
+            bool stringok = Regex.IsMatch(newlocationname, "['.',',','\\\\','*','/','<','>',':',';','\"','?']");                                        
             if (!stringok && newlocationname.Length >= 2 && newlocationname.Length <= 25)
             {
             }
@@ -224,6 +224,7 @@ namespace WeldeLio
                     System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo(text2, "-callbyLoco_1");
                     pa.StartInfo = psi;
                     pa.Start();
+                    pa.Dispose();
                     Thread.Sleep(1500);
                 }
             }
@@ -658,6 +659,7 @@ namespace WeldeLio
                         RegistryKey tRegKeyStepTo1 = regkeyWeldeLioLocoReminder.CreateSubKey(settingstring);
                         tRegKeyStepTo1.SetValue("active", 0, RegistryValueKind.DWord);
                         tRegKeyStepTo1.SetValue("text", "", RegistryValueKind.String);
+                        tRegKeyStepTo1.Close();
                         change = true;
                     }
                 }
