@@ -79,7 +79,7 @@ namespace WeldeLio
                     globalComboHeight = ComboBackupFilesLoco.Height;
 
                     RegistryKey regkeyTemp = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\VelriTro");
-                    string tempPath = (string)regkeyTemp.GetValue("SDCard", @"Storage Card");
+                    string tempPath = (string)regkeyTemp.GetValue("SDCard", @"\Storage Card\");
                     regkeyTemp.Close();
                     tempPath += @"_VelriTro";
 
@@ -1317,6 +1317,7 @@ namespace WeldeLio
                             }
                             catch { 
                             }
+                            regResultReminderEntries.Close();
                             counterLocoReminder++;
                             continue;
                         }
@@ -1334,6 +1335,7 @@ namespace WeldeLio
 
                         checkItemLocoReminder.PrimaryText = s;
                         checkItemLocoReminder.SecondaryText = (string)regResultReminderEntries.GetValue("text", "");
+                        regResultReminderEntries.Close();
                         checkItemLocoReminder.OnClick += new SensePanelCheckboxItem.ClickEventHandler(OnCheckReminderClickEvent);
                         checkItemLocoReminder.Status = ItemStatus.Uncheck;
                         checkItemLocoReminder.Height = checkItemLocoReminder.Height * 10 / 8; // OK
