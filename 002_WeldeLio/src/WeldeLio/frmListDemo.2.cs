@@ -893,7 +893,7 @@ namespace WeldeLio
                         {
                             SensePanelTextboxItem castine = (hfsItem as SensePanelTextboxItem);
                             presentValueStr = (String)castine.Text;
-                            if ((presentValueStr.Length > 1) && (!presentValueStr.StartsWith("<")))
+                            if (!presentValueStr.StartsWith("<"))
                             {
                                 regkeyWeldeLioNamesCur.SetValue("TextLocoComment", presentValueStr);
                                 Int32 curIntSubstring = (Int32)regkeyWeldeLioNamesCur.GetValue("OnOffActive", 1);

@@ -482,6 +482,10 @@ namespace WeldeLio
                     DateTime creation = fi.CreationTime;
                     cItem.LabelText = lang.Get("IDLC_DATEOFBACKUP")+": " + creation.ToShortDateString() + " " + creation.ToShortTimeString();
                 }
+                else
+                {
+                    cItem.LabelText = lang.Get("IDLC_DATEOFBACKUP") + ": ---";
+                }
             }
             catch
             {

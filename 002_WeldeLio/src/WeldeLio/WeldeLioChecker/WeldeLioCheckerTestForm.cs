@@ -302,7 +302,6 @@ namespace WeldeLio
                                             itmCheckLocationWifi.SecondaryText = valLocotimestampwlan;
                                             dateLocaTimestampwlan = DateTime.Now;
                                         }
-                                        itmCheckLocationWifi.SecondaryText = dateLocaTimestampwlan.ToString();
 
 
                                         itmCheckLocationWifi.Status = ItemStatus.Off;
@@ -519,6 +518,7 @@ namespace WeldeLio
                         System.Diagnostics.ProcessStartInfo infoNewCHTL = new System.Diagnostics.ProcessStartInfo(strTempCHTLAPP, "-callbyLoco_2");
                         procNewCHTL.StartInfo = infoNewCHTL;
                         procNewCHTL.Start();
+                        procNewCHTL.Dispose();
                         Thread.Sleep(1000);
                     }
                 }
