@@ -71,6 +71,7 @@ namespace ZendeDex
                 proc.StartInfo = pi;
                 proc.Start();
                 proc.WaitForExit(8000);
+                proc.Dispose();
                 #endregion
 
                 #region wait until hardwarefile in kernelhive shows wifistate to be on
@@ -177,6 +178,7 @@ namespace ZendeDex
                     DT_ = DateTime.Now;
                     s = DT_.ToString("yyyyMMdd;HHmmss");
                 }
+                rkentry.Close();
 
 
                 // result = 1, written to wlan.updated later
@@ -221,9 +223,14 @@ namespace ZendeDex
                     proc.StartInfo = pi;
                     proc.Start();
                     proc.WaitForExit(10000);
+                    proc.Dispose();
 
                     // wifi off in 10sec - let VelriTro know he should go-on with the settings
                     rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", (int)0);    // finished with work
+                    rkhtcmanila.Close();
+                }
+                else
+                {
                     rkhtcmanila.Close();
                 }
             }
@@ -331,9 +338,14 @@ namespace ZendeDex
                         proc_.StartInfo = pi;
                         proc_.Start();
                         proc_.WaitForExit(3000);
+                        proc_.Dispose();
 
                         // let VelriTro know he should go-on with the settings
                         rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", (int)0);    // finished with work
+                        rkhtcmanila.Close();
+                    }
+                    else
+                    {
                         rkhtcmanila.Close();
                     }
                 }
