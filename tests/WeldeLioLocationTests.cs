@@ -358,6 +358,24 @@ namespace CHTS.Tests
         }
 
         [Fact]
+        public void LocationSavedAgainAfterItsDeleteIsListedWithItsNameKey()
+        {
+            SeedHome();
+            using (Form form = Start())
+            {
+                Open("MainLocoNamehome");
+                Click("ButtonDeleteThisLocationhome");
+                Open("MainLocoLocation");
+                Item<SensePanelTextboxItem>("TextSingleNewLocationName").Text = "home";
+                Click("ButtonSaveLocationToTextName");
+                Assert.StartsWith("home:", (string)Get(W + "Location", Cell));
+                Assert.True(KeyExists(W + "Names\\home"));
+                Assert.Single(list.CurrentItems, i => i.Name == "MainLocoNamehome");
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void CheckedCellsAndWlansOfALocationAreDeleted()
         {
             SeedHome();

@@ -235,6 +235,8 @@ namespace WeldeLio
             moreCurrentLoco.Children.Clear();
             Thread.Sleep(500);
             senseListCtrl.RemoveItem(parentloconame);
+            locoNameList.Remove(loconame);
+            globalMainMoreItemList.Remove(moreCurrentLoco);
             try { moreCurrentLoco.Dispose(); }
             catch { }
 
