@@ -233,7 +233,7 @@ namespace WeldeLio
                     stufe = 8;
                     try
                     {
-                        File.Copy(dateinameAbsolut + @".loco", dateinameAbsolut + @"_before_Reinstall.loco");
+                        File.Copy(dateinameAbsolut + @".loco", dateinameAbsolut + @"_before_Reinstall.loco", true);
                     }
                     catch { }
                 }
@@ -368,9 +368,14 @@ namespace WeldeLio
                         stufe = 126;
                     }
                 }
+                if (stufe > 100)
+                {
+                    head = lang.Get("IDLC_RESTOREFAILEDERRORNR") + stufe.ToString();
+                    SenseMessageBox.Show(head, "WeldeLio", SenseMessageBoxButtons.OK);
+                }
 
                 //  zum Schluss noch TORREROLoca die neue Basis übergeben
-                if (!globalLocaZumSchlussSchonGerufen)
+                if (!globalLocaZumSchlussSchonGerufen && stufe <= 100)
                 {
                     try
                     {
