@@ -19,6 +19,7 @@ namespace VelriTroAbout
             {
                 Microsoft.Win32.RegistryKey identKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Ident");
                 String origName = identKey.GetValue("OrigName").ToString();
+                identKey.Close();
                 return (origName == "HTC_HD2");
             }
             catch
