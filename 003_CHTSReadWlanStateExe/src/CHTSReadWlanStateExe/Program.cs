@@ -227,12 +227,8 @@ namespace ZendeDex
 
                     // wifi off in 10sec - let VelriTro know he should go-on with the settings
                     rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", (int)0);    // finished with work
-                    rkhtcmanila.Close();
                 }
-                else
-                {
-                    rkhtcmanila.Close();
-                }
+                rkhtcmanila.Close();
             }
             catch
             {
@@ -342,12 +338,8 @@ namespace ZendeDex
 
                         // let VelriTro know he should go-on with the settings
                         rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", (int)0);    // finished with work
-                        rkhtcmanila.Close();
                     }
-                    else
-                    {
-                        rkhtcmanila.Close();
-                    }
+                    rkhtcmanila.Close();
                 }
                 catch
                 {
