@@ -30,7 +30,7 @@ namespace ZendeDex
         {
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(OnUnhandledException);
 
-            int ibwlangexistgoodskey = 0;
+            int wlanUpdatedResult = 0;
 
             ppnworked = PowerPolicyNotify(3, 1); //keyboard
             try
@@ -46,7 +46,7 @@ namespace ZendeDex
             #region init
             string strappinstalldir;
             Microsoft.Win32.RegistryKey rkhtcmanila = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\HTC\\Manila");
-            Microsoft.Win32.RegistryKey rkcheloco = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\WeldeLio");
+            Microsoft.Win32.RegistryKey rkweldelio = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\WeldeLio");
 
             try
             {
@@ -58,8 +58,8 @@ namespace ZendeDex
 
                 // let VelriTro know that we just called him directly - to turn on wifi, and that he was NOT called as a switch
                 // on recvcmd for wifi. so he doesnt have to bother us again immediately for another wifi-off or wifi-toggle
-                rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", (int)1);    // wifi on
-                rkhtcmanila.SetValue("CHTI.CHTL.WifiWasAlreadyOn", (int)0);    // set to know somebody turns it on
+                rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", 1);    // wifi on
+                rkhtcmanila.SetValue("CHTI.CHTL.WifiWasAlreadyOn", 0);    // set to know somebody turns it on
                 rkhtcmanila.Flush();
                 System.Threading.Thread.Sleep(100);
 
@@ -78,12 +78,12 @@ namespace ZendeDex
                 Microsoft.Win32.RegistryKey rk_hardware = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("System\\State\\Hardware");
 
                 int iswitchvalue;
-                iswitchvalue = (int)rk_hardware.GetValue("WiFi", (int)0);   //if the key WiFi does not exist - wifi is not supported and we need to timeout
+                iswitchvalue = (int)rk_hardware.GetValue("WiFi", 0);   //if the key WiFi does not exist - wifi is not supported and we need to timeout
                 for (int i = 0; (i < 7)
                         && (iswitchvalue != 7) && (iswitchvalue < 17); i++)   //instead of the max 10 sec timeout here - we only wait 7*1.5 since we already waited 8 sec. in switch app
                 {
                     System.Threading.Thread.Sleep(1522);    //wait a bit more
-                    iswitchvalue = (int)rk_hardware.GetValue("WiFi", (int)0);
+                    iswitchvalue = (int)rk_hardware.GetValue("WiFi", 0);
                 }
 
                 try { rk_hardware.Close(); }
@@ -91,7 +91,7 @@ namespace ZendeDex
                 #endregion
 
                 #region create and read WiFi-Was-Already-on-variable
-                int32WifiWasAlreadyOn = (int)rkhtcmanila.GetValue("CHTI.CHTL.WifiWasAlreadyOn", (int)98);
+                int32WifiWasAlreadyOn = (int)rkhtcmanila.GetValue("CHTI.CHTL.WifiWasAlreadyOn", 98);
                 if (int32WifiWasAlreadyOn == 0)
                 {
                     System.Threading.Thread.Sleep(1433);    //wait anyhow - again in _L_WLANSTATE_EXE just after wifioff
@@ -114,16 +114,15 @@ namespace ZendeDex
             {
                 #region check whether we are on "top" or wether we need to read in existing files
                 bool bReadExisting = true;
-                try { rkcheloco.DeleteSubKey("CurrentWlan", true); }
+                try { rkweldelio.DeleteSubKey("CurrentWlan", true); }
                 catch { bReadExisting = false; }
 
-                rkcheloco.Flush();
+                rkweldelio.Flush();
                 System.Threading.Thread.Sleep(67);
                 #endregion
 
                 #region write to file
-                DateTime DT_ = DateTime.Now;
-                string s = DT_.ToString("yyyyMMdd;HHmmss");
+                string s = DateTime.Now.ToString("yyyyMMdd;HHmmss");
                 string strapname = "";
                 string rkstr = "";
 
@@ -133,7 +132,7 @@ namespace ZendeDex
                 System.Threading.Thread.Sleep(167);
 
                 // make that 3 times !
-                for (int jjj = 0; jjj < 3; jjj++)
+                for (int scanNr = 0; scanNr < 3; scanNr++)
                 {
                     foreach (INetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
                     {
@@ -149,7 +148,7 @@ namespace ZendeDex
                                 {
                                     // puh - write new
                                     try
-                                    { rkentry.SetValue(strapname, s + "((" + jjj.ToString() + "))" + ap.SignalStrength.Decibels.ToString()); }
+                                    { rkentry.SetValue(strapname, s + "((" + scanNr.ToString() + "))" + ap.SignalStrength.Decibels.ToString()); }
                                     catch
                                     { }
                                 }
@@ -160,7 +159,7 @@ namespace ZendeDex
                                     {
                                         try
                                         {
-                                            rkstr = rkstr + "((" + jjj.ToString() + "))" + ap.SignalStrength.Decibels.ToString();
+                                            rkstr = rkstr + "((" + scanNr.ToString() + "))" + ap.SignalStrength.Decibels.ToString();
                                             rkentry.SetValue(strapname, rkstr);
                                         }
                                         catch { }
@@ -175,8 +174,7 @@ namespace ZendeDex
                     System.Threading.Thread.Sleep(2659);
 
                     // and write again in timestamp
-                    DT_ = DateTime.Now;
-                    s = DT_.ToString("yyyyMMdd;HHmmss");
+                    s = DateTime.Now.ToString("yyyyMMdd;HHmmss");
                 }
                 rkentry.Close();
 
@@ -184,7 +182,7 @@ namespace ZendeDex
                 // result = 1, written to wlan.updated later
 
                 try
-                { ibwlangexistgoodskey = 1; /*ok*/}
+                { wlanUpdatedResult = 1; /*ok*/}
                 catch { }
 
                 #endregion
@@ -192,7 +190,7 @@ namespace ZendeDex
             catch
             {
                 try
-                { ibwlangexistgoodskey = 2; /*bad*/}
+                { wlanUpdatedResult = 2; /*bad*/}
                 catch { }
             }
             #endregion
@@ -214,7 +212,7 @@ namespace ZendeDex
 
                     // let VelriTro know that we just called him directly, and that he was NOT called as a switch
                     // on recvcmd for wifi. so he doesnt have to bother us again immediately for another wifi-off or wifi-toggle
-                    rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", (int)1);
+                    rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", 1);
 
                     // now call own app
                     System.Diagnostics.Process proc = new System.Diagnostics.Process();
@@ -226,13 +224,13 @@ namespace ZendeDex
                     proc.Dispose();
 
                     // wifi off in 10sec - let VelriTro know he should go-on with the settings
-                    rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", (int)0);    // finished with work
+                    rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", 0);    // finished with work
                 }
                 rkhtcmanila.Close();
             }
             catch
             {
-                try { rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", (int)0); }
+                try { rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", 0); }
                 catch { }
                 try { rkhtcmanila.Close(); }
                 catch { }
@@ -248,11 +246,11 @@ namespace ZendeDex
                     Microsoft.Win32.RegistryKey rk_hardware = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("System\\State\\Hardware");
 
                     int iswitchvalue;
-                    iswitchvalue = (int)rk_hardware.GetValue("WiFi", (int)0);   //if the key WiFi does not exist - wifi is not supported anyhow and we need to timeout
+                    iswitchvalue = (int)rk_hardware.GetValue("WiFi", 0);   //if the key WiFi does not exist - wifi is not supported anyhow and we need to timeout
                     for (int i = 0; (i < 5) && (iswitchvalue > 6); i++)           //instead of the max 10 sec timeout here - we wait 5*0.5 - since we already waited 10 sec in switch app
                     {
                         System.Threading.Thread.Sleep(529);    //wait a while
-                        iswitchvalue = (int)rk_hardware.GetValue("WiFi", (int)0);
+                        iswitchvalue = (int)rk_hardware.GetValue("WiFi", 0);
                     }
                     try { rk_hardware.Close(); }
                     catch { }
@@ -269,15 +267,15 @@ namespace ZendeDex
             {
                 System.Threading.Thread.Sleep(500);   //wait a while more
 
-                rkcheloco.SetValue("wlan.updated", ibwlangexistgoodskey);
-                rkcheloco.Flush();
+                rkweldelio.SetValue("wlan.updated", wlanUpdatedResult);
+                rkweldelio.Flush();
             }
             catch
             {
             }
             #endregion
 
-            try { rkcheloco.Close(); }
+            try { rkweldelio.Close(); }
             catch { }
 
             #endregion
@@ -305,7 +303,7 @@ namespace ZendeDex
             {
                 #region  initialisations
                 Microsoft.Win32.RegistryKey rkhtcmanila = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\HTC\\Manila");
-                Microsoft.Win32.RegistryKey rkcheloco = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\WeldeLio");
+                Microsoft.Win32.RegistryKey rkweldelio = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\WeldeLio");
                 string strappinstalldir = "";
                 #endregion
 
@@ -325,25 +323,25 @@ namespace ZendeDex
 
                         // let VelriTro know that we just called him directly, and that he was NOT called as a switch
                         // on recvcmd for wifi. so he doesnt have to bother us again immediately for another wifi-off or wifi-toggle
-                        rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", (int)1);
+                        rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", 1);
 
                         // now call own app
-                        System.Diagnostics.Process proc_ = new System.Diagnostics.Process();
+                        System.Diagnostics.Process proc = new System.Diagnostics.Process();
 
                         System.Diagnostics.ProcessStartInfo pi = new System.Diagnostics.ProcessStartInfo(strappinstalldir, "-directwifiturnoff");
-                        proc_.StartInfo = pi;
-                        proc_.Start();
-                        proc_.WaitForExit(3000);
-                        proc_.Dispose();
+                        proc.StartInfo = pi;
+                        proc.Start();
+                        proc.WaitForExit(3000);
+                        proc.Dispose();
 
                         // let VelriTro know he should go-on with the settings
-                        rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", (int)0);    // finished with work
+                        rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", 0);    // finished with work
                     }
                     rkhtcmanila.Close();
                 }
                 catch
                 {
-                    try { rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", (int)0); }
+                    try { rkhtcmanila.SetValue("CHTI.CHTL.IsLookingForWifi", 0); }
                     catch { }
                     try { rkhtcmanila.Close(); }
                     catch { }
@@ -353,8 +351,8 @@ namespace ZendeDex
                 {
                     System.Threading.Thread.Sleep(500);   //wait a while more
                     // write out that this worked
-                    rkcheloco.SetValue("wlan.updated", (int)1);
-                    rkcheloco.Flush();
+                    rkweldelio.SetValue("wlan.updated", 1);
+                    rkweldelio.Flush();
                 }
                 catch
                 {
