@@ -54,28 +54,28 @@ namespace VelriTro
 			lang = new VelriTro_Language();
 
 			//set exit text in menubar
-			string tempMenuExitText = "";
-			tempMenuExitText = lang.Get("IDM_EXIT");
-			if (tempMenuExitText.StartsWith("IDM_") == false)
+			string tempMenuText = "";
+			tempMenuText = lang.Get("IDM_EXIT");
+			if (tempMenuText.StartsWith("IDM_") == false)
 			{
-				nameLangExit = tempMenuExitText;
+				nameLangExit = tempMenuText;
 				this.mnuExit.Text = nameLangExit;
 
 			}
 
 			//set back text 
-			tempMenuExitText = lang.Get("IDM_BACK");
-			if (tempMenuExitText.StartsWith("IDM_") == false)
+			tempMenuText = lang.Get("IDM_BACK");
+			if (tempMenuText.StartsWith("IDM_") == false)
 			{
-				nameLangBack = tempMenuExitText;
+				nameLangBack = tempMenuText;
 
 			}
 
 			//set menu text in menubar
-			tempMenuExitText = lang.Get("IDM_MENU");
-			if (tempMenuExitText.StartsWith("IDM_") == false)
+			tempMenuText = lang.Get("IDM_MENU");
+			if (tempMenuText.StartsWith("IDM_") == false)
 			{
-				nameLangMenu = tempMenuExitText;
+				nameLangMenu = tempMenuText;
 				this.mnuMenu.Text = nameLangMenu;
 
 			}
@@ -497,15 +497,15 @@ namespace VelriTro
 
 			if (sdfolderexisting == false)
 			{
-				string triviaX = "no sd. proceed?";
+				string msg = "no sd. proceed?";
 				try
 				{
-					triviaX = lang.Get("ICM_NOSDCARDPATHFOUNDPROCEEDANYWAY");
+					msg = lang.Get("ICM_NOSDCARDPATHFOUNDPROCEEDANYWAY");
 				}
 				catch
 				{
 				}
-				if (SenseMessageBox.Show(triviaX, "CHTS", SenseMessageBoxButtons.YesNo) == DialogResult.No)
+				if (SenseMessageBox.Show(msg, "CHTS", SenseMessageBoxButtons.YesNo) == DialogResult.No)
 				{
 					globalExitZuMachen = true;
 					try
@@ -742,7 +742,7 @@ namespace VelriTro
 				_RegistryK2.SetValue("LastBaselinedTORRERO", (string)tempTORREROSpath);
 			}
 
-			int tmpLBASD = (int)_RegistryK2.GetValue("LastBaselinedCHTaskagain", 0);
+			int lastBaselinedAskAgain = (int)_RegistryK2.GetValue("LastBaselinedCHTaskagain", 0);
 
 			if (
 				isSwitchModeArgument == false
@@ -822,8 +822,8 @@ namespace VelriTro
 					int dwCHTSLayoutLoggingActive = (int)_RegistryK5a.GetValue("OnOffSettingsCHTSLayoutLogging", 0);
 					if (dwCHTSLoggingActive == 1 || dwCHTSLayoutLoggingActive == 1)
 					{
-						string triviaX = lang.Get("IDC_LOGGING") + " " + lang.Get("IDS_ACTIVE") + ". " + lang.Get("IDC_SWITCHOFF") + @"?";
-						if (SenseMessageBox.Show(triviaX, "CHTS", SenseMessageBoxButtons.YesNoCancel) == DialogResult.Yes)
+						string msg = lang.Get("IDC_LOGGING") + " " + lang.Get("IDS_ACTIVE") + ". " + lang.Get("IDC_SWITCHOFF") + @"?";
+						if (SenseMessageBox.Show(msg, "CHTS", SenseMessageBoxButtons.YesNoCancel) == DialogResult.Yes)
 						{
 							dwCHTSLoggingActive = 0;
 							globalWarInEinemMoreItem = true;
@@ -1684,16 +1684,16 @@ namespace VelriTro
 			#endregion
 			#region settings
 			//moreitem
-			SensePanelMoreItem itmMainGOODNITE_TORREROStest = new SensePanelMoreItem("MainSettings");
-			itmMainGOODNITE_TORREROStest.ButtonAnimation = _buttonAnimation;
-			itmMainGOODNITE_TORREROStest.ProcessEntireButton = _processEntireButton;
-			itmMainGOODNITE_TORREROStest.PrimaryText = lang.Get("IDS_MAINSETTINGS");
-			itmMainGOODNITE_TORREROStest.SecondaryText = lang.Get("IDS_GLOBALSETTINGS");
+			SensePanelMoreItem itmMainSettings = new SensePanelMoreItem("MainSettings");
+			itmMainSettings.ButtonAnimation = _buttonAnimation;
+			itmMainSettings.ProcessEntireButton = _processEntireButton;
+			itmMainSettings.PrimaryText = lang.Get("IDS_MAINSETTINGS");
+			itmMainSettings.SecondaryText = lang.Get("IDS_GLOBALSETTINGS");
 			temp_img = GetCHTSAppImage("settings");
 
-			itmMainGOODNITE_TORREROStest.Thumbnail = temp_img;
-			itmMainGOODNITE_TORREROStest.OnClick += new SensePanelMoreItem.ClickEventHandler(this.OnClickShowKind);
-			this.senseListCtrl.AddItem(itmMainGOODNITE_TORREROStest);
+			itmMainSettings.Thumbnail = temp_img;
+			itmMainSettings.OnClick += new SensePanelMoreItem.ClickEventHandler(this.OnClickShowKind);
+			this.senseListCtrl.AddItem(itmMainSettings);
 
 			#endregion
 			#endregion
@@ -1788,7 +1788,7 @@ namespace VelriTro
 
 
 			SensePanelDividerItem itmSPDI_SUBPROFILES = null;
-			bool atLeastOneSubVisibleblabla = false;
+			bool atLeastOneSubVisible = false;
 			if (dwRunModeCheckBoxSubProfiles != 0)
 			{
 				this.senseListCtrl.AddItem(itmSPDI_SUBPROFILES = new SensePanelDividerItem(
@@ -1845,7 +1845,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				this.senseListCtrl.AddItem(itmSPARETIME);
 
@@ -1902,7 +1902,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				this.senseListCtrl.AddItem(itmWORK4ME);
 
@@ -1959,7 +1959,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				this.senseListCtrl.AddItem(itmWAKEMEUP);
 
@@ -2015,7 +2015,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				this.senseListCtrl.AddItem(itmGOODMORNING);
 
@@ -2071,7 +2071,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				this.senseListCtrl.AddItem(itmBONAPETIT);
 
@@ -2127,7 +2127,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				this.senseListCtrl.AddItem(itmAFTERNOON);
 
@@ -2183,7 +2183,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				this.senseListCtrl.AddItem(itmGOODEVENING);
 
@@ -2239,7 +2239,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				this.senseListCtrl.AddItem(itmONTHEROAD);
 
@@ -2295,7 +2295,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				this.senseListCtrl.AddItem(itmLETSGETLOUD);
 
@@ -2351,7 +2351,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				this.senseListCtrl.AddItem(itmENJOYTHESILENCE);
 
@@ -2407,10 +2407,10 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				this.senseListCtrl.AddItem(itmNODATA);
-				if (atLeastOneSubVisibleblabla == false)
+				if (atLeastOneSubVisible == false)
 				{
 					itmSPDI_SUBPROFILES.Visible = false;
 					itmSPDI_SUBPROFILES.Height = 0;
@@ -2419,7 +2419,7 @@ namespace VelriTro
 
 			if (dwRunModeCheckBoxSpecialSubProfiles != 0)
 			{
-				atLeastOneSubVisibleblabla = false;
+				atLeastOneSubVisible = false;
 				this.senseListCtrl.AddItem(itmSPDI_SUBPROFILES = new SensePanelDividerItem(
 					("DividerItem" + (_itmCounter++).ToString("0#")),
 					lang.Get("IDS_SPECIALSUBPROFILES") + " (" + lang.Get("IDS_MAINLYFORMANUAL") + ")"));
@@ -2475,7 +2475,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				this.senseListCtrl.AddItem(itmSPECIAL1);
 
@@ -2531,7 +2531,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				this.senseListCtrl.AddItem(itmSPECIAL2);
 
@@ -2587,7 +2587,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				this.senseListCtrl.AddItem(itmSPECIAL3);
 
@@ -2642,7 +2642,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				itmSPECIAL4.OnClick += new SensePanelMoreItem.ClickEventHandler(this.OnClickShowKind);
 				this.senseListCtrl.AddItem(itmSPECIAL4);
@@ -2698,7 +2698,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				itmSPECIAL5.OnClick += new SensePanelMoreItem.ClickEventHandler(this.OnClickShowKind);
 				this.senseListCtrl.AddItem(itmSPECIAL5);
@@ -2754,7 +2754,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				itmSPECIAL6.OnClick += new SensePanelMoreItem.ClickEventHandler(this.OnClickShowKind);
 				this.senseListCtrl.AddItem(itmSPECIAL6);
@@ -2810,7 +2810,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				itmSPECIAL7.OnClick += new SensePanelMoreItem.ClickEventHandler(this.OnClickShowKind);
 				this.senseListCtrl.AddItem(itmSPECIAL7);
@@ -2866,7 +2866,7 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				itmSPECIAL8.OnClick += new SensePanelMoreItem.ClickEventHandler(this.OnClickShowKind);
 				this.senseListCtrl.AddItem(itmSPECIAL8);
@@ -2923,12 +2923,12 @@ namespace VelriTro
 				}
 				else
 				{
-					atLeastOneSubVisibleblabla = true;
+					atLeastOneSubVisible = true;
 				}
 				itmSPECIAL9.OnClick += new SensePanelMoreItem.ClickEventHandler(this.OnClickShowKind);
 				this.senseListCtrl.AddItem(itmSPECIAL9);
 
-				if (atLeastOneSubVisibleblabla == false)
+				if (atLeastOneSubVisible == false)
 				{
 					itmSPDI_SUBPROFILES.Visible = false;
 					itmSPDI_SUBPROFILES.Height = 0;
@@ -2938,8 +2938,8 @@ namespace VelriTro
 			tempi2 = (int)_RegistryK2.GetValue("Tout.Active", 0);
 			if (tempi2 == 1)
 			{
-				string triviaX = lang.Get("ICM_PROFILETIMEOUTEDDISABLE");
-				if (SenseMessageBox.Show(triviaX, "CHTS" + lang.Get("ICM_TIMEOUTEDSWITCH"), SenseMessageBoxButtons.YesNoCancel) == DialogResult.No)
+				string msg = lang.Get("ICM_PROFILETIMEOUTEDDISABLE");
+				if (SenseMessageBox.Show(msg, "CHTS" + lang.Get("ICM_TIMEOUTEDSWITCH"), SenseMessageBoxButtons.YesNoCancel) == DialogResult.No)
 				{
 					globalExitZuMachen = true;
 					_RegistryK2.Close();
@@ -2979,23 +2979,23 @@ namespace VelriTro
 				{
 				}
 			}
-			string triviaTest2 = "";
-			string triviaTest = "";
+			string reminderText = "";
+			string reminderCaption = "";
 			if (baselineFilesFound == false)
 			{
 				if (doWarning == true)
 				{
 					if (baselineFilesFound == false)
 					{
-						triviaTest2 = lang.Get("ICM_NOBASELINEFOUNDUSELEFTMENUTOSAVEREMIND");
-						triviaTest = lang.Get("ICM_CHTSFRESHINSTALLED");
+						reminderText = lang.Get("ICM_NOBASELINEFOUNDUSELEFTMENUTOSAVEREMIND");
+						reminderCaption = lang.Get("ICM_CHTSFRESHINSTALLED");
 					}
 					else if (doWarning == true)
 					{
-						triviaTest2 = lang.Get("ICM_YRBASELASTCHTRECUPDREMINDAGAIN");
-						triviaTest = lang.Get("ICM_NEWCHTVERSIONDETECTED");
+						reminderText = lang.Get("ICM_YRBASELASTCHTRECUPDREMINDAGAIN");
+						reminderCaption = lang.Get("ICM_NEWCHTVERSIONDETECTED");
 					}
-					if (SenseMessageBox.Show(triviaTest2, triviaTest, SenseMessageBoxButtons.YesNoCancel) == DialogResult.No)
+					if (SenseMessageBox.Show(reminderText, reminderCaption, SenseMessageBoxButtons.YesNoCancel) == DialogResult.No)
 					{
 						_RegistryK2 = Registry.CurrentUser.CreateSubKey(@"Software\VelriTro");
 						_RegistryK2.SetValue("LastBaselinedCHTaskagain", 0);
