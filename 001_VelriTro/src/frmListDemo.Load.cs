@@ -141,7 +141,7 @@ namespace VelriTro
 				if (currentMode == 99)
 				{
 					currentMode = 0;
-					_RegistryK2.SetValue("CurrentMode", (int)currentMode);
+					_RegistryK2.SetValue("CurrentMode", currentMode);
 				}
 			}
 			#endregion
@@ -153,7 +153,7 @@ namespace VelriTro
 				if (currentProfile == "")
 				{
 					currentProfile = "SaveMyDay";
-					_RegistryK2.SetValue("CurrentProfile", (string)currentProfile, RegistryValueKind.String);
+					_RegistryK2.SetValue("CurrentProfile", currentProfile, RegistryValueKind.String);
 				}
 			}
 			#endregion
@@ -174,7 +174,7 @@ namespace VelriTro
 				if (MasterDebugActive == 99)
 				{
 					MasterDebugActive = 0;
-					_RegistryK2.SetValue("MasterDebugActive", (int)MasterDebugActive);
+					_RegistryK2.SetValue("MasterDebugActive", MasterDebugActive);
 				}
 			}
 			#endregion
@@ -376,7 +376,7 @@ namespace VelriTro
 					singleCard = tempstp + @"\";
 					try
 					{
-						_RegistryK2.SetValue("SDCard", (string)singleCard);
+						_RegistryK2.SetValue("SDCard", singleCard);
 					}
 					catch
 					{
@@ -464,7 +464,7 @@ namespace VelriTro
 				}
 				try
 				{
-					_RegistryK2.SetValue("SDCard", (string)singleCard);
+					_RegistryK2.SetValue("SDCard", singleCard);
 				}
 				catch
 				{
@@ -627,7 +627,7 @@ namespace VelriTro
 			if (tempTORREROSpath.Length < 4)
 			{
 				tempTORREROSpath = globInstallDirCHTS + "\\VelriTro.exe";
-				_RegistryK3a.SetValue("CHTI.CHTS.callCHTS", (string)tempTORREROSpath);
+				_RegistryK3a.SetValue("CHTI.CHTS.callCHTS", tempTORREROSpath);
 			}
 
 			tempTORREROSpath = (string)_RegistryK3a.GetValue("CHTI.CHTS.callCHTSMode", "");
@@ -636,7 +636,7 @@ namespace VelriTro
 			if (tempTORREROSpath.Length < 4)
 			{
 				tempTORREROSpath = globInstallDirCHTS + "\\VelriTro.exe"; ;
-				_RegistryK3a.SetValue("CHTI.CHTS.callCHTSMode", (string)tempTORREROSpath);
+				_RegistryK3a.SetValue("CHTI.CHTS.callCHTSMode", tempTORREROSpath);
 			}
 
 			tempTORREROSpath = (string)_RegistryK3a.GetValue("CHTI.CHTS.callTORREROSwitchGui", "");
@@ -645,7 +645,7 @@ namespace VelriTro
 			if (tempTORREROSpath.Length < 4)
 			{
 				tempTORREROSpath = globInstallDirCHTS + "\\TORREROSwitchGui.exe";
-				_RegistryK3a.SetValue("CHTI.CHTS.callTORREROSwitchGui", (string)tempTORREROSpath);
+				_RegistryK3a.SetValue("CHTI.CHTS.callTORREROSwitchGui", tempTORREROSpath);
 			}
 
 			tempTORREROSpath = (string)_RegistryK3a.GetValue("CHTI.CHTS.callTORREROMaster", "");
@@ -654,7 +654,7 @@ namespace VelriTro
 			if (tempTORREROSpath.Length < 4)
 			{
 				tempTORREROSpath = globInstallDirCHTS + "\\TORREROMaster.exe";
-				_RegistryK3a.SetValue("CHTI.CHTS.callTORREROMaster", (string)tempTORREROSpath);
+				_RegistryK3a.SetValue("CHTI.CHTS.callTORREROMaster", tempTORREROSpath);
 			}
 
 			tempTORREROSpath = (string)_RegistryK3a.GetValue("CHTI.CHTS.callCHTSWallpaper", "");
@@ -663,7 +663,7 @@ namespace VelriTro
 			if (tempTORREROSpath.Length < 4)
 			{
 				tempTORREROSpath = globInstallDirCHTS + "\\CHTSWallpaper.exe";
-				_RegistryK3a.SetValue("CHTI.CHTS.callCHTSWallpaper", (string)tempTORREROSpath);
+				_RegistryK3a.SetValue("CHTI.CHTS.callCHTSWallpaper", tempTORREROSpath);
 			}
 
 			tempTORREROSpath = (string)_RegistryK3a.GetValue("CHTI.CHTS.callCHTSInvoker", "");
@@ -672,7 +672,7 @@ namespace VelriTro
 			if (tempTORREROSpath.Length < 4)
 			{
 				tempTORREROSpath = globInstallDirCHTS + "\\CHTSInvoker.exe";
-				_RegistryK3a.SetValue("CHTI.CHTS.callCHTSInvoker", (string)tempTORREROSpath);
+				_RegistryK3a.SetValue("CHTI.CHTS.callCHTSInvoker", tempTORREROSpath);
 			}
 
 			tempTORREROSpath = (string)_RegistryK3a.GetValue("CHTI.CHTS.callCHTSGPRS", "");
@@ -681,7 +681,7 @@ namespace VelriTro
 			if (tempTORREROSpath.Length < 4)
 			{
 				tempTORREROSpath = globInstallDirCHTS + "\\CHTSGPRS.exe";
-				_RegistryK3a.SetValue("CHTI.CHTS.callCHTSGPRS", (string)tempTORREROSpath);
+				_RegistryK3a.SetValue("CHTI.CHTS.callCHTSGPRS", tempTORREROSpath);
 			}
 
 			if (dwTemporaryModeActive == 0)
@@ -693,15 +693,15 @@ namespace VelriTro
 				if (tempTORREROSpath.Length < 4)
 				{
 					tempTORREROSpath = @"\windows\chtsmode_manually.png";
-					_RegistryK3a.SetValue("CHTI.CHTS.ModeIcon", (string)tempTORREROSpath);
+					_RegistryK3a.SetValue("CHTI.CHTS.ModeIcon", tempTORREROSpath);
 				}
 
 				//HERE WE SET INIT PROFILE ICON - Default
 				tempTORREROSpath = @"\windows\chtsprofile_" + currentProfile + ".png";
-				_RegistryK3a.SetValue("CHTI.CHTS.ProfileIcon", (string)tempTORREROSpath);
+				_RegistryK3a.SetValue("CHTI.CHTS.ProfileIcon", tempTORREROSpath);
 
 				tempCHTSWallpaperpath = @"\windows\chtsprofilequicklink_" + currentProfile + ".png";
-				_RegistryK3a.SetValue("CHTI.CHTS.ProfileQuicklinkIcon", (string)tempCHTSWallpaperpath);
+				_RegistryK3a.SetValue("CHTI.CHTS.ProfileQuicklinkIcon", tempCHTSWallpaperpath);
 
 				//HERE WE SET MODE ICON - Default
 				switch (currentMode)
@@ -719,16 +719,16 @@ namespace VelriTro
 						tempCHTSWallpaperpath = @"\windows\chtsmodequicklink_automatic.png";
 						break;
 				}
-				_RegistryK3a.SetValue("CHTI.CHTS.ModeIcon", (string)tempTORREROSpath);
-				_RegistryK3a.SetValue("CHTI.CHTS.ModeQuicklinkIcon", (string)tempCHTSWallpaperpath);
+				_RegistryK3a.SetValue("CHTI.CHTS.ModeIcon", tempTORREROSpath);
+				_RegistryK3a.SetValue("CHTI.CHTS.ModeQuicklinkIcon", tempCHTSWallpaperpath);
 
 				//HERE WE SET QUICKLINK FALLBACK ICON
 				tempCHTSWallpaperpath = @"\windows\chtsrefreshquicklinkicon_default.png";
-				_RegistryK3a.SetValue("CHTI.CHTS.RefreshQuicklinkIcon", (string)tempCHTSWallpaperpath);
+				_RegistryK3a.SetValue("CHTI.CHTS.RefreshQuicklinkIcon", tempCHTSWallpaperpath);
 
 				//HERE WE SET WALL FALLBACK ICON
 				tempCHTSWallpaperpath = @"\windows\chtswallpaperquicklinkicon_default.png";
-				_RegistryK3a.SetValue("CHTI.CHTS.WallpaperQuicklinkIcon", (string)tempCHTSWallpaperpath);
+				_RegistryK3a.SetValue("CHTI.CHTS.WallpaperQuicklinkIcon", tempCHTSWallpaperpath);
 			}
 
 
@@ -739,7 +739,7 @@ namespace VelriTro
 			if (tempCHTSWallpaperpath.Contains("firstchtsinstall"))
 			{
 				tempCHTSWallpaperpath = tempTORREROSpath;
-				_RegistryK2.SetValue("LastBaselinedTORRERO", (string)tempTORREROSpath);
+				_RegistryK2.SetValue("LastBaselinedTORRERO", tempTORREROSpath);
 			}
 
 			int lastBaselinedAskAgain = (int)_RegistryK2.GetValue("LastBaselinedCHTaskagain", 0);
@@ -763,7 +763,7 @@ namespace VelriTro
 			_RegistryK2 = Registry.CurrentUser.CreateSubKey(@"Software\VelriTro");
 			if (_RegistryK2 != null)
 			{
-				_RegistryK2.SetValue("SDCardCHTSPath", (string)singleCard);
+				_RegistryK2.SetValue("SDCardCHTSPath", singleCard);
 			}
 
 			RegistryKey _RegistryK4 = null;
@@ -782,7 +782,7 @@ namespace VelriTro
 					_RegistryK4 = Registry.CurrentUser.CreateSubKey(_registryKey2);
 					if (_RegistryK4 != null)
 					{
-						_RegistryK4.SetValue("LastError", (string)("could not create Subdir" + singleCard));
+						_RegistryK4.SetValue("LastError", "could not create Subdir" + singleCard);
 						_RegistryK4.Close();
 					}
 				}
@@ -886,7 +886,7 @@ namespace VelriTro
 				{
 					tempString2 = lang.Get("IDP_DEFAULT_1STLINE_" + eachProfile.ToUpper());
 
-					tempString = ((string)_RegistryK5b.GetValue("SettingsTextProfileName" + eachProfile, (string)tempString2));
+					tempString = ((string)_RegistryK5b.GetValue("SettingsTextProfileName" + eachProfile, tempString2));
 					if (tempString.Length < 2 || tempString.StartsWith("IDP_DEFAULT_1STLINE_") == true)
 					{
 						if (tempString2.StartsWith("IDP_DEFAULT_") || tempString2.Length < 2)
@@ -898,7 +898,7 @@ namespace VelriTro
 							tempString = tempString2;
 						}
 					}
-					_RegistryK9.SetValue("CHTI.CHTS.ProfileName" + eachProfile, (string)tempString);
+					_RegistryK9.SetValue("CHTI.CHTS.ProfileName" + eachProfile, tempString);
 
 				}
 
@@ -939,7 +939,7 @@ namespace VelriTro
 				{
 					try
 					{
-						_RegistryK9.SetValue("CHTI.CHTS.ProfileName" + eachProfile, (string)eachProfile);
+						_RegistryK9.SetValue("CHTI.CHTS.ProfileName" + eachProfile, eachProfile);
 					}
 					catch
 					{
@@ -965,49 +965,49 @@ namespace VelriTro
 				{
 					tempString = "CHTS 1st Wall Links";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.TORREROLinksWall1", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.TORREROLinksWall1", tempString);
 
 				tempString = lang.Get("IDS_CHTLINKSWALL2");
 				if (tempString.StartsWith("IDS_") || tempString.Length < 2)
 				{
 					tempString = "CHTS 2nd Wall Links";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.TORREROLinksWall2", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.TORREROLinksWall2", tempString);
 
 				tempString = lang.Get("IDS_CHTLINKSBASIC");
 				if (tempString.StartsWith("IDS_") || tempString.Length < 2)
 				{
 					tempString = "CHTS Basic Links";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.TORREROLinksBasic", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.TORREROLinksBasic", tempString);
 
 				tempString = lang.Get("IDS_CHTLINKSJUMP");
 				if (tempString.StartsWith("IDS_") || tempString.Length < 2)
 				{
 					tempString = "CHTS Profile Jumps";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.TORREROLinksJump", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.TORREROLinksJump", tempString);
 
 				tempString = lang.Get("IDS_CHTLINKSJUMPSPECIAL");
 				if (tempString.StartsWith("IDS_") || tempString.Length < 2)
 				{
 					tempString = "CHTS Special Profile Jumps";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.TORREROLinksJumpSpecial", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.TORREROLinksJumpSpecial", tempString);
 
 				tempString = lang.Get("IDS_CHTLINKSTOGGLES");
 				if (tempString.StartsWith("IDS_") || tempString.Length < 2)
 				{
 					tempString = "CHTS Toggles";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.TORREROLinksToggles", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.TORREROLinksToggles", tempString);
 
 				tempString = lang.Get("IDS_CHTLINKSADDITIONAL");
 				if (tempString.StartsWith("IDS_") || tempString.Length < 2)
 				{
 					tempString = "CHTS Additional Links";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.TORREROLinksAdditional", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.TORREROLinksAdditional", tempString);
 
 
 				//Forelayer Quicklink
@@ -1018,35 +1018,35 @@ namespace VelriTro
 				{
 					tempString = "Forelayer visibility";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_FORELAYERVISIBILITY", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_FORELAYERVISIBILITY", tempString);
 
 				tempString = lang.Get("IDQ_NEW") + " " + lang.Get("IDQ_NEWFORELAYER");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Forelayer";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER", tempString);
 
 				tempString = lang.Get("IDQ_NEW") + " " + lang.Get("IDQ_NEWHOMETABWALL");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Home Wall";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL", tempString);
 
 				tempString = lang.Get("IDQ_NEW") + " " + lang.Get("IDQ_NEWLOCKSCREENWALL");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Lock Wall";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL", tempString);
 
 				tempString = lang.Get("IDQ_NEW") + " " + lang.Get("IDQ_NEWTODAYWALL");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Today Wall";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL", tempString);
 
 
 
@@ -1057,35 +1057,35 @@ namespace VelriTro
 				{
 					tempString = "New Forelayer +1";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER_P1", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER_P1", tempString);
 
 				tempString = lang.Get("IDQ_NEWHOMETABWALL") + " " + lang.Get("IDQ_P1");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Home Wall +1";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL_P1", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL_P1", tempString);
 
 				tempString = lang.Get("IDQ_NEWLOCKSCREENWALL") + " " + lang.Get("IDQ_P1");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Lock Wall +1";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL_P1", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL_P1", tempString);
 
 				tempString = lang.Get("IDQ_NEWTODAYWALL") + " " + lang.Get("IDQ_P1");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Today Wall +1";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL_P1", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL_P1", tempString);
 
 				tempString = lang.Get("IDQ_NEWWALL") + " " + lang.Get("IDQ_P1");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Walls +1";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWWALL_P1", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWWALL_P1", tempString);
 
 
 				tempString = lang.Get("IDQ_NEWFORELAYER") + " " + lang.Get("IDQ_M1");
@@ -1093,35 +1093,35 @@ namespace VelriTro
 				{
 					tempString = "New Forelayer -1";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER_M1", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER_M1", tempString);
 
 				tempString = lang.Get("IDQ_NEWHOMETABWALL") + " " + lang.Get("IDQ_M1");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Home Wall -1";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL_M1", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL_M1", tempString);
 
 				tempString = lang.Get("IDQ_NEWLOCKSCREENWALL") + " " + lang.Get("IDQ_M1");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Lock Wall -1";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL_M1", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL_M1", tempString);
 
 				tempString = lang.Get("IDQ_NEWTODAYWALL") + " " + lang.Get("IDQ_M1");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Today Wall -1";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL_M1", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL_M1", tempString);
 
 				tempString = lang.Get("IDQ_NEWWALL") + " " + lang.Get("IDQ_M1");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Walls -1";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWWALL_M1", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWWALL_M1", tempString);
 
 
 				tempString = lang.Get("IDQ_NEWFORELAYER") + " " + lang.Get("IDQ_RANDOM");
@@ -1129,35 +1129,35 @@ namespace VelriTro
 				{
 					tempString = "New Forelayer random";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER_RANDOM", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER_RANDOM", tempString);
 
 				tempString = lang.Get("IDQ_NEWHOMETABWALL") + " " + lang.Get("IDQ_RANDOM");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Home Wall random";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL_RANDOM", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL_RANDOM", tempString);
 
 				tempString = lang.Get("IDQ_NEWLOCKSCREENWALL") + " " + lang.Get("IDQ_RANDOM");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Lock Wall random";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL_RANDOM", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL_RANDOM", tempString);
 
 				tempString = lang.Get("IDQ_NEWTODAYWALL") + " " + lang.Get("IDQ_RANDOM");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Today Wall random";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL_RANDOM", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL_RANDOM", tempString);
 
 				tempString = lang.Get("IDQ_NEWWALL") + " " + lang.Get("IDQ_RANDOM");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Walls random";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWWALL_RANDOM", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWWALL_RANDOM", tempString);
 
 
 
@@ -1166,14 +1166,14 @@ namespace VelriTro
 				{
 					tempString = "First Walls";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFIRSTWALL", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFIRSTWALL", tempString);
 
 				tempString = lang.Get("IDQ_LASTWALL");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Last Walls";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLASTWALL", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLASTWALL", tempString);
 
 
 				tempString = lang.Get("IDQ_NEWFORELAYER") + " " + lang.Get("IDQ_P10");
@@ -1181,35 +1181,35 @@ namespace VelriTro
 				{
 					tempString = "New Forelayer +10";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER_P10", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER_P10", tempString);
 
 				tempString = lang.Get("IDQ_NEWHOMETABWALL") + " " + lang.Get("IDQ_P10");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Home Wall +10";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL_P10", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL_P10", tempString);
 
 				tempString = lang.Get("IDQ_NEWLOCKSCREENWALL") + " " + lang.Get("IDQ_P10");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Lock Wall +10";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL_P10", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL_P10", tempString);
 
 				tempString = lang.Get("IDQ_NEWTODAYWALL") + " " + lang.Get("IDQ_P10");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Today Wall +10";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL_P10", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL_P10", tempString);
 
 				tempString = lang.Get("IDQ_NEWWALL") + " " + lang.Get("IDQ_P10");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Walls +10";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWWALL_P10", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWWALL_P10", tempString);
 
 
 				tempString = lang.Get("IDQ_NEWFORELAYER") + " " + lang.Get("IDQ_M10");
@@ -1217,35 +1217,35 @@ namespace VelriTro
 				{
 					tempString = "New Forelayer -10";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER_M10", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER_M10", tempString);
 
 				tempString = lang.Get("IDQ_NEWHOMETABWALL") + " " + lang.Get("IDQ_M10");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Home Wall -10";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL_M10", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL_M10", tempString);
 
 				tempString = lang.Get("IDQ_NEWLOCKSCREENWALL") + " " + lang.Get("IDQ_M10");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Lock Wall -10";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL_M10", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL_M10", tempString);
 
 				tempString = lang.Get("IDQ_NEWTODAYWALL") + " " + lang.Get("IDQ_M10");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Today Wall -10";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL_M10", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL_M10", tempString);
 
 				tempString = lang.Get("IDQ_NEWWALL") + " " + lang.Get("IDQ_M10");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Walls -10";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWWALL_M10", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWWALL_M10", tempString);
 
 
 				tempString = lang.Get("IDQ_NEWFORELAYER") + " " + lang.Get("IDQ_P100");
@@ -1253,35 +1253,35 @@ namespace VelriTro
 				{
 					tempString = "New Forelayer +100";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER_P100", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER_P100", tempString);
 
 				tempString = lang.Get("IDQ_NEWHOMETABWALL") + " " + lang.Get("IDQ_P100");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Home Wall +100";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL_P100", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL_P100", tempString);
 
 				tempString = lang.Get("IDQ_NEWLOCKSCREENWALL") + " " + lang.Get("IDQ_P100");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Lock Wall +100";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL_P100", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL_P100", tempString);
 
 				tempString = lang.Get("IDQ_NEWTODAYWALL") + " " + lang.Get("IDQ_P100");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Today Wall +100";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL_P100", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL_P100", tempString);
 
 				tempString = lang.Get("IDQ_NEWWALL") + " " + lang.Get("IDQ_P100");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Walls +100";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWWALL_P100", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWWALL_P100", tempString);
 
 
 				tempString = lang.Get("IDQ_NEWFORELAYER") + " " + lang.Get("IDQ_M100");
@@ -1289,35 +1289,35 @@ namespace VelriTro
 				{
 					tempString = "New Forelayer -100";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER_M100", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWFORELAYER_M100", tempString);
 
 				tempString = lang.Get("IDQ_NEWHOMETABWALL") + " " + lang.Get("IDQ_M100");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Home Wall -100";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL_M100", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWHOMETABWALL_M100", tempString);
 
 				tempString = lang.Get("IDQ_NEWLOCKSCREENWALL") + " " + lang.Get("IDQ_M100");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Lock Wall -100";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL_M100", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWLOCKSCREENWALL_M100", tempString);
 
 				tempString = lang.Get("IDQ_NEWTODAYWALL") + " " + lang.Get("IDQ_M100");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Today Wall -100";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL_M100", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWTODAYWALL_M100", tempString);
 
 				tempString = lang.Get("IDQ_NEWWALL") + " " + lang.Get("IDQ_M100");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "New Walls -100";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWWALL_M100", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NEWWALL_M100", tempString);
 
 
 
@@ -1327,42 +1327,42 @@ namespace VelriTro
 				{
 					tempString = "Auto Backlight";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_AUTOBACKLIGHTON", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_AUTOBACKLIGHTON", tempString);
 
 				tempString = lang.Get("IDQ_BACKLIGHTLOWER");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Backlight -";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_BACKLIGHTLOWER", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_BACKLIGHTLOWER", tempString);
 
 				tempString = lang.Get("IDQ_BACKLIGHTHIGHER");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Backlight +";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_BACKLIGHTHIGHER", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_BACKLIGHTHIGHER", tempString);
 
 				tempString = lang.Get("IDQ_BACKLIGHTLOW");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Backlight low";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_BACKLIGHTLOW", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_BACKLIGHTLOW", tempString);
 
 				tempString = lang.Get("IDQ_BACKLIGHTMEDIUM");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Backlight medium";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_BACKLIGHTMEDIUM", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_BACKLIGHTMEDIUM", tempString);
 
 				tempString = lang.Get("IDQ_BACKLIGHTHIGH");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Backlight high";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_BACKLIGHTHIGH", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_BACKLIGHTHIGH", tempString);
 
 
 				tempString = lang.Get("IDQ_MANUALLYMODE");
@@ -1370,19 +1370,19 @@ namespace VelriTro
 				{
 					tempString = "Manually Mode";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_MANUALLYMODE", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_MANUALLYMODE", tempString);
 				tempString = lang.Get("IDQ_SEMIAUTOMODE");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Semi-Auto Mode";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_SEMIAUTOMODE", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_SEMIAUTOMODE", tempString);
 				tempString = lang.Get("IDQ_AUTOMATICALLYMODE");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Automatically Mode";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_AUTOMATICALLYMODE", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_AUTOMATICALLYMODE", tempString);
 
 
 
@@ -1391,84 +1391,84 @@ namespace VelriTro
 				{
 					tempString = "3G-auto switch";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_SWITCH3GAUTOON", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_SWITCH3GAUTOON", tempString);
 
 				tempString = lang.Get("IDQ_SWITCH3GONLYON");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "3G-only switch";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_SWITCH3GONLYON", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_SWITCH3GONLYON", tempString);
 
 				tempString = lang.Get("IDQ_SWITCH2GON");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "2G switch";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_SWITCH2GON", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_SWITCH2GON", tempString);
 
 				tempString = lang.Get("IDQ_SWITCHPROFILE");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Switch Profile";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_SWITCHPROFILE", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_SWITCHPROFILE", tempString);
 
 				tempString = lang.Get("IDQ_SWITCHMODE");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Switch Mode";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_SWITCHMODE", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_SWITCHMODE", tempString);
 
 				tempString = lang.Get("IDQ_REFRESHPROFILE");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Refresh Profile";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_REFRESHPROFILE", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_REFRESHPROFILE", tempString);
 
 				tempString = lang.Get("IDQ_SWITCHWALLS");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Switch Wallpapers";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_SWITCHWALLS", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_SWITCHWALLS", tempString);
 
 				tempString = lang.Get("IDQ_TOGGLE2G3G");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Toggle 2G/3G";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_TOGGLE2G3G", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_TOGGLE2G3G", tempString);
 
 				tempString = lang.Get("IDQ_WIFIONSTANDBY");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Wifi on standby";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_WIFIONSTANDBY", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_WIFIONSTANDBY", tempString);
 
 				tempString = lang.Get("IDQ_NETWORK");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Network";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NETWORK", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NETWORK", tempString);
 
 				tempString = lang.Get("IDQ_NODATA");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "No Data";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_NODATA", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_NODATA", tempString);
 
 				tempString = lang.Get("IDQ_AUTOLIGHT");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "Automatic Backlight";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_AUTOLIGHT", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_AUTOLIGHT", tempString);
 
 
 				tempString = lang.Get("IDQ_PROXIMITYONLOCK");
@@ -1476,7 +1476,7 @@ namespace VelriTro
 				{
 					tempString = "Proximity on Lock";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_PROXIMITYONLOCK", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_PROXIMITYONLOCK", tempString);
 
 
 				tempString = lang.Get("IDQ_CHTSTATELOG");
@@ -1484,14 +1484,14 @@ namespace VelriTro
 				{
 					tempString = "chtstate logging";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_CHTSTATELOG", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_CHTSTATELOG", tempString);
 
 				tempString = lang.Get("IDQ_WALLCHANGEACTIVE");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "wall change active";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_WALLCHANGEACTIVE", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_WALLCHANGEACTIVE", tempString);
 
 
 				tempString = lang.Get("IDQ_SAVELAYOUT");
@@ -1499,14 +1499,14 @@ namespace VelriTro
 				{
 					tempString = "save layout";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_SAVELAYOUT", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_SAVELAYOUT", tempString);
 
 				tempString = lang.Get("IDQ_RESTORELAYOUT");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "restore layout";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_RESTORELAYOUT", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_RESTORELAYOUT", tempString);
 
 
 				tempString = lang.Get("IDQ_SAVESETTINGS");
@@ -1514,14 +1514,14 @@ namespace VelriTro
 				{
 					tempString = "save settings";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_SAVESETTINGS", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_SAVESETTINGS", tempString);
 
 				tempString = lang.Get("IDQ_RESTORESETTINGS");
 				if (tempString.StartsWith("IDQ_") || tempString.Length < 2)
 				{
 					tempString = "restore settings";
 				}
-				_RegistryK9.SetValue("CHTI.CHTS.QL_RESTORESETTINGS", (string)tempString);
+				_RegistryK9.SetValue("CHTI.CHTS.QL_RESTORESETTINGS", tempString);
 
 				_RegistryK9.Close();
 			}
@@ -2950,21 +2950,21 @@ namespace VelriTro
 					return;
 				}
 				tempi2 = 0;
-				_RegistryK2.SetValue("Tout.Active", (int)tempi2);
-				_RegistryK2.SetValue("Tout.Hours", (int)tempi2);
-				_RegistryK2.SetValue("Tout.Minutes", (int)tempi2);
-				_RegistryK2.SetValue("Tout.BackToAuto", (int)tempi2);
-				_RegistryK2.SetValue("Tout.FTlow", (int)tempi2);
-				_RegistryK2.SetValue("Tout.FThigh", (int)tempi2);
+				_RegistryK2.SetValue("Tout.Active", tempi2);
+				_RegistryK2.SetValue("Tout.Hours", tempi2);
+				_RegistryK2.SetValue("Tout.Minutes", tempi2);
+				_RegistryK2.SetValue("Tout.BackToAuto", tempi2);
+				_RegistryK2.SetValue("Tout.FTlow", tempi2);
+				_RegistryK2.SetValue("Tout.FThigh", tempi2);
 				_RegistryK2.SetValue("Tout.BackToProfile", "nixnix");
-				_RegistryK2.SetValue("Tout.ToUpdate", (int)tempi2);
-				_RegistryK2.SetValue("CurrentMode", (int)tempi2);
+				_RegistryK2.SetValue("Tout.ToUpdate", tempi2);
+				_RegistryK2.SetValue("CurrentMode", tempi2);
 				tempTORREROSpath = @"\windows\chtsmode_manually.png";
-				RegistryK2.SetValue("CHTI.CHTS.ModeIcon", (string)tempTORREROSpath);
+				RegistryK2.SetValue("CHTI.CHTS.ModeIcon", tempTORREROSpath);
 				tempTORREROSpath = @"\windows\chtsmodequicklink_manually.png";
-				RegistryK2.SetValue("CHTI.CHTS.ModeQuicklinkIcon", (string)tempTORREROSpath);
+				RegistryK2.SetValue("CHTI.CHTS.ModeQuicklinkIcon", tempTORREROSpath);
 				tempTORREROSpath = @"--:--";
-				RegistryK2.SetValue("CHTI.CHTS.NextProfileSwitchTime", (string)tempTORREROSpath);
+				RegistryK2.SetValue("CHTI.CHTS.NextProfileSwitchTime", tempTORREROSpath);
 
 				this.senseListCtrl.Dispose();
 				new frmListDemo(copyargs).ShowDialog();
