@@ -258,8 +258,7 @@ namespace VelriTro
 					{
 						try
 						{
-							EventArgs e2 = null;
-							base.OnClosed(e2);
+							base.OnClosed(null);
 							this.senseListCtrl.Dispose();
 							Application.Exit();
 							return;
@@ -419,8 +418,7 @@ namespace VelriTro
 					{
 						try
 						{
-							EventArgs e2 = null;
-							base.OnClosed(e2);
+							base.OnClosed(null);
 							this.senseListCtrl.Dispose();
 							Application.Exit();
 							return;
