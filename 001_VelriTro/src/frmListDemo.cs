@@ -260,7 +260,7 @@ namespace VelriTro
              }
 
              ResizeBMP(ref bmp, 64, 64);
-             readimg = (Image)bmp;
+             readimg = bmp;
              return readimg;
          }
 
@@ -300,7 +300,7 @@ namespace VelriTro
 
         private int CTL_CODE(int DeviceType, int Func, int Method, int Access)
         {
-            return (int)((DeviceType << 16) | (Access << 14) | (Func << 2) | Method);
+            return (DeviceType << 16) | (Access << 14) | (Func << 2) | Method;
         }
 
         private int  ResetPocketPC()
