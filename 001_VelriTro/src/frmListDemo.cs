@@ -305,11 +305,11 @@ namespace VelriTro
 
         private int  ResetPocketPC()
         {
-            int myint=0;
+            int bytesReturned=0;
 
-            int int_const=CTL_CODE(0x101,15,0,0);
+            int ioctlHalReboot=CTL_CODE(0x101,15,0,0);
 
-            return KernelIoControl(int_const,IntPtr.Zero,0,IntPtr.Zero,0, ref myint);
+            return KernelIoControl(ioctlHalReboot,IntPtr.Zero,0,IntPtr.Zero,0, ref bytesReturned);
         }
 
         private string saveOldBaselineTo = "";
