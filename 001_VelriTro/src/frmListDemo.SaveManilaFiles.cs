@@ -30,7 +30,7 @@ namespace VelriTro
 	    SensePanelMoreItem mySPMoreItem = null;
 	    bool directoryExistsReset = true;
 	    bool isSaveCurrentIconData = false;
-	    int xxx = 0;
+	    int iconCount = 0;
 	    bool zipErrors = false;
 	    string myLabelStr = "Save me :)";
 	    string myLabelStr2 = "Save me :)";
@@ -667,8 +667,8 @@ namespace VelriTro
 		{
 		    try
 		    {
-			string encod4 = lang.Get("ICM_COULDNTCREATEDIR") + " " + preparation2zweiterstr;
-			SenseAPIs.SenseMessageBox.Show(encod4, lang.Get("ICM_FILEIOERROR"), SenseMessageBoxButtons.OK);
+			string msg = lang.Get("ICM_COULDNTCREATEDIR") + " " + preparation2zweiterstr;
+			SenseAPIs.SenseMessageBox.Show(msg, lang.Get("ICM_FILEIOERROR"), SenseMessageBoxButtons.OK);
 		    }
 		    catch { }
 		    try
@@ -692,8 +692,8 @@ namespace VelriTro
 		{
 		    try
 		    {
-			string encod4 = lang.Get("ICM_TARGETALREADYEXISTS") + " " + layoutDirName + " ?";
-			if (SenseAPIs.SenseMessageBox.Show(encod4, "CHTS", SenseMessageBoxButtons.YesNo) == DialogResult.No)
+			string msg = lang.Get("ICM_TARGETALREADYEXISTS") + " " + layoutDirName + " ?";
+			if (SenseAPIs.SenseMessageBox.Show(msg, "CHTS", SenseMessageBoxButtons.YesNo) == DialogResult.No)
 			{
 
 			    try
@@ -755,8 +755,8 @@ namespace VelriTro
 			    catch { oldbl = null; directoryExistsReset = true; }
 			    
 			    RegistryKey rk77 = Registry.CurrentUser.CreateSubKey("Software\\HTC" + "\\" + "Manila");
-			    string crval777 = (string)rk77.GetValue("TORRERO._Version", "new");
-			    rk.SetValue("LastBaselinedTORRERO", crval777);
+			    string torreroVersion = (string)rk77.GetValue("TORRERO._Version", "new");
+			    rk.SetValue("LastBaselinedTORRERO", torreroVersion);
 			    rk.SetValue("LastBaselinedCHTaskagain", 0);
 			    rk77.Close();
 
@@ -808,8 +808,8 @@ namespace VelriTro
 			    {
 				try
 				{
-				    string encod4 = lang.Get("ICM_COULDNTCREATEDIR") + " " + preparation2zweiterstr;
-				    SenseAPIs.SenseMessageBox.Show(encod4, "File IO Error", SenseMessageBoxButtons.OK);
+				    string msg = lang.Get("ICM_COULDNTCREATEDIR") + " " + preparation2zweiterstr;
+				    SenseAPIs.SenseMessageBox.Show(msg, "File IO Error", SenseMessageBoxButtons.OK);
 				    rk.Close();
 				    rk = Registry.CurrentUser.CreateSubKey(gempath);
 				    if (rk != null)
@@ -828,34 +828,34 @@ namespace VelriTro
 
 
 	    int overallFileNames = xmlnames4reg.Count;
-	    int tr18 = 0;
-	    bool resetToOld71 = false;
+	    int regFileNr = 0;
+	    bool appendMode = false;
 	    if (isSaveButtonPrepare4Share)
 	    {
 		if (isSourceWindows) 
 		{
 		    try
 		    {
-			for (; tr18 < prepare4sharexmlnames4reg.Count; tr18++)
+			for (; regFileNr < prepare4sharexmlnames4reg.Count; regFileNr++)
 			{
-			    SaveRegistryFiles((string)prepare4sharexmlnames4reg[tr18], preparation2zweiterstr, resetToOld71);
-			    resetToOld71 = true;
+			    SaveRegistryFiles((string)prepare4sharexmlnames4reg[regFileNr], preparation2zweiterstr, appendMode);
+			    appendMode = true;
 			}
 		    }
-		    catch { tr18 = overallFileNames; }
+		    catch { regFileNr = overallFileNames; }
 		}
 	    }
 	    else
 	    {
 		try
 		{
-		    for (; tr18 < overallFileNames; tr18++)
+		    for (; regFileNr < overallFileNames; regFileNr++)
 		    {
-			SaveRegistryFiles((string)xmlnames4reg[tr18], preparation2zweiterstr, resetToOld71);
-			resetToOld71 = true;
+			SaveRegistryFiles((string)xmlnames4reg[regFileNr], preparation2zweiterstr, appendMode);
+			appendMode = true;
 		    }
 		}
-		catch { tr18 = overallFileNames; }
+		catch { regFileNr = overallFileNames; }
 	    }
 
 
@@ -888,7 +888,7 @@ namespace VelriTro
 		    {
 			try
 			{
-			    SaveIconRegistryAndFiles(preparation2zweiterstr, ref xxx);
+			    SaveIconRegistryAndFiles(preparation2zweiterstr, ref iconCount);
 			    isSaveCurrentIconData = false;
 			}
 			catch { isSaveCurrentIconData = false; }
@@ -910,8 +910,8 @@ namespace VelriTro
 		    {
 			try
 			{
-			    string encod4 = lang.Get("ICM_THERESAPROBWITHWIDGETCONFIG");
-			    SenseAPIs.SenseMessageBox.Show(encod4, "CHTS", SenseMessageBoxButtons.OK);
+			    string msg = lang.Get("ICM_THERESAPROBWITHWIDGETCONFIG");
+			    SenseAPIs.SenseMessageBox.Show(msg, "CHTS", SenseMessageBoxButtons.OK);
 			}
 			catch
 			{
@@ -923,52 +923,52 @@ namespace VelriTro
 		{
 		    try
 		    {
-			SaveIconRegistryAndFiles(preparation2zweiterstr, ref xxx);
+			SaveIconRegistryAndFiles(preparation2zweiterstr, ref iconCount);
 			isSaveCurrentIconData = false;
 		    }
 		    catch { isSaveCurrentIconData = false; }
 		}
 	    }
 
-	    int xy1 = 0;
-	    int smfa = 0;
-	    int xy1wow = 0;
-	    int xy2 = 0;
+	    int fileNr = 0;
+	    int manilaFileCount = 0;
+	    int fileCount = 0;
+	    int copiedCount = 0;
 	    string resetButtonText = "";
 
 	    if (isSaveButtonPrepare4Share)
 	    {
-		xy1wow = prepare4shareManilaFilesArray.Count;
+		fileCount = prepare4shareManilaFilesArray.Count;
 	    }
 	    else
 	    {
-		xy1wow = ManilaFilesArray.Count;
+		fileCount = ManilaFilesArray.Count;
 	    }
 
 	    if (!saveBaselineNow && mySPButtonItem != null) { resetButtonText = mySPButtonItem.Text; }
 
-	    if (isButtonSaveOnlyLayoutClicked && xy1wow > positionWoWidgetsInManilaFilesArrayAufhoeren) { xy1wow = positionWoWidgetsInManilaFilesArrayAufhoeren; }
+	    if (isButtonSaveOnlyLayoutClicked && fileCount > positionWoWidgetsInManilaFilesArrayAufhoeren) { fileCount = positionWoWidgetsInManilaFilesArrayAufhoeren; }
 
 
-	    int xyc = 301;
+	    int zipStep = 301;
 	    try
 	    {
 		if (isFullSense2Save)
 		{
 		    DirectoryInfo directorySelected = new DirectoryInfo(preparation2zweiterstr);
-		    xyc = 303;
+		    zipStep = 303;
 		    if (!Directory.Exists(directorySelected.FullName))
 		    {
 			Directory.CreateDirectory(directorySelected.FullName);
 		    }
-		    xyc = 305;
+		    zipStep = 305;
 		    using (ZipFile zip = new ZipFile())
 		    {
 			zip.CompressionLevel = Ionic.Zlib.CompressionLevel.Level1;
 			string[] tfiles = Directory.GetFiles("\\windows", "*_manila");
-			xyc = 310;
+			zipStep = 310;
 
-			smfa = tfiles.Length;
+			manilaFileCount = tfiles.Length;
 
 			if (mySPButtonItem != null)
 			{
@@ -986,13 +986,13 @@ namespace VelriTro
 
 			zip.AddFiles(tfiles, "\\");
 
-			xyc = 320;
+			zipStep = 320;
 
 			if (mySPButtonItem != null)
 			{
 			    try
 			    {
-				mySPButtonItem.Text = lang.Get("ICM_CREATINGZIP") + " " + "(" + smfa.ToString() + ")";
+				mySPButtonItem.Text = lang.Get("ICM_CREATINGZIP") + " " + "(" + manilaFileCount.ToString() + ")";
 				senseListCtrl.EndUpdate();
 				senseListCtrl.Update();
 				senseListCtrl.SuspendLayout();
@@ -1001,17 +1001,17 @@ namespace VelriTro
 			    }
 			    catch { }
 			}
-			xyc = 330;
+			zipStep = 330;
 			string FullSense = System.IO.Path.Combine(preparation2zweiterstr, "FullSense");
 			DirectoryInfo directoryFullSense = new DirectoryInfo(FullSense);
-			xyc = 340;
+			zipStep = 340;
 			if (!Directory.Exists(directoryFullSense.FullName))
 			{
 			    Directory.CreateDirectory(directoryFullSense.FullName);
 			}
-			xyc = 350;
+			zipStep = 350;
 			zip.Save(System.IO.Path.Combine(directoryFullSense.ToString(), "CHTS_FullSense.zip"));
-			xyc = 370;
+			zipStep = 370;
 			zip.Dispose();
 		    }
 		}
@@ -1022,8 +1022,8 @@ namespace VelriTro
 		try
 		{
 		    zipErrors = true;
-		    string encod4 = lang.Get("ICM_STHWENTWRONGWITHZIPCODE") + ": " + Convert.ToString(xyc);
-		    SenseAPIs.SenseMessageBox.Show(encod4, this.Text, SenseMessageBoxButtons.OK);
+		    string msg = lang.Get("ICM_STHWENTWRONGWITHZIPCODE") + ": " + Convert.ToString(zipStep);
+		    SenseAPIs.SenseMessageBox.Show(msg, this.Text, SenseMessageBoxButtons.OK);
 		}
 		catch { }
 	    }
@@ -1032,7 +1032,7 @@ namespace VelriTro
 
 	    if (zipErrors)
 	    {
-		xy1 = xy1wow + 1;
+		fileNr = fileCount + 1;
 	    }
 
 	    bool isSuccessfulCopy = false;
@@ -1043,17 +1043,17 @@ namespace VelriTro
 
 	    if (!isOnlyCHTESettings2Save)
 	    {
-		while (xy1 < xy1wow)
+		while (fileNr < fileCount)
 		{
 		    if (isSaveButtonPrepare4Share)
 		    {
-			preparation2zweiter = prepare4shareManilaFilesArray[xy1] as string;
+			preparation2zweiter = prepare4shareManilaFilesArray[fileNr] as string;
 		    }
 		    else
 		    {
-			preparation2zweiter = ManilaFilesArray[xy1] as string;
+			preparation2zweiter = ManilaFilesArray[fileNr] as string;
 		    }
-		    xy1++;
+		    fileNr++;
 		    if (preparation2zweiter.StartsWith("\\"))
 		    {
 			sourceFile = preparation2zweiter;
@@ -1163,7 +1163,7 @@ namespace VelriTro
 
 				if (isSuccessfulCopy)
 				{
-				    xy2++;
+				    copiedCount++;
 				}
 				if (!saveBaselineNow && mySPButtonItem != null)
 				{
@@ -1171,15 +1171,15 @@ namespace VelriTro
 				    {
 					if (isFullSense2Save)
 					{
-					    if ((xy2 % 5) == 0)
+					    if ((copiedCount % 5) == 0)
 					    {
-						if (xxx != 0)
+						if (iconCount != 0)
 						{
-						    mySPButtonItem.Text = lang.Get("ICM_ADDLAYOUTFILES") + "(" + (xy2 + smfa).ToString() + ", " + xxx.ToString() + " " + lang.Get("IDCM_ICONS") + ")";
+						    mySPButtonItem.Text = lang.Get("ICM_ADDLAYOUTFILES") + "(" + (copiedCount + manilaFileCount).ToString() + ", " + iconCount.ToString() + " " + lang.Get("IDCM_ICONS") + ")";
 						}
 						else
 						{
-						    mySPButtonItem.Text = lang.Get("ICM_ADDLAYOUTFILES") + "(" + (xy2 + smfa).ToString() + ")";
+						    mySPButtonItem.Text = lang.Get("ICM_ADDLAYOUTFILES") + "(" + (copiedCount + manilaFileCount).ToString() + ")";
 						}
 						senseListCtrl.EndUpdate();
 						senseListCtrl.Update();
@@ -1190,16 +1190,16 @@ namespace VelriTro
 					}
 					else
 					{
-					    if ((xy2 % 5) == 0)
+					    if ((copiedCount % 5) == 0)
 					    {
-						if (xxx != 0)
+						if (iconCount != 0)
 						{
-						    mySPButtonItem.Text = resetButtonText + "(" + xy2.ToString() +
-						    ", " + xxx.ToString() + " " + lang.Get("IDCM_ICONS") + ")";
+						    mySPButtonItem.Text = resetButtonText + "(" + copiedCount.ToString() +
+						    ", " + iconCount.ToString() + " " + lang.Get("IDCM_ICONS") + ")";
 						}
 						else
 						{
-						    mySPButtonItem.Text = resetButtonText + "(" + xy2.ToString() + ")";
+						    mySPButtonItem.Text = resetButtonText + "(" + copiedCount.ToString() + ")";
 						}
 						senseListCtrl.EndUpdate();
 						senseListCtrl.Update();
@@ -1224,7 +1224,7 @@ namespace VelriTro
 		if (saveBaselineNow)
 		{
 		    string dbmessageBase = lang.Get("ICM_BASELINEFOR") + " " + preparation1erster + " "
-			    + lang.Get("ICM_SAVED") + " (" + Convert.ToString(xy2) + " " + lang.Get("ICM_ITEMS") +
+			    + lang.Get("ICM_SAVED") + " (" + Convert.ToString(copiedCount) + " " + lang.Get("ICM_ITEMS") +
 			    ")" + "\n" + lang.Get("ICM_YOUCANLOADWITHSWITCHGUI");
 		    SenseAPIs.SenseMessageBox.Show(dbmessageBase, this.Text, SenseMessageBoxButtons.OK);
 		    baselineFilesFound = true;
@@ -1236,21 +1236,21 @@ namespace VelriTro
 		    if (isFullSense2Save)
 		    {
 			dbmessage6 = lang.Get("ICM_FULLSENSESAVEDAS") + ": " + preparation1zweiter + "  ("
-				+ Convert.ToString(xy2 + smfa + xxx) + " "
+				+ Convert.ToString(copiedCount + manilaFileCount + iconCount) + " "
 				+ lang.Get("ICM_ITEMS") + ")" + "\n";
 		    }
 		    else if (isFullTheme2Save)
 		    {
 			dbmessage6 = lang.Get("ICM_FULLTHEMESAVEDAS") + ": " + preparation1zweiter + "  ("
-				+ Convert.ToString(xy2 + xxx) + " "
+				+ Convert.ToString(copiedCount + iconCount) + " "
 				+ lang.Get("ICM_ITEMS") + ")" + "\n";
 		    }
 		    else if (isOnlyCHTESettings2Save)
 		    {
-			if (xxx != 0)
+			if (iconCount != 0)
 			{
 			    dbmessage6 = preparation1zweiter + " "
-			    + lang.Get("ICM_SAVED") + " (" + lang.Get("IDCM_ONLYSETTINGS") + ", " + xxx.ToString() + " " + lang.Get("IDCM_ICONS") + ")" + "\n";
+			    + lang.Get("ICM_SAVED") + " (" + lang.Get("IDCM_ONLYSETTINGS") + ", " + iconCount.ToString() + " " + lang.Get("IDCM_ICONS") + ")" + "\n";
 			}
 			else
 			{
@@ -1258,14 +1258,14 @@ namespace VelriTro
 			    + lang.Get("ICM_SAVED") + " (" + lang.Get("IDCM_ONLYSETTINGS") + ")" + "\n";
 			}
 		    }
-		    else if (xxx != 0)
+		    else if (iconCount != 0)
 		    {
-			dbmessage6 = lang.Get("IDS_LAYOUT") + ": " + preparation1zweiter + " " + lang.Get("ICM_SAVED") + " (" + Convert.ToString(xy2) + " " + lang.Get("ICM_ITEMS")
-				+ ", " + xxx.ToString() + " " + lang.Get("IDCM_ICONS") + ")" + "\n";
+			dbmessage6 = lang.Get("IDS_LAYOUT") + ": " + preparation1zweiter + " " + lang.Get("ICM_SAVED") + " (" + Convert.ToString(copiedCount) + " " + lang.Get("ICM_ITEMS")
+				+ ", " + iconCount.ToString() + " " + lang.Get("IDCM_ICONS") + ")" + "\n";
 		    }
 		    else
 		    {
-			dbmessage6 = lang.Get("IDS_LAYOUT") + ": " + preparation1zweiter + " " + lang.Get("ICM_SAVED") + " (" + Convert.ToString(xy2) + " " + lang.Get("ICM_ITEMS")
+			dbmessage6 = lang.Get("IDS_LAYOUT") + ": " + preparation1zweiter + " " + lang.Get("ICM_SAVED") + " (" + Convert.ToString(copiedCount) + " " + lang.Get("ICM_ITEMS")
 				+ ")" + "\n";
 		    }
 
@@ -1279,7 +1279,7 @@ namespace VelriTro
 		}
 		else
 		{
-		    mySPButtonItem.LabelText = lang.Get("IDCM_SAVECHOSENLAYOUTITEMSCURRENT") + Convert.ToString(xy2) + lang.Get("IDCM_SENSEITEMS") + ")";
+		    mySPButtonItem.LabelText = lang.Get("IDCM_SAVECHOSENLAYOUTITEMSCURRENT") + Convert.ToString(copiedCount) + lang.Get("IDCM_SENSEITEMS") + ")";
 		    senseListCtrl.EndUpdate();
 		    senseListCtrl.Update();
 		    senseListCtrl.SuspendLayout();
