@@ -197,8 +197,7 @@ namespace VelriTro
 
 		if (saveBaselineNow)
 		{
-		    string Werweise = "Software\\HTC" + "\\" + "Manila";
-		    RegistryKey rk7 = Registry.LocalMachine.CreateSubKey(Werweise);
+		    RegistryKey rk7 = Registry.LocalMachine.CreateSubKey("Software\\HTC" + "\\" + "Manila");
 		    preparation1erster = (string)rk7.GetValue("Version", "");
 		    if (preparation1erster.Length < 3) { preparation1erster = "NoVersion"; }
 		    neushortname = "Baseline." + preparation1erster;
