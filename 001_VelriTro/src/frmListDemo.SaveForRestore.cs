@@ -618,7 +618,7 @@ namespace VelriTro
             myKey.Close();
 
             mSelectingApplication = true;
-            tempObject = (object)sender;
+            tempObject = sender;
             ProcessStartInfo start = new ProcessStartInfo("manila.exe", "--switchtopage programs/programlist.page");
             Process.Start(start);
         }
@@ -631,7 +631,7 @@ namespace VelriTro
             SensePanelTextboxItem item;
             string myFullName = Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
             RegistryKey LightManagerKey = Registry.CurrentUser.CreateSubKey("Software\\HTC\\Manila");
-            string lastProgram = (string)LightManagerKey.GetValue("CHTE.Temp").ToString();
+            string lastProgram = LightManagerKey.GetValue("CHTE.Temp").ToString();
             LightManagerKey.DeleteValue("CHTE.Temp");
             LightManagerKey.Close();
 
