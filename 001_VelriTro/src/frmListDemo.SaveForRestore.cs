@@ -695,8 +695,7 @@ namespace VelriTro
 
                 string textboxName = parentName.Replace("ButtonChooseExe", "TextExecuteApp");
                 tempItem = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
-                var tempChildren = tempItem.Children;
-                SenseListControl.ISenseListItem foundItem = tempChildren.Single(i => (i.Name == textboxName));
+                SenseListControl.ISenseListItem foundItem = tempItem.Children.Single(i => (i.Name == textboxName));
                 item = foundItem as SensePanelTextboxItem;
                 if (item != null)
                     item.Text = exePath;
@@ -708,11 +707,10 @@ namespace VelriTro
                 SAVEMYDAYWhitelistIndex++;
                 itemName += SAVEMYDAYWhitelistIndex.ToString();
                 tempItem = (senseListCtrl.ParentFocusedItem as SensePanelMoreItem);
-                string lastProgram2 = fnamePath;
                 SensePanelCheckboxItem ncbItem = new SensePanelCheckboxItem(itemName);
                 ncbItem.ButtonAnimation = _buttonAnimation;
                 ncbItem.ProcessEntireButton = _processEntireButton;
-                ncbItem.PrimaryText = lastProgram2;
+                ncbItem.PrimaryText = fnamePath;
                 ncbItem.Enabled = true;
                 ncbItem.Status = ItemStatus.NotChecked;
                 ncbItem.SecondaryText = "tap on name to remove, uncheck to disable";
