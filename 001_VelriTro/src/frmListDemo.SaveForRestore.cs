@@ -630,10 +630,10 @@ namespace VelriTro
             SensePanelMoreItem tempItem = null;
             SensePanelTextboxItem item;
             string myFullName = Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
-            RegistryKey LightManagerKey = Registry.CurrentUser.CreateSubKey("Software\\HTC\\Manila");
-            string lastProgram = LightManagerKey.GetValue("CHTE.Temp").ToString();
-            LightManagerKey.DeleteValue("CHTE.Temp");
-            LightManagerKey.Close();
+            RegistryKey manilaKey = Registry.CurrentUser.CreateSubKey("Software\\HTC\\Manila");
+            string lastProgram = manilaKey.GetValue("CHTE.Temp").ToString();
+            manilaKey.DeleteValue("CHTE.Temp");
+            manilaKey.Close();
 
             if (lastProgram == myFullName)
             {
