@@ -16,19 +16,19 @@ namespace VelriTro
         private void SaveCHTSSettingsOneItem(ref XmlTextWriter settingsWriter, string objektname, int sdktyp, string shortname, string subshortname)
         {
             int i = 0;
-            bool flag = false;
-            bool flag2 = false;
+            bool isUnprefixed = false;
+            bool isLocationAssigned = false;
             string text = "";
             string ganzobjektname = "";
-            bool flag3 = false;
+            bool isTyp33 = false;
             bool found = false;
             if (sdktyp == 33)
             {
-                flag3 = true;
+                isTyp33 = true;
             }
             if (shortname == "Settings" || shortname == "LocationEvents" || shortname == "RunMode")
             {
-                flag = true;
+                isUnprefixed = true;
                 ganzobjektname = objektname;
             }
             else
@@ -37,26 +37,26 @@ namespace VelriTro
             }
             StedySoft.SenseSDK.SensePanelOnOffItem sensePanelOnOffItem = null;
             StedySoft.SenseSDK.SensePanelCheckboxItem sensePanelCheckboxItem = null;
-            string text2 = "Software\\VelriTro";
-            string text3 = "";
+            string regBasePath = "Software\\VelriTro";
+            string regPath = "";
             Microsoft.Win32.RegistryKey registryKey = null;
             int num = 0;
             StedySoft.SenseSDK.SensePanelMoreItem sensePanelMoreItem = senseListCtrl["Main" + shortname] as StedySoft.SenseSDK.SensePanelMoreItem;
             StedySoft.SenseSDK.SensePanelMoreItem sensePanelMoreItem2 = null;
             if (sensePanelMoreItem != null)
             {
-                if (flag && subshortname == "LocationEventsAssigned")
+                if (isUnprefixed && subshortname == "LocationEventsAssigned")
                 {
-                    flag2 = true;
+                    isLocationAssigned = true;
                     sensePanelMoreItem2 = sensePanelMoreItem;
                 }
-                else if (flag && subshortname == "RunMode")
+                else if (isUnprefixed && subshortname == "RunMode")
                 {
                     sensePanelMoreItem2 = sensePanelMoreItem;
                 }
                 else
                 {
-                    if (flag)
+                    if (isUnprefixed)
                     {
                         subshortname = shortname + subshortname;
                     }
@@ -199,7 +199,7 @@ namespace VelriTro
                                             text = "0";
                                         }
                                         sensePanelOnOffItem = sensePanelOnOffItem3;
-                                        flag3 = true;
+                                        isTyp33 = true;
                                         break;
                                     }
                                 case 66:
@@ -223,8 +223,8 @@ namespace VelriTro
             }
             if (!found)
             {
-                text3 = text2 + "\\" + shortname;
-                registryKey = Registry.CurrentUser.CreateSubKey(text3);
+                regPath = regBasePath + "\\" + shortname;
+                registryKey = Registry.CurrentUser.CreateSubKey(regPath);
                 if (registryKey == null)
                 {
                     text = "--NULL--";
@@ -232,7 +232,7 @@ namespace VelriTro
                 else
                 {
                     string name;
-                    if (flag)
+                    if (isUnprefixed)
                     {
                         name = objektname;
                     }
@@ -341,13 +341,13 @@ namespace VelriTro
                 }
             }
             settingsWriter.WriteAttributeString(objektname, text);
-            if (flag2)
+            if (isLocationAssigned)
             {
                 string text6 = "";
                 text6 = objektname.Replace("OnOffLocation", "");
                 string name2 = objektname.Replace("OnOffLocationassignedtoloc", "assignedaliasloc");
-                text3 = text2 + "\\" + shortname;
-                registryKey = Registry.CurrentUser.CreateSubKey(text3);
+                regPath = regBasePath + "\\" + shortname;
+                registryKey = Registry.CurrentUser.CreateSubKey(regPath);
                 string text7 = (string)registryKey.GetValue(name2, "");
                 if (text7.Length > 0)
                 {
@@ -399,12 +399,12 @@ namespace VelriTro
             {
                 if (sensePanelOnOffItem == null)
                 {
-                    text3 = text2 + "\\" + shortname;
-                    registryKey = Registry.CurrentUser.OpenSubKey(text3);
+                    regPath = regBasePath + "\\" + shortname;
+                    registryKey = Registry.CurrentUser.OpenSubKey(regPath);
                     if (registryKey != null)
                     {
                         string name3;
-                        if (flag)
+                        if (isUnprefixed)
                         {
                             name3 = objektname + "_2nd";
                         }
@@ -456,12 +456,12 @@ namespace VelriTro
             {
                 if (sensePanelOnOffItem == null)
                 {
-                    text3 = text2 + "\\" + shortname;
-                    registryKey = Registry.CurrentUser.OpenSubKey(text3);
+                    regPath = regBasePath + "\\" + shortname;
+                    registryKey = Registry.CurrentUser.OpenSubKey(regPath);
                     if (registryKey != null)
                     {
                         string name4;
-                        if (flag)
+                        if (isUnprefixed)
                         {
                             name4 = objektname + "_2nd";
                         }
@@ -528,12 +528,12 @@ namespace VelriTro
             {
                 if (sensePanelOnOffItem == null)
                 {
-                    text3 = text2 + "\\" + shortname;
-                    registryKey = Registry.CurrentUser.OpenSubKey(text3);
+                    regPath = regBasePath + "\\" + shortname;
+                    registryKey = Registry.CurrentUser.OpenSubKey(regPath);
                     if (registryKey != null)
                     {
                         string name5;
-                        if (flag)
+                        if (isUnprefixed)
                         {
                             name5 = objektname + "_2nd";
                         }
@@ -581,12 +581,12 @@ namespace VelriTro
             {
                 if (sensePanelCheckboxItem == null)
                 {
-                    text3 = text2 + "\\" + shortname;
-                    registryKey = Registry.CurrentUser.OpenSubKey(text3);
+                    regPath = regBasePath + "\\" + shortname;
+                    registryKey = Registry.CurrentUser.OpenSubKey(regPath);
                     if (registryKey != null)
                     {
                         string name6;
-                        if (flag)
+                        if (isUnprefixed)
                         {
                             name6 = objektname + "_2nd";
                         }
@@ -634,16 +634,16 @@ namespace VelriTro
                     settingsWriter.WriteAttributeString(objektname + "_2nd", text);
                 }
             }
-            if (flag3)
+            if (isTyp33)
             {
                 if (sensePanelOnOffItem == null)
                 {
-                    text3 = text2 + "\\" + shortname;
-                    registryKey = Registry.CurrentUser.OpenSubKey(text3);
+                    regPath = regBasePath + "\\" + shortname;
+                    registryKey = Registry.CurrentUser.OpenSubKey(regPath);
                     if (registryKey != null)
                     {
                         string name7;
-                        if (flag)
+                        if (isUnprefixed)
                         {
                             name7 = objektname + "_33oo";
                         }
@@ -705,8 +705,8 @@ namespace VelriTro
             int i = 0;
             string text = "";
             StedySoft.SenseSDK.SensePanelMoreItem sensePanelMoreItem;
-            string text2 = "Software\\VelriTro";
-            string text3 = "";
+            string regBasePath = "Software\\VelriTro";
+            string regPath = "";
             Microsoft.Win32.RegistryKey registryKey = null;
             int num = 0;
             bool found = false;
@@ -795,8 +795,8 @@ namespace VelriTro
             }
             if (!found)
             {
-                text3 = text2 + "\\Child";
-                registryKey = Registry.CurrentUser.CreateSubKey(text3);
+                regPath = regBasePath + "\\Child";
+                registryKey = Registry.CurrentUser.CreateSubKey(regPath);
                 if (registryKey == null)
                 {
                     text = "--NULL--";
@@ -855,8 +855,8 @@ namespace VelriTro
                             {
                                 try
                                 {
-                                    text3 = text2 + "\\" + "Settings";
-                                    registryKey = Registry.CurrentUser.CreateSubKey(text3);
+                                    regPath = regBasePath + "\\" + "Settings";
+                                    registryKey = Registry.CurrentUser.CreateSubKey(regPath);
                                     recodeisvisible = (int)registryKey.GetValue(tempcheckvisible, 99);
                                     registryKey.Close();
                                 }
@@ -869,8 +869,8 @@ namespace VelriTro
                                 text = "0";
                                 try
                                 {
-                                    text3 = text2 + "\\" + "Main";
-                                    registryKey = Registry.CurrentUser.CreateSubKey(text3);
+                                    regPath = regBasePath + "\\" + "Main";
+                                    registryKey = Registry.CurrentUser.CreateSubKey(regPath);
                                     registryKey.SetValue("Main" + shortname, 0);
                                     registryKey.Close();
                                 }
@@ -879,8 +879,8 @@ namespace VelriTro
                                 }
                                 try
                                 {
-                                    text3 = text2 + "\\" + "Child";
-                                    registryKey = Registry.CurrentUser.CreateSubKey(text3);
+                                    regPath = regBasePath + "\\" + "Child";
+                                    registryKey = Registry.CurrentUser.CreateSubKey(regPath);
                                     registryKey.SetValue(objektname, 0);
                                     registryKey.Close();
                                 }
