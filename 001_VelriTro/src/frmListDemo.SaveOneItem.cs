@@ -836,8 +836,7 @@ namespace VelriTro
                             tempcheckvisible = tempcheckvisible.Replace("ScheduleOnOff", "");
                             if (globalItmMoreSettingsProfileNames != null)
                             {
-                                List<StedySoft.SenseSDK.SenseListControl.ISenseListItem> items = globalItmMoreSettingsProfileNames.Children;
-                                StedySoft.SenseSDK.SenseListControl.ISenseListItem senseListItem2 = items.Single((StedySoft.SenseSDK.SenseListControl.ISenseListItem item) => item.Name == tempcheckvisible);
+                                StedySoft.SenseSDK.SenseListControl.ISenseListItem senseListItem2 = globalItmMoreSettingsProfileNames.Children.Single((StedySoft.SenseSDK.SenseListControl.ISenseListItem item) => item.Name == tempcheckvisible);
                                 if (senseListItem2 != null)
                                 {
                                     StedySoft.SenseSDK.SensePanelCheckboxItem checkboxItem = senseListItem2 as StedySoft.SenseSDK.SensePanelCheckboxItem;
