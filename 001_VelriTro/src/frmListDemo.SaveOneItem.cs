@@ -252,19 +252,19 @@ namespace VelriTro
                             text = (string)registryKey.GetValue(name, "--NULL--");
                             if (sdktyp == 5 && name.StartsWith("SettingsTextProfileName") && (text == "0" || text.Contains("-NULL-")))
                             {
-                                string text4 = "";
+                                string langKey = "";
                                 if (name.Contains("2ndLine"))
                                 {
-                                    text4 = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_2NDLINE_");
-                                    text4 = text4.Replace("2ndLine", "");
-                                    text4 = text4.ToUpper();
+                                    langKey = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_2NDLINE_");
+                                    langKey = langKey.Replace("2ndLine", "");
+                                    langKey = langKey.ToUpper();
                                 }
                                 else
                                 {
-                                    text4 = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_1STLINE_");
-                                    text4 = text4.ToUpper();
+                                    langKey = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_1STLINE_");
+                                    langKey = langKey.ToUpper();
                                 }
-                                text = lang.Get(text4);
+                                text = lang.Get(langKey);
                                 try
                                 {
                                     registryKey.SetValue(name, text);
@@ -305,19 +305,19 @@ namespace VelriTro
                         text = "0";
                         if (text == "0" || text.Contains("-NULL-"))
                         {
-                            string text5 = "";
+                            string langKey = "";
                             if (name.Contains("2ndLine"))
                             {
-                                text5 = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_2NDLINE_");
-                                text5 = text5.Replace("2ndLine", "");
-                                text5 = text5.ToUpper();
+                                langKey = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_2NDLINE_");
+                                langKey = langKey.Replace("2ndLine", "");
+                                langKey = langKey.ToUpper();
                             }
                             else
                             {
-                                text5 = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_1STLINE_");
-                                text5 = text5.ToUpper();
+                                langKey = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_1STLINE_");
+                                langKey = langKey.ToUpper();
                             }
-                            text = lang.Get(text5);
+                            text = lang.Get(langKey);
                             try
                             {
                                 registryKey.SetValue(name, text);
