@@ -343,23 +343,23 @@ namespace VelriTro
             settingsWriter.WriteAttributeString(objektname, text);
             if (isLocationAssigned)
             {
-                string text6 = "";
-                text6 = objektname.Replace("OnOffLocation", "");
+                string assignedToLocName = "";
+                assignedToLocName = objektname.Replace("OnOffLocation", "");
                 string name2 = objektname.Replace("OnOffLocationassignedtoloc", "assignedaliasloc");
                 regPath = regBasePath + "\\" + shortname;
                 registryKey = Registry.CurrentUser.CreateSubKey(regPath);
-                string text7 = (string)registryKey.GetValue(name2, "");
-                if (text7.Length > 0)
+                string assignedAliasValue = (string)registryKey.GetValue(name2, "");
+                if (assignedAliasValue.Length > 0)
                 {
-                    settingsWriter.WriteAttributeString(name2, text7);
+                    settingsWriter.WriteAttributeString(name2, assignedAliasValue);
                 }
                 if (sensePanelOnOffItem == null)
                 {
                     if (registryKey != null)
                     {
-                        if (registryKey.GetValue(text6) != null)
+                        if (registryKey.GetValue(assignedToLocName) != null)
                         {
-                            text = (string)registryKey.GetValue(text6, "0");
+                            text = (string)registryKey.GetValue(assignedToLocName, "0");
                         }
                         else
                         {
@@ -372,7 +372,7 @@ namespace VelriTro
                         catch
                         {
                         }
-                        settingsWriter.WriteAttributeString(text6, text);
+                        settingsWriter.WriteAttributeString(assignedToLocName, text);
                     }
                 }
                 else
@@ -383,8 +383,8 @@ namespace VelriTro
                     {
                         text = text.Substring(text.LastIndexOf("(") + 1);
                         text = text.Replace(")", "");
-                        registryKey.SetValue(text6, text);
-                        settingsWriter.WriteAttributeString(text6, text);
+                        registryKey.SetValue(assignedToLocName, text);
+                        settingsWriter.WriteAttributeString(assignedToLocName, text);
                     }
                     try
                     {
