@@ -30,18 +30,18 @@ namespace VelriTro
                 string TempComboName = CheckBoxName.Replace("CheckShowAdditionalWallpaperOptions", "ComboWallpaperDirPortraitAddFileOrder");
                 
                 // Get the SensePanelComboItem whose name matches the string TempComboName
-                SensePanelComboItem temptimeriddlecombo = SensePanelMoreItemControl.Children.Single(i => i.Name == TempComboName) as SensePanelComboItem;
+                SensePanelComboItem comboWallpaperDirPortraitAddFileOrder = SensePanelMoreItemControl.Children.Single(i => i.Name == TempComboName) as SensePanelComboItem;
 
                 // Check if the CheckBox is checked or not and based on its status either hide or show this additional wallpaper setup option
                 if (senderstatus == ItemStatus.On)
                 {
-                    temptimeriddlecombo.Height = this.combo_height;
-                    temptimeriddlecombo.Visible = true;
+                    comboWallpaperDirPortraitAddFileOrder.Height = this.combo_height;
+                    comboWallpaperDirPortraitAddFileOrder.Visible = true;
                 }
                 else
                 {
-                    temptimeriddlecombo.Visible = false;
-                    temptimeriddlecombo.Height = 0;
+                    comboWallpaperDirPortraitAddFileOrder.Visible = false;
+                    comboWallpaperDirPortraitAddFileOrder.Height = 0;
                 }
             }
             catch
@@ -55,18 +55,18 @@ namespace VelriTro
                 string TempTextboxName = CheckBoxName.Replace("CheckShowAdditionalWallpaperOptions", "TextWallpaperDirPortraitAddFilter");
                 
                 // Get the SensePanelTextboxItem whose name matches the string TempTextboxName
-                SensePanelTextboxItem temptimeriddleax = SensePanelMoreItemControl.Children.Single(i => i.Name == TempTextboxName) as SensePanelTextboxItem;
+                SensePanelTextboxItem textWallpaperDirPortraitAddFilter = SensePanelMoreItemControl.Children.Single(i => i.Name == TempTextboxName) as SensePanelTextboxItem;
 
                 // Check if the CheckBox is checked or not and based on its status either hide or show this additional wallpaper setup option
                 if (senderstatus == ItemStatus.On)
                 {
-                    temptimeriddleax.Height = this.textbox_height;
-                    temptimeriddleax.Visible = true;
+                    textWallpaperDirPortraitAddFilter.Height = this.textbox_height;
+                    textWallpaperDirPortraitAddFilter.Visible = true;
                 }
                 else
                 {
-                    temptimeriddleax.Visible = false;
-                    temptimeriddleax.Height = 0;
+                    textWallpaperDirPortraitAddFilter.Visible = false;
+                    textWallpaperDirPortraitAddFilter.Height = 0;
                 }
             }
             catch
@@ -338,18 +338,18 @@ namespace VelriTro
                 string TempComboName = CheckBoxName.Replace("CheckShowAdditionalWallpaperOptions", "ComboWallpaperDirAllTabsLandscapeAddFileOrder");
 
                 // Get the SensePanelComboItem whose name matches the string TempComboName
-                SensePanelComboItem comboallatbsTodoAddLandscape = SensePanelMoreItemControl.Children.Single(i => i.Name == TempComboName) as SensePanelComboItem;
+                SensePanelComboItem comboWallpaperDirAllTabsLandscapeAddFileOrder = SensePanelMoreItemControl.Children.Single(i => i.Name == TempComboName) as SensePanelComboItem;
 
                 // Check if the CheckBox is checked or not and based on its status either hide or show this additional wallpaper setup option
                 if (senderstatus == ItemStatus.On)
                 {
-                    comboallatbsTodoAddLandscape.Height = this.combo_height;
-                    comboallatbsTodoAddLandscape.Visible = true;
+                    comboWallpaperDirAllTabsLandscapeAddFileOrder.Height = this.combo_height;
+                    comboWallpaperDirAllTabsLandscapeAddFileOrder.Visible = true;
                 }
                 else
                 {
-                    comboallatbsTodoAddLandscape.Visible = false;
-                    comboallatbsTodoAddLandscape.Height = 0;
+                    comboWallpaperDirAllTabsLandscapeAddFileOrder.Visible = false;
+                    comboWallpaperDirAllTabsLandscapeAddFileOrder.Height = 0;
                 }
             }
             catch
@@ -363,18 +363,18 @@ namespace VelriTro
                 string TempTextboxName = CheckBoxName.Replace("CheckShowAdditionalWallpaperOptions", "TextWallpaperDirAllTabsLandscapeAddFilter");
 
                 // Get the SensePanelTextboxItem whose name matches the string TempTextboxName
-                SensePanelTextboxItem textallatbsTodoAddLandscape = SensePanelMoreItemControl.Children.Single(i => i.Name == TempTextboxName) as SensePanelTextboxItem;
+                SensePanelTextboxItem textWallpaperDirAllTabsLandscapeAddFilter = SensePanelMoreItemControl.Children.Single(i => i.Name == TempTextboxName) as SensePanelTextboxItem;
 
                 // Check if the CheckBox is checked or not and based on its status either hide or show this additional wallpaper setup option
                 if (senderstatus == ItemStatus.On)
                 {
-                    textallatbsTodoAddLandscape.Height = this.textbox_height;
-                    textallatbsTodoAddLandscape.Visible = true;
+                    textWallpaperDirAllTabsLandscapeAddFilter.Height = this.textbox_height;
+                    textWallpaperDirAllTabsLandscapeAddFilter.Visible = true;
                 }
                 else
                 {
-                    textallatbsTodoAddLandscape.Visible = false;
-                    textallatbsTodoAddLandscape.Height = 0;
+                    textWallpaperDirAllTabsLandscapeAddFilter.Visible = false;
+                    textWallpaperDirAllTabsLandscapeAddFilter.Height = 0;
                 }
             }
             catch
