@@ -592,11 +592,11 @@ namespace VelriTro
                 string checkitmname = sname.Replace("ButtonAddExeTo", "CheckItemTORREROQuicklinks");
             
                 SensePanelMoreItem settingsPanel = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
-                SenseListControl.ISenseListItem troubleshootButtons_Item = settingsPanel.Children.Single(i => i.Name == textitmname);
+                SenseListControl.ISenseListItem executeapp_itm = settingsPanel.Children.Single(i => i.Name == textitmname);
                 SenseListControl.ISenseListItem executepar_itm = settingsPanel.Children.Single(i => i.Name == paritmname);
                 SenseListControl.ISenseListItem checkItem_itm = settingsPanel.Children.Single(i => i.Name == checkitmname);
 
-                SensePanelTextboxItem executequick_itm = troubleshootButtons_Item as SensePanelTextboxItem;
+                SensePanelTextboxItem executequick_itm = executeapp_itm as SensePanelTextboxItem;
                 SensePanelTextboxItem executeparquick_itm = executepar_itm as SensePanelTextboxItem;
                 checkItem = checkItem_itm as SensePanelCheckboxItem;
 
@@ -640,11 +640,11 @@ namespace VelriTro
                 string checkitmname = sname.Replace("ButtonAddKillExeTo", "CheckItemTORREROQuicklinksKill");
 
                 SensePanelMoreItem settingsPanel = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
-                SenseListControl.ISenseListItem troubleshootButtons_Item = settingsPanel.Children.Single(i => i.Name == textitmname);
+                SenseListControl.ISenseListItem executeapp_itm = settingsPanel.Children.Single(i => i.Name == textitmname);
                 SenseListControl.ISenseListItem executepar_itm = settingsPanel.Children.Single(i => i.Name == paritmname);
                 SenseListControl.ISenseListItem checkItem_itm = settingsPanel.Children.Single(i => i.Name == checkitmname);
 
-                SensePanelTextboxItem executequick_itm = troubleshootButtons_Item as SensePanelTextboxItem;
+                SensePanelTextboxItem executequick_itm = executeapp_itm as SensePanelTextboxItem;
                 SensePanelTextboxItem executeparquick_itm = executepar_itm as SensePanelTextboxItem;
                 checkItem = checkItem_itm as SensePanelCheckboxItem;
 
