@@ -535,42 +535,42 @@ namespace VelriTro
         private void OnChooseWallpaperFile(object Sender)
         {
             lastWallpaperSender = Sender as SensePanelOnOffItem;
-            Tree pindex = new Tree();
-            pindex.NotifyParent += new EventHandler(tree_NotifyParent);
+            Tree tree = new Tree();
+            tree.NotifyParent += new EventHandler(tree_NotifyParent);
           
 
-            pindex.nurDirectoryWahl = false;
-            pindex.lookForImageFiles = true;
+            tree.nurDirectoryWahl = false;
+            tree.lookForImageFiles = true;
             wasNurDirectoryWahl = false;
            
-            pindex.Show();
+            tree.Show();
         }
 
         private void OnChooseAudioDir(object Sender)
         {
             lastWallpaperSender = Sender as SensePanelOnOffItem;
-            Tree pindex = new Tree();
-            pindex.NotifyParent += new EventHandler(tree_NotifyParent);
+            Tree tree = new Tree();
+            tree.NotifyParent += new EventHandler(tree_NotifyParent);
 
-            pindex.nurDirectoryWahl = true;
-            pindex.lookForImageFiles = false;
+            tree.nurDirectoryWahl = true;
+            tree.lookForImageFiles = false;
             wasNurDirectoryWahl = true;
 
-            pindex.Show();
+            tree.Show();
         }
 
 
         private void OnChooseWallpaperDir(object Sender)
         {
             lastWallpaperSender = Sender as SensePanelOnOffItem;
-            Tree pindex = new Tree();
-            pindex.NotifyParent += new EventHandler(tree_NotifyParent);
+            Tree tree = new Tree();
+            tree.NotifyParent += new EventHandler(tree_NotifyParent);
 
-            pindex.nurDirectoryWahl = true;
-            pindex.lookForImageFiles = false;
+            tree.nurDirectoryWahl = true;
+            tree.lookForImageFiles = false;
             wasNurDirectoryWahl = true;
 
-            pindex.Show();
+            tree.Show();
         }
         
 
