@@ -483,16 +483,16 @@ namespace VelriTro
                             theOnOff.Height = 0;
                         }
 
-                        SensePanelTimeItem theTimeControl2 = senseListCtrl[kind + "TimeWallpaper"] as SensePanelTimeItem;
+                        SensePanelTimeItem theTimeControl = senseListCtrl[kind + "TimeWallpaper"] as SensePanelTimeItem;
                         if (set2Status)
                         {
-                            theTimeControl2.Visible = true;
-                            theTimeControl2.Height = walli_height;
+                            theTimeControl.Visible = true;
+                            theTimeControl.Height = walli_height;
                         }
                         else
                         {
-                            theTimeControl2.Visible = false;
-                            theTimeControl2.Height = 0;
+                            theTimeControl.Visible = false;
+                            theTimeControl.Height = 0;
                         }
 
                     }
