@@ -566,8 +566,7 @@ namespace VelriTro
 
       SensePanelComboItem comboTemp;
       SensePanelMoreItem parentMoreItem = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
-      SenseListControl.ISenseListItem temp = parentMoreItem.Children.Single(i => i.Name == derName);
-      comboTemp = temp as SensePanelComboItem;
+      comboTemp = parentMoreItem.Children.Single(i => i.Name == derName) as SensePanelComboItem;
 
       fillProcessCombo(comboTemp);
     }
