@@ -47,8 +47,7 @@ namespace VelriTro
                 try
                 {
                     string SDFolderName2 = (string)TryKey.GetValue("SDCard");
-                    int testint = testeSDKarte(SDFolderName2, false);
-                    if (testint == 0) { TryKey.Close(); return 900; }
+                    if (testeSDKarte(SDFolderName2, false) == 0) { TryKey.Close(); return 900; }
                 }
                 catch { TryKey.Close(); return 900; }
                 theFileLine = (string)TryKey.GetValue("InstallDir");
@@ -84,7 +83,7 @@ namespace VelriTro
                     try
                     {
                         returnint = 122;
-                        IntPtr returnptr = SetPowerRequirement("DSK1:", 0, (int)2, IntPtr.Zero, (int)0);
+                        IntPtr returnptr = SetPowerRequirement("DSK1:", 0, 2, IntPtr.Zero, 0);
                         try
                         {
                             try
@@ -241,12 +240,9 @@ namespace VelriTro
                                     try
                                     {
                                         regKey.DeleteValue(s, false);
-                                        string zws2 = "OnOffLocationassignedtoloc" + zwAliasString;
-                                        regKey.DeleteValue(zws2, false);
-                                        string zw_ass_name = "zacass_assigned" + assoziierter_Alias;
-                                        regKey.DeleteValue(zw_ass_name, false);
-                                        string zw_ass_OnOff_name = "zacass_OnOffLocationassigned" + assoziierter_Alias;
-                                        regKey.DeleteValue(zw_ass_OnOff_name, false);
+                                        regKey.DeleteValue("OnOffLocationassignedtoloc" + zwAliasString, false);
+                                        regKey.DeleteValue("zacass_assigned" + assoziierter_Alias, false);
+                                        regKey.DeleteValue("zacass_OnOffLocationassigned" + assoziierter_Alias, false);
                                     }
                                     catch { }
                                 }
@@ -357,8 +353,7 @@ namespace VelriTro
             else
             {
                 bool bool_new_is_sparetime = false;
-                string zwsstringgg = attrName.ToUpper();
-                if (zwsstringgg.Contains("SPARETIME"))
+                if (attrName.ToUpper().Contains("SPARETIME"))
                 {
                     bool_new_is_sparetime = true;
                 }
