@@ -33,8 +33,8 @@ namespace VelriTro
             int returnint = 0;
             int i500counter = 0;
             int as100counter = 0;
+            string name4as100 = "";
             string name4i500 = "";
-            string name4step100 = "";
             string theFileLine = "", attrVal = "", shortname = "", attrName = "", foldername = "";
             const string backFolderName = @"Software\VelriTro";
             string subFolderName = "";
@@ -46,8 +46,8 @@ namespace VelriTro
                 TryKey = Registry.CurrentUser.CreateSubKey(backFolderName);
                 try
                 {
-                    string SDFolderName2 = (string)TryKey.GetValue("SDCard");
-                    if (testeSDKarte(SDFolderName2, false) == 0) { TryKey.Close(); return 900; }
+                    string SDFolderName = (string)TryKey.GetValue("SDCard");
+                    if (testeSDKarte(SDFolderName, false) == 0) { TryKey.Close(); return 900; }
                 }
                 catch { TryKey.Close(); return 900; }
                 theFileLine = (string)TryKey.GetValue("InstallDir");
@@ -150,14 +150,14 @@ namespace VelriTro
                                     }
                                     catch
                                     {
-                                        name4step100 = shortname + " " + attrName + " " + attrName;
+                                        name4i500 = shortname + " " + attrName + " " + attrName;
                                         i500counter = 500;
                                     }
                                 }
                             }
                             catch
                             {
-                                name4i500 = shortname;
+                                name4as100 = shortname;
                                 as100counter = 100;
                             };
                             break;
@@ -188,11 +188,11 @@ namespace VelriTro
                     string msg4loadingsettings = "";
                     if ((returnint > 119) && (returnint < 130))
                     {
-                        msg4loadingsettings = lang.Get("ICM_SETTINGSNOTLOADABLE") + " " + (returnint + i500counter + as100counter).ToString() + "(" + name4step100 + "-" + name4i500 + "): " + foldername;
+                        msg4loadingsettings = lang.Get("ICM_SETTINGSNOTLOADABLE") + " " + (returnint + i500counter + as100counter).ToString() + "(" + name4i500 + "-" + name4as100 + "): " + foldername;
                     }
                     else
                     {
-                        msg4loadingsettings = lang.Get("ICM_SETTINGSNOTLOADABLE") + " " + (returnint + i500counter + as100counter).ToString() + "(" + name4step100 + "-" + name4i500 + ")." + lang.Get("ICM_TRYTOSAVEAGAIN");
+                        msg4loadingsettings = lang.Get("ICM_SETTINGSNOTLOADABLE") + " " + (returnint + i500counter + as100counter).ToString() + "(" + name4i500 + "-" + name4as100 + ")." + lang.Get("ICM_TRYTOSAVEAGAIN");
                     };
                     SenseAPIs.SenseMessageBox.Show(msg4loadingsettings, "CHTS - " + lang.Get("ICM_ERROR"), SenseMessageBoxButtons.OK);
                 }
@@ -317,9 +317,9 @@ namespace VelriTro
                 {
                     if (isCurrentModeMoreItemShown == false)
                     {
-                        int dummyint = 98;
-                        dummyint = (int)regkey.GetValue(attrName, 98);
-                        if (dummyint == 98)
+                        int storedValue = 98;
+                        storedValue = (int)regkey.GetValue(attrName, 98);
+                        if (storedValue == 98)
                         {
                             regkey.SetValue(attrName, Convert.ToInt32(attrValue));
                         }
@@ -586,9 +586,9 @@ namespace VelriTro
             }
             // End of special files
             SensePanelCheckboxItem checkboxItem;
-            string[] dummy_Array = null;
-            string[] dummy_Array_chttheme = null;
-            string[] dummy_Array_full_chttheme = null;
+            string[] widgetFiles = null;
+            string[] themeFiles = null;
+            string[] allFiles = null;
 
             int anzWidget = 0;
             int anzTheme = 0;
@@ -641,18 +641,18 @@ namespace VelriTro
                         }
                     }
                 }
-                dummy_Array = (string[])zwlist.ToArray(typeof(string));
-                anzWidget = dummy_Array.Length;
+                widgetFiles = (string[])zwlist.ToArray(typeof(string));
+                anzWidget = widgetFiles.Length;
                 anzTheme = 0;
             }
             else
             {
-                dummy_Array = System.IO.Directory.GetFiles(CHTbasedir, "TORREROWidget_*");
-                dummy_Array_chttheme = System.IO.Directory.GetFiles(CHTbasedir, "TORREROTheme_*");
-                anzWidget = dummy_Array.Length;
-                anzTheme = dummy_Array_chttheme.Length;
+                widgetFiles = System.IO.Directory.GetFiles(CHTbasedir, "TORREROWidget_*");
+                themeFiles = System.IO.Directory.GetFiles(CHTbasedir, "TORREROTheme_*");
+                anzWidget = widgetFiles.Length;
+                anzTheme = themeFiles.Length;
             }
-            string dummy_type = dummy_Array.GetType().GetElementType().ToString();
+            string dummy_type = widgetFiles.GetType().GetElementType().ToString();
             if (addAlsoFullTheme)
             {
                 if (System.IO.File.Exists("\\windows\\chtfulltheme_fullthemebasic.xml") == false)
@@ -661,31 +661,31 @@ namespace VelriTro
                     SenseAPIs.SenseMessageBox.Show(msg2, "VelriTro", SenseMessageBoxButtons.OK);
                     return;
                 }
-                dummy_Array_full_chttheme = new string[anzWidget + anzTheme + 1];
+                allFiles = new string[anzWidget + anzTheme + 1];
             }
             else
             {
-                dummy_Array_full_chttheme = new string[anzWidget + anzTheme];
+                allFiles = new string[anzWidget + anzTheme];
             }
             if (anzWidget != 0)
             {
-                dummy_Array.CopyTo(dummy_Array_full_chttheme, 0);
+                widgetFiles.CopyTo(allFiles, 0);
             }
             if (anzTheme != 0)
             {
-                dummy_Array_chttheme.CopyTo(dummy_Array_full_chttheme, anzWidget);
+                themeFiles.CopyTo(allFiles, anzWidget);
             }
             if (addAlsoFullTheme)
             {
                 ArrayList zw222 = new ArrayList();
                 zw222.Add("\\windows\\chtfulltheme_fullthemebasic.xml");
                 string[] zwarray = (string[])zw222.ToArray(typeof(string));
-                zwarray.CopyTo(dummy_Array_full_chttheme, anzWidget + anzTheme);
+                zwarray.CopyTo(allFiles, anzWidget + anzTheme);
             }
             XmlTextReader xmlReader = null;
             string folder = "";
             string folder2 = "";
-            int zwlength = dummy_Array_full_chttheme.Length;
+            int zwlength = allFiles.Length;
             int i = 0;
             int j = 1;
             int nichtGeladen = 0;
@@ -695,8 +695,8 @@ namespace VelriTro
                 try
                 {
                     lastLayout = "unsinnigst" + i.ToString();
-                    theFileLine = dummy_Array_full_chttheme[i];
-                    folder = dummy_Array_full_chttheme[i].Substring(dummy_Array_full_chttheme[i].IndexOf('_') + 1);
+                    theFileLine = allFiles[i];
+                    folder = allFiles[i].Substring(allFiles[i].IndexOf('_') + 1);
                     if (!fillOnlyArray)
                     {
                         if (prepare4shareFillMode == 0)
@@ -817,8 +817,8 @@ namespace VelriTro
                                             {
                                                 try
                                                 {
-                                                    string[] dummyfilelisting = System.IO.Directory.GetFiles(@"\windows", zws1);
-                                                    foreach (string ss1 in dummyfilelisting)
+                                                    string[] wildcardFiles = System.IO.Directory.GetFiles(@"\windows", zws1);
+                                                    foreach (string ss1 in wildcardFiles)
                                                     {
                                                         dateiname = Path.GetFileName(ss1);
                                                         if (prepare4shareFillMode == 2)
