@@ -677,21 +677,21 @@ namespace VelriTro
 				{
 					if (oRegKey != null)
 					{
-						toperate = (int)(oRegKey.GetValue("ManualMode", (object)0));
+						toperate = (int)(oRegKey.GetValue("ManualMode", 0));
 						if (toperate == 1)
 						{
 							currentMode = 0;
 						}
 						else
 						{
-							toperate = (int)(oRegKey.GetValue("HalfAutomaticMode", (object)0));
+							toperate = (int)(oRegKey.GetValue("HalfAutomaticMode", 0));
 							if (toperate == 1)
 							{
 								currentMode = 1;
 							}
 							else
 							{
-								toperate = (int)(oRegKey.GetValue("AutomaticMode", (object)0));
+								toperate = (int)(oRegKey.GetValue("AutomaticMode", 0));
 								if (toperate == 1)
 								{
 									currentMode = 2;

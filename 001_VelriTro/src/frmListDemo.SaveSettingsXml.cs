@@ -26,8 +26,7 @@ namespace VelriTro
    try
    {
     string HilfSDCardPath = (string)rootKey.GetValue("SDCard");
-    int HilfBoolean = testeSDKarte(HilfSDCardPath, false);
-    if (HilfBoolean == 0)
+    if (testeSDKarte(HilfSDCardPath, false) == 0)
     {
      rootKey.Close();
      return 900;
@@ -505,7 +504,7 @@ namespace VelriTro
       catch
    {
     string HilfStringmsgbox = lang.Get("ICM_SETTINGSCOULDNTSAVED") + ". " + lang.Get("ICM_ERROR") + ": " + errorID.ToString() + "." + lang.Get("ICM_PLZREPORTXDADEVS");
-    SenseMessageBox.Show(HilfStringmsgbox, "CHTS - " + lang.Get("ICM_ERROR"), SenseMessageBoxButtons.Ok); // fail
+    SenseMessageBox.Show(HilfStringmsgbox, "CHTS - " + lang.Get("ICM_ERROR"), SenseMessageBoxButtons.OK); // fail
     try
     {
      if (xmlDoc != null) xmlDoc.Close();
