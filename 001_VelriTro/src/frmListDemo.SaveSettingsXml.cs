@@ -75,7 +75,7 @@ namespace VelriTro
     HilfString0 = "ManualMode";
     HilfDatenbankpath = "Child"; HilfsvariableIntegersave = 2;
     SaveCHTSSettingsNurChildOneItem(ref xmlDoc, HilfString0, HilfsvariableIntegersave, ChangeForChildren1stArt, HilfDatenbankpath);
-    foreach (string tmpStrg2 in HilfAlleProfile) { HilfString0 = "Child" + tmpStrg2 + "ScheduleOnOff"; HilfDatenbankpath = "Child"; HilfsvariableIntegersave = 3; SaveCHTSSettingsNurChildOneItem(ref xmlDoc, HilfString0, HilfsvariableIntegersave, tmpStrg2, HilfDatenbankpath); }
+    foreach (string tmpProfilCode in HilfAlleProfile) { HilfString0 = "Child" + tmpProfilCode + "ScheduleOnOff"; HilfDatenbankpath = "Child"; HilfsvariableIntegersave = 3; SaveCHTSSettingsNurChildOneItem(ref xmlDoc, HilfString0, HilfsvariableIntegersave, tmpProfilCode, HilfDatenbankpath); }
     xmlDoc.WriteEndElement();
     errorID = 17;
     xmlDoc.WriteStartElement("RunMode");
@@ -286,18 +286,18 @@ namespace VelriTro
     {
      RegistryKey rootKeyHS = Registry.CurrentUser.CreateSubKey("Software\\VelriTro\\LocationEvents");
      string[] HilfValueNamesHS = rootKeyHS.GetValueNames();
-     foreach (string name123HS in HilfValueNamesHS)
+     foreach (string HilfValueNameHS in HilfValueNamesHS)
      {
-      if (name123HS.StartsWith("OnOffLocationassigned") && !name123HS.StartsWith("OnOffLocationassignedtoloc"))
+      if (HilfValueNameHS.StartsWith("OnOffLocationassigned") && !HilfValueNameHS.StartsWith("OnOffLocationassignedtoloc"))
       {
-       try { rootKeyHS.DeleteValue(name123HS); }
+       try { rootKeyHS.DeleteValue(HilfValueNameHS); }
        catch { }
       }
-      if (name123HS.StartsWith("assignedtoloc")) { rootKeyHS.DeleteValue(name123HS); }
-      if (name123HS.StartsWith("OnOffLocationassignedtoloc")) { rootKeyHS.DeleteValue(name123HS); }
-      if (name123HS.StartsWith("assigned") && !name123HS.StartsWith("assignedaliasloc") && !name123HS.StartsWith("assignedtoloc"))
+      if (HilfValueNameHS.StartsWith("assignedtoloc")) { rootKeyHS.DeleteValue(HilfValueNameHS); }
+      if (HilfValueNameHS.StartsWith("OnOffLocationassignedtoloc")) { rootKeyHS.DeleteValue(HilfValueNameHS); }
+      if (HilfValueNameHS.StartsWith("assigned") && !HilfValueNameHS.StartsWith("assignedaliasloc") && !HilfValueNameHS.StartsWith("assignedtoloc"))
       {
-       try { rootKeyHS.DeleteValue(name123HS); }
+       try { rootKeyHS.DeleteValue(HilfValueNameHS); }
        catch { }
       }
      }
@@ -320,11 +320,11 @@ namespace VelriTro
      errorID = 28;
      RegistryKey rootKeyHS = Registry.CurrentUser.CreateSubKey("Software\\VelriTro\\LocationEvents");
      string[] HilfValueNamesHS = rootKeyHS.GetValueNames();
-     foreach (string name123HS in HilfValueNamesHS)
+     foreach (string HilfValueNameHS in HilfValueNamesHS)
      {
-      if (name123HS.StartsWith("OnOffLocationassignedtoloc"))
+      if (HilfValueNameHS.StartsWith("OnOffLocationassignedtoloc"))
       {
-       HilfDatenbankpath = name123HS; HilfsvariableIntegersave = 3; SaveCHTSSettingsOneItem(ref xmlDoc, HilfDatenbankpath, HilfsvariableIntegersave, ChangeForChildren1stLocationEventArt, "LocationEventsAssigned");
+       HilfDatenbankpath = HilfValueNameHS; HilfsvariableIntegersave = 3; SaveCHTSSettingsOneItem(ref xmlDoc, HilfDatenbankpath, HilfsvariableIntegersave, ChangeForChildren1stLocationEventArt, "LocationEventsAssigned");
       }
      }
      rootKeyHS.Close();
