@@ -106,9 +106,7 @@ namespace VelriTro
                 if (textboxtitle != null)
                 {
                     DateTime dt = DateTime.Now;
-                    string dtt = lang.Get("IDCM_PREPARE4SHARESHORT") + "_" + dt.ToShortDateString();
-                    textboxtitle = (SensePanelTextboxItem)textboxtitle;
-                    textboxtitle.Text = dtt;
+                    textboxtitle.Text = lang.Get("IDCM_PREPARE4SHARESHORT") + "_" + dt.ToShortDateString();
                     textboxtitle.LabelText = lang.Get("IDCM_NAMEOFNEWLAYOUT");
                     textboxtitle.MaxLength = 22;
                 }
@@ -121,7 +119,6 @@ namespace VelriTro
                     i => i.Name == "TextInvisibleLayoutNotes");
                 if (temptextboxitem != null)
                 {
-                    temptextboxitem = (SensePanelTextboxItem)temptextboxitem;
                     temptextboxitem.Text = temptextboxitem.Text + " " + lang.Get("IDCM_PREPARE4SHARE");
                 }
 
@@ -486,10 +483,8 @@ namespace VelriTro
             else
             {
                 // must add assignment
-                DateTime dt = DateTime.Now;
-                altname = dt.ToString("yyyyMMddHHmmss");
-                string setname = "assignedaliasloc" + altname;
-                baseRegistryKey.SetValue(setname, comboLocotext);
+                altname = DateTime.Now.ToString("yyyyMMddHHmmss");
+                baseRegistryKey.SetValue("assignedaliasloc" + altname, comboLocotext);
                 TheOnOffName = "OnOffLocationassignedtoloc" + altname;
             }
             baseRegistryKey.Close();
