@@ -289,10 +289,10 @@ namespace VelriTro
             }
             // copy registry
             RegistryKey srckey = null;
-            RegistryKey desKKey = null;
+            RegistryKey destKey = null;
             srckey = Registry.CurrentUser.CreateSubKey("Software\\VelriTro\\" +
                             comboitemvalue);
-            desKKey = Registry.CurrentUser.CreateSubKey("Software\\VelriTro\\" +
+            destKey = Registry.CurrentUser.CreateSubKey("Software\\VelriTro\\" +
                 comboitem2value);
             // Copy setting
             string Fthisentry = "";
@@ -300,7 +300,7 @@ namespace VelriTro
             // Delete destination
             try
             {
-                string[] FullValueNames = desKKey.GetValueNames();
+                string[] FullValueNames = destKey.GetValueNames();
                 foreach (string FthisValue in FullValueNames)
                 {
                     Fisok = true;
@@ -324,7 +324,7 @@ namespace VelriTro
                     }
                     if (Fisok)
                     {
-                        try { desKKey.DeleteValue(FthisValue); }
+                        try { destKey.DeleteValue(FthisValue); }
                         catch { }
                     }
 
@@ -374,7 +374,7 @@ namespace VelriTro
                     }
                     if (Fisok)
                     {
-                        try { desKKey.SetValue(Fthisentry, Fthisvalue, FthisvalueKind); }
+                        try { destKey.SetValue(Fthisentry, Fthisvalue, FthisvalueKind); }
                         catch { }
                     }
 
@@ -384,7 +384,7 @@ namespace VelriTro
                 catch { }
             }
             srckey.Close();
-            desKKey.Close();
+            destKey.Close();
             // Copy Setting completed
 
 
