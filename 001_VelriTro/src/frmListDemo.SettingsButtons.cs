@@ -21,7 +21,7 @@ namespace VelriTro
 		private void OnClickButtonSettingsWayOnOff(object Sender)
 		{
 			StedySoft.SenseSDK.SensePanelButtonItem buttonp = Sender as StedySoft.SenseSDK.SensePanelButtonItem;
-			string serialize = buttonp.Name as string;
+			string serialize = buttonp.Name;
 			Boolean wayBTHidden = false;
 			Boolean wayBT0 = false;
 			Boolean wayDataGPRS = false;
@@ -76,14 +76,11 @@ namespace VelriTro
 			StedySoft.SenseSDK.SensePanelTextboxItem textboxonoff = null;
 			StedySoft.SenseSDK.SensePanelMoreItem houseCleaned = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
 
-			var velocity = houseCleaned.Children.Single(i => i.Name == textboxexenamename);
-			textboxexename = velocity as StedySoft.SenseSDK.SensePanelTextboxItem;
+			textboxexename = houseCleaned.Children.Single(i => i.Name == textboxexenamename) as StedySoft.SenseSDK.SensePanelTextboxItem;
 
-			var velocity2 = houseCleaned.Children.Single(i => i.Name == textboxonoffname);
-			textboxonoff = velocity2 as StedySoft.SenseSDK.SensePanelTextboxItem;
+			textboxonoff = houseCleaned.Children.Single(i => i.Name == textboxonoffname) as StedySoft.SenseSDK.SensePanelTextboxItem;
 
-			var velocity3 = houseCleaned.Children.Single(i => i.Name == textboxcomboname);
-			textboxcombo = velocity3 as StedySoft.SenseSDK.SensePanelComboItem;
+			textboxcombo = houseCleaned.Children.Single(i => i.Name == textboxcomboname) as StedySoft.SenseSDK.SensePanelComboItem;
 			string selectedCombo = textboxcombo.SelectedValue as string;
 
 			string ausfuehrung = "";
@@ -303,11 +300,8 @@ namespace VelriTro
 					}
 					string derZaehlName = panelItemName + Convert.ToString(counter);
 					var mainPanel = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
-					var tmp = mainPanel.Children;
 					// find by name/title
-					var velocity = tmp.Single(i => i.Name == derZaehlName);
-
-					var panelItem0 = velocity as StedySoft.SenseSDK.SensePanelItem;
+					var panelItem0 = mainPanel.Children.Single(i => i.Name == derZaehlName) as StedySoft.SenseSDK.SensePanelItem;
 					panelItem0.PrimaryText = pathround;
 					panelItem0.SecondaryText = environment;
 					panelItem0.Visible = true;
@@ -340,9 +334,7 @@ namespace VelriTro
 			}
 			StedySoft.SenseSDK.SensePanelMoreItem houseCleaned = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
 
-			var velocity = houseCleaned.Children.Single(i => i.Name == "TextSDCardName");
-
-			comboSDCardName = velocity as StedySoft.SenseSDK.SensePanelTextboxItem;
+			comboSDCardName = houseCleaned.Children.Single(i => i.Name == "TextSDCardName") as StedySoft.SenseSDK.SensePanelTextboxItem;
 			path = comboSDCardName.Text;
 			if (path.StartsWith("\\") == false)
 				path = "\\" + path;
@@ -373,8 +365,7 @@ namespace VelriTro
 				return;
 			}
 			StedySoft.SenseSDK.SensePanelMoreItem houseCleaned = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
-			var velocity = houseCleaned.Children.Single(i => i.Name == "ComboCHTSLanguage");
-			comboLanguage = velocity as StedySoft.SenseSDK.SensePanelComboItem;
+			comboLanguage = houseCleaned.Children.Single(i => i.Name == "ComboCHTSLanguage") as StedySoft.SenseSDK.SensePanelComboItem;
 			path = comboLanguage.SelectedText;
 			regAktuelleWerte = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\VelriTro");
 			if (regAktuelleWerte != null)
@@ -461,8 +452,7 @@ namespace VelriTro
 				pathInput = path + "_VelriTro\\CHTSSettings.xml";
 				fehlerAbschnitt = 3;
 				StedySoft.SenseSDK.SensePanelMoreItem houseCleaned = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
-				var velocity = houseCleaned.Children.Single(i => i.Name == "TextInvisibleSettingsFilename");
-				comboFiles = velocity as StedySoft.SenseSDK.SensePanelTextboxItem;
+				comboFiles = houseCleaned.Children.Single(i => i.Name == "TextInvisibleSettingsFilename") as StedySoft.SenseSDK.SensePanelTextboxItem;
 				fehlerAbschnitt = 5;
 				pathOutput = path + "_VelriTro\\";
 				if (comboFiles.Text.Length < 2)
@@ -490,8 +480,7 @@ namespace VelriTro
 				fehlerAbschnitt = 14;
 				if (comboFiles.Text.Length > 1)
 				{
-					var velocity2 = houseCleaned.Children.Single(i => i.Name == "ComboStoredFilesCHTS");
-					StedySoft.SenseSDK.SensePanelComboItem comboRests = velocity2 as StedySoft.SenseSDK.SensePanelComboItem;
+					StedySoft.SenseSDK.SensePanelComboItem comboRests = houseCleaned.Children.Single(i => i.Name == "ComboStoredFilesCHTS") as StedySoft.SenseSDK.SensePanelComboItem;
 					fehlerAbschnitt = 15;
 					comboRests.Items.Add(new StedySoft.SenseSDK.SensePanelComboItem.Item(comboFiles.Text, "a"));
 					fehlerAbschnitt = 16;
@@ -533,8 +522,7 @@ namespace VelriTro
 				regWerte.Close();
 				fehlerAbschnitt = 6;
 				StedySoft.SenseSDK.SensePanelMoreItem houseCleaned = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
-				var velocity = houseCleaned.Children.Single(i => i.Name == "ComboStoredFilesCHTS");
-				comboFiles = velocity as StedySoft.SenseSDK.SensePanelComboItem;
+				comboFiles = houseCleaned.Children.Single(i => i.Name == "ComboStoredFilesCHTS") as StedySoft.SenseSDK.SensePanelComboItem;
 				fehlerAbschnitt = 7;
 				pathOutput = path + "_VelriTro\\CHTSSettings.xml";
 				fehlerAbschnitt = 8;
