@@ -21,46 +21,46 @@ namespace VelriTro
 		private void OnClickButtonSettingsWayOnOff(object Sender)
 		{
 			StedySoft.SenseSDK.SensePanelButtonItem buttonp = Sender as StedySoft.SenseSDK.SensePanelButtonItem;
-			string serialize = buttonp.Name;
+			string buttonName = buttonp.Name;
 			Boolean wayBTHidden = false;
 			Boolean wayBT0 = false;
 			Boolean wayDataGPRS = false;
 			Boolean wayWifi = false;
 			Boolean onOff = true;
-			if (serialize.Contains("Off"))
+			if (buttonName.Contains("Off"))
 			{
 				onOff = false;
 			}
 			// Start exe with parameters
 			// all 4 connections
-			if (serialize.Contains("WayBTHidden"))
+			if (buttonName.Contains("WayBTHidden"))
 			{
 				wayBTHidden = true;
 			}
 			else
 			{
-				if (serialize.Contains("WayBTO"))
+				if (buttonName.Contains("WayBTO"))
 				{
 					wayBT0 = true;
 				}
 				else
 				{
-					if (serialize.Contains("WayGPRS"))
+					if (buttonName.Contains("WayGPRS"))
 					{
 						wayDataGPRS = true;
 					}
 					else
 					{
-						if (serialize.Contains("WayWifi"))
+						if (buttonName.Contains("WayWifi"))
 						{
 							wayWifi = true;
 						}
 					}
 				}
 			}
-			string textboxcomboname = serialize.Replace("Button", "Combo");
-			string textboxexenamename = serialize.Replace("Button", "Text");
-			string textboxonoffname = serialize.Replace("Button", "Text");
+			string textboxcomboname = buttonName.Replace("Button", "Combo");
+			string textboxexenamename = buttonName.Replace("Button", "Text");
+			string textboxonoffname = buttonName.Replace("Button", "Text");
 			if (onOff)
 			{
 				textboxexenamename = textboxexenamename.Replace("On", "Exe");
@@ -74,13 +74,13 @@ namespace VelriTro
 			StedySoft.SenseSDK.SensePanelComboItem textboxcombo = null;
 			StedySoft.SenseSDK.SensePanelTextboxItem textboxexename = null;
 			StedySoft.SenseSDK.SensePanelTextboxItem textboxonoff = null;
-			StedySoft.SenseSDK.SensePanelMoreItem houseCleaned = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
+			StedySoft.SenseSDK.SensePanelMoreItem parent = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
 
-			textboxexename = houseCleaned.Children.Single(i => i.Name == textboxexenamename) as StedySoft.SenseSDK.SensePanelTextboxItem;
+			textboxexename = parent.Children.Single(i => i.Name == textboxexenamename) as StedySoft.SenseSDK.SensePanelTextboxItem;
 
-			textboxonoff = houseCleaned.Children.Single(i => i.Name == textboxonoffname) as StedySoft.SenseSDK.SensePanelTextboxItem;
+			textboxonoff = parent.Children.Single(i => i.Name == textboxonoffname) as StedySoft.SenseSDK.SensePanelTextboxItem;
 
-			textboxcombo = houseCleaned.Children.Single(i => i.Name == textboxcomboname) as StedySoft.SenseSDK.SensePanelComboItem;
+			textboxcombo = parent.Children.Single(i => i.Name == textboxcomboname) as StedySoft.SenseSDK.SensePanelComboItem;
 			string selectedCombo = textboxcombo.SelectedValue as string;
 
 			string ausfuehrung = "";
@@ -183,8 +183,8 @@ namespace VelriTro
 			}
 			if (!System.IO.File.Exists(ausfuehrung))
 			{
-				string dataWithoutContent = lang.Get("ICM_FILENOTFOUND") + ": " + ausfuehrung;
-				StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(dataWithoutContent, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
+				string msg = lang.Get("ICM_FILENOTFOUND") + ": " + ausfuehrung;
+				StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(msg, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
 				senseListCtrl.EndUpdate();
 				return;
 			}
@@ -197,8 +197,8 @@ namespace VelriTro
 			}
 			catch
 			{
-				string dataWithoutContent = lang.Get("ICM_ERROR") + " \"" + ausfuehrung + " " + parameter + "\"";
-				StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(dataWithoutContent, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
+				string msg = lang.Get("ICM_ERROR") + " \"" + ausfuehrung + " " + parameter + "\"";
+				StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(msg, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
 			}
 			senseListCtrl.EndUpdate();
 		}
@@ -332,9 +332,9 @@ namespace VelriTro
 				senseListCtrl.EndUpdate();
 				return;
 			}
-			StedySoft.SenseSDK.SensePanelMoreItem houseCleaned = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
+			StedySoft.SenseSDK.SensePanelMoreItem parent = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
 
-			comboSDCardName = houseCleaned.Children.Single(i => i.Name == "TextSDCardName") as StedySoft.SenseSDK.SensePanelTextboxItem;
+			comboSDCardName = parent.Children.Single(i => i.Name == "TextSDCardName") as StedySoft.SenseSDK.SensePanelTextboxItem;
 			path = comboSDCardName.Text;
 			if (path.StartsWith("\\") == false)
 				path = "\\" + path;
@@ -364,8 +364,8 @@ namespace VelriTro
 				senseListCtrl.EndUpdate();
 				return;
 			}
-			StedySoft.SenseSDK.SensePanelMoreItem houseCleaned = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
-			comboLanguage = houseCleaned.Children.Single(i => i.Name == "ComboCHTSLanguage") as StedySoft.SenseSDK.SensePanelComboItem;
+			StedySoft.SenseSDK.SensePanelMoreItem parent = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
+			comboLanguage = parent.Children.Single(i => i.Name == "ComboCHTSLanguage") as StedySoft.SenseSDK.SensePanelComboItem;
 			path = comboLanguage.SelectedText;
 			regAktuelleWerte = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\VelriTro");
 			if (regAktuelleWerte != null)
@@ -407,8 +407,8 @@ namespace VelriTro
 			catch { }
 			try
 			{
-				object tstran = null;
-				LoadCHTSSettingsMain(ref tstran);
+				object loadSender = null;
+				LoadCHTSSettingsMain(ref loadSender);
 
 				try
 				{
@@ -451,8 +451,8 @@ namespace VelriTro
 				regWerte.Close();
 				pathInput = path + "_VelriTro\\CHTSSettings.xml";
 				fehlerAbschnitt = 3;
-				StedySoft.SenseSDK.SensePanelMoreItem houseCleaned = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
-				comboFiles = houseCleaned.Children.Single(i => i.Name == "TextInvisibleSettingsFilename") as StedySoft.SenseSDK.SensePanelTextboxItem;
+				StedySoft.SenseSDK.SensePanelMoreItem parent = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
+				comboFiles = parent.Children.Single(i => i.Name == "TextInvisibleSettingsFilename") as StedySoft.SenseSDK.SensePanelTextboxItem;
 				fehlerAbschnitt = 5;
 				pathOutput = path + "_VelriTro\\";
 				if (comboFiles.Text.Length < 2)
@@ -475,12 +475,12 @@ namespace VelriTro
 				}
 				fehlerAbschnitt = 10;
 				System.IO.File.Copy(pathInput, pathOutput, true);
-				String dataWithoutContent = lang.Get("ICM_SETTINGSSAVEDTO") + " " + comboFiles.Text;
-				StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(dataWithoutContent, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
+				String msg = lang.Get("ICM_SETTINGSSAVEDTO") + " " + comboFiles.Text;
+				StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(msg, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
 				fehlerAbschnitt = 14;
 				if (comboFiles.Text.Length > 1)
 				{
-					StedySoft.SenseSDK.SensePanelComboItem comboRests = houseCleaned.Children.Single(i => i.Name == "ComboStoredFilesCHTS") as StedySoft.SenseSDK.SensePanelComboItem;
+					StedySoft.SenseSDK.SensePanelComboItem comboRests = parent.Children.Single(i => i.Name == "ComboStoredFilesCHTS") as StedySoft.SenseSDK.SensePanelComboItem;
 					fehlerAbschnitt = 15;
 					comboRests.Items.Add(new StedySoft.SenseSDK.SensePanelComboItem.Item(comboFiles.Text, "a"));
 					fehlerAbschnitt = 16;
@@ -491,8 +491,8 @@ namespace VelriTro
 			{
 				if (is2ShowExtendedMessaging == 1)
 				{
-					String dataWithoutContent = lang.Get("ICM_SAVEOFSETTINGSFAILEDERRORNR") + " " + fehlerAbschnitt.ToString();
-					StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(dataWithoutContent, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
+					String msg = lang.Get("ICM_SAVEOFSETTINGSFAILEDERRORNR") + " " + fehlerAbschnitt.ToString();
+					StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(msg, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
 				}
 			}
 			senseListCtrl.EndUpdate();
@@ -503,8 +503,8 @@ namespace VelriTro
 			int fehlerAbschnitt = 1;
 			try
 			{
-				String dataWithoutContent = lang.Get("ICM_DOYOUREALLYWANTTOOVERRIDECURRENTSETTINGS");
-				if (StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(dataWithoutContent, lang.Get("CHTS"), StedySoft.SenseSDK.SenseMessageBoxButtons.YesNo) == DialogResult.No)
+				String msg = lang.Get("ICM_DOYOUREALLYWANTTOOVERRIDECURRENTSETTINGS");
+				if (StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(msg, lang.Get("CHTS"), StedySoft.SenseSDK.SenseMessageBoxButtons.YesNo) == DialogResult.No)
 				{
 					senseListCtrl.ShowParent();
 					return;
@@ -521,8 +521,8 @@ namespace VelriTro
 				path = (String)regWerte.GetValue("SDCard");
 				regWerte.Close();
 				fehlerAbschnitt = 6;
-				StedySoft.SenseSDK.SensePanelMoreItem houseCleaned = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
-				comboFiles = houseCleaned.Children.Single(i => i.Name == "ComboStoredFilesCHTS") as StedySoft.SenseSDK.SensePanelComboItem;
+				StedySoft.SenseSDK.SensePanelMoreItem parent = senseListCtrl.ParentFocusedItem as StedySoft.SenseSDK.SensePanelMoreItem;
+				comboFiles = parent.Children.Single(i => i.Name == "ComboStoredFilesCHTS") as StedySoft.SenseSDK.SensePanelComboItem;
 				fehlerAbschnitt = 7;
 				pathOutput = path + "_VelriTro\\CHTSSettings.xml";
 				fehlerAbschnitt = 8;
@@ -575,8 +575,8 @@ namespace VelriTro
 				}
 				if (fehlerAbschnitt >= 100)
 				{
-					dataWithoutContent = lang.Get("ICM_RESTOREFAILEDCHTSWILLCLOSEPLEASERESTART") + " " + fehlerAbschnitt.ToString();
-					StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(dataWithoutContent, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
+					msg = lang.Get("ICM_RESTOREFAILEDCHTSWILLCLOSEPLEASERESTART") + " " + fehlerAbschnitt.ToString();
+					StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(msg, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
 				}
 				else
 				{
@@ -589,8 +589,8 @@ namespace VelriTro
 							CreateTempLocationAssignments();
 						}
 						catch { }
-						dataWithoutContent = lang.Get("ICM_SUCCESSFULLRESTOREDPLEASERRESTART");
-						StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(dataWithoutContent, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
+						msg = lang.Get("ICM_SUCCESSFULLRESTOREDPLEASERRESTART");
+						StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(msg, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
 					}
 					catch
 					{
@@ -617,15 +617,15 @@ namespace VelriTro
 						{
 							fehlerAbschnitt = 126;
 						}
-						dataWithoutContent = lang.Get("ICM_RESTOREFAILEDCHTSWILLCLOSEPLEASERESTART") + " " + fehlerAbschnitt.ToString();
-						StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(dataWithoutContent, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
+						msg = lang.Get("ICM_RESTOREFAILEDCHTSWILLCLOSEPLEASERESTART") + " " + fehlerAbschnitt.ToString();
+						StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(msg, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
 					}
 				}
 			}
 			catch
 			{
-				String dataWithoutContent = lang.Get("ICM_RESTOREFAILEDCHTSWILLCLOSEPLEASERESTART") + " " + fehlerAbschnitt.ToString();
-				StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(dataWithoutContent, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
+				String msg = lang.Get("ICM_RESTOREFAILEDCHTSWILLCLOSEPLEASERESTART") + " " + fehlerAbschnitt.ToString();
+				StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(msg, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
 			}
 			senseListCtrl.EndUpdate();
 			try
@@ -651,11 +651,11 @@ namespace VelriTro
 				DateTime now = DateTime.Now;
 				TimeSpan timeBefoure;
 				int counteri = 0;
-				String dataWithoutContent;
+				String msg;
 				try
 				{
-					dataWithoutContent = lang.Get("IDC_DELLOGFILES") + "." + lang.Get("IDC_PROCEED") + "?";
-					if (StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(dataWithoutContent, lang.Get("CHTS"), StedySoft.SenseSDK.SenseMessageBoxButtons.YesNo) == DialogResult.No)
+					msg = lang.Get("IDC_DELLOGFILES") + "." + lang.Get("IDC_PROCEED") + "?";
+					if (StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(msg, lang.Get("CHTS"), StedySoft.SenseSDK.SenseMessageBoxButtons.YesNo) == DialogResult.No)
 					{
 						return;
 					}
@@ -729,8 +729,8 @@ namespace VelriTro
 
 					try
 					{
-						dataWithoutContent = counteri.ToString() + " " + lang.Get("IDC_FILESWEREDELETED") + " (CHTS + " + lang.Get("IDS_WALLPAPERS") + ")";
-						StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(dataWithoutContent, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
+						msg = counteri.ToString() + " " + lang.Get("IDC_FILESWEREDELETED") + " (CHTS + " + lang.Get("IDS_WALLPAPERS") + ")";
+						StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(msg, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
 					}
 					catch
 					{ }
@@ -754,8 +754,8 @@ namespace VelriTro
 				int counteri = 0;
 				try
 				{
-					String dataWithoutContent = lang.Get("IDC_DELLOGSWITCHFILES") + "." + lang.Get("IDC_PROCEED") + "?";
-					if (StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(dataWithoutContent, lang.Get("CHTS"), StedySoft.SenseSDK.SenseMessageBoxButtons.YesNo) == DialogResult.No)
+					String msg = lang.Get("IDC_DELLOGSWITCHFILES") + "." + lang.Get("IDC_PROCEED") + "?";
+					if (StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(msg, lang.Get("CHTS"), StedySoft.SenseSDK.SenseMessageBoxButtons.YesNo) == DialogResult.No)
 					{
 						return;
 					}
@@ -792,8 +792,8 @@ namespace VelriTro
 
 					try
 					{
-						dataWithoutContent = counteri.ToString() + " " + lang.Get("IDC_FILESWEREDELETED") + " (CHTS + " + lang.Get("IDS_WALLPAPERS") + ")";
-						StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(dataWithoutContent, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
+						msg = counteri.ToString() + " " + lang.Get("IDC_FILESWEREDELETED") + " (CHTS + " + lang.Get("IDS_WALLPAPERS") + ")";
+						StedySoft.SenseSDK.DrawingCE.SenseAPIs.SenseMessageBox.Show(msg, "CHTS", StedySoft.SenseSDK.SenseMessageBoxButtons.OK);
 					}
 					catch
 					{ }
