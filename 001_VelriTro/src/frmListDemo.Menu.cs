@@ -64,7 +64,6 @@ namespace VelriTro
                 sensePanelButtonItem = (from i in itmMainInvisibleLayout.Children
                                         where i.Name == "ButtonSaveInvisible"
                                         select i).Single() as SensePanelButtonItem;
-                sensePanelButtonItem = (sensePanelButtonItem as SensePanelButtonItem);
                 sensePanelButtonItem.Visible = true;
             }
             catch
@@ -75,7 +74,6 @@ namespace VelriTro
                 sensePanelButtonItem = (from i in itmMainInvisibleLayout.Children
                                         where i.Name == "ButtonSaveExtendedInvisible"
                                         select i).Single() as SensePanelButtonItem;
-                sensePanelButtonItem = (sensePanelButtonItem as SensePanelButtonItem);
                 sensePanelButtonItem.Visible = true;
             }
             catch
@@ -98,7 +96,6 @@ namespace VelriTro
                 sensePanelButtonItem = (from i in itmMainInvisibleLayout.Children
                                         where i.Name == "ButtonSaveFullSenseInvisible"
                                         select i).Single() as SensePanelButtonItem;
-                sensePanelButtonItem = (sensePanelButtonItem as SensePanelButtonItem);
                 sensePanelButtonItem.Visible = false;
             }
             catch
@@ -110,7 +107,6 @@ namespace VelriTro
                 sensePanelButtonItem = (from i in itmMainInvisibleLayout.Children
                                         where i.Name == "ButtonSaveFullThemeInvisible"
                                         select i).Single() as SensePanelButtonItem;
-                sensePanelButtonItem = (sensePanelButtonItem as SensePanelButtonItem);
                 sensePanelButtonItem.Visible = false;
             }
             catch
@@ -190,7 +186,6 @@ namespace VelriTro
                 sensePanelButtonItem = (from i in itmMainInvisibleLayout.Children
                                         where i.Name == "ButtonSaveInvisible"
                                         select i).Single() as SensePanelButtonItem;
-                sensePanelButtonItem = (sensePanelButtonItem as SensePanelButtonItem);
                 sensePanelButtonItem.Visible = false;
             }
             catch
@@ -201,7 +196,6 @@ namespace VelriTro
                 sensePanelButtonItem = (from i in itmMainInvisibleLayout.Children
                                         where i.Name == "ButtonSaveExtendedInvisible"
                                         select i).Single() as SensePanelButtonItem;
-                sensePanelButtonItem = (sensePanelButtonItem as SensePanelButtonItem);
                 sensePanelButtonItem.Visible = false;
             }
             catch
@@ -224,7 +218,6 @@ namespace VelriTro
                 sensePanelButtonItem = (from i in itmMainInvisibleLayout.Children
                                         where i.Name == "ButtonSaveFullSenseInvisible"
                                         select i).Single() as SensePanelButtonItem;
-                sensePanelButtonItem = (sensePanelButtonItem as SensePanelButtonItem);
                 sensePanelButtonItem.Visible = true;
             }
             catch
@@ -236,7 +229,6 @@ namespace VelriTro
                 sensePanelButtonItem = (from i in itmMainInvisibleLayout.Children
                                         where i.Name == "ButtonSaveFullThemeInvisible"
                                         select i).Single() as SensePanelButtonItem;
-                sensePanelButtonItem = (sensePanelButtonItem as SensePanelButtonItem);
                 sensePanelButtonItem.Visible = false;
             }
             catch
@@ -316,7 +308,6 @@ namespace VelriTro
                 sensePanelButtonItem = (from i in itmMainInvisibleLayout.Children
                                         where i.Name == "ButtonSaveInvisible"
                                         select i).Single() as SensePanelButtonItem;
-                sensePanelButtonItem = (sensePanelButtonItem as SensePanelButtonItem);
                 sensePanelButtonItem.Visible = false;
             }
             catch
@@ -327,7 +318,6 @@ namespace VelriTro
                 sensePanelButtonItem = (from i in itmMainInvisibleLayout.Children
                                         where i.Name == "ButtonSaveExtendedInvisible"
                                         select i).Single() as SensePanelButtonItem;
-                sensePanelButtonItem = (sensePanelButtonItem as SensePanelButtonItem);
                 sensePanelButtonItem.Visible = false;
             }
             catch
@@ -350,7 +340,6 @@ namespace VelriTro
                 sensePanelButtonItem = (from i in itmMainInvisibleLayout.Children
                                         where i.Name == "ButtonSaveFullSenseInvisible"
                                         select i).Single() as SensePanelButtonItem;
-                sensePanelButtonItem = (sensePanelButtonItem as SensePanelButtonItem);
                 sensePanelButtonItem.Visible = false;
             }
             catch
@@ -362,7 +351,6 @@ namespace VelriTro
                 sensePanelButtonItem = (from i in itmMainInvisibleLayout.Children
                                         where i.Name == "ButtonSaveFullThemeInvisible"
                                         select i).Single() as SensePanelButtonItem;
-                sensePanelButtonItem = (sensePanelButtonItem as SensePanelButtonItem);
                 sensePanelButtonItem.Visible = true;
             }
             catch
@@ -398,13 +386,13 @@ namespace VelriTro
 
         private void mnuStoreRestoreSettings_Click(object sender, EventArgs e)
         {
-            senseListCtrl.FocusedItem = (SenseListControl.ISenseListItem)itmMainInvisibleStoreRestoreSettings;
+            senseListCtrl.FocusedItem = itmMainInvisibleStoreRestoreSettings;
             senseListCtrl.ShowChildren();
         }
 
         private void mnuRunMode_Click(object sender, EventArgs e)
         {
-            senseListCtrl.FocusedItem = (SenseListControl.ISenseListItem)itmMainInvisibleRunMode;
+            senseListCtrl.FocusedItem = itmMainInvisibleRunMode;
             senseListCtrl.ShowChildren();
         }
 
