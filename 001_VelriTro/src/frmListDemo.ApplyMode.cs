@@ -17,7 +17,7 @@ namespace VelriTro
             RegistryKey subKey = Registry.CurrentUser.CreateSubKey("Software\\VelriTro\\Child");
             RegistryKey cHTSRegMain = Registry.CurrentUser.CreateSubKey("Software\\VelriTro");
 
-            int num2 = 0;
+            int modeChosen = 0;
 
             SensePanelMoreItem senseMore = this.senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
             
@@ -26,26 +26,26 @@ namespace VelriTro
             {
                 currentMode = 2;
                 cHTSRegMain.SetValue("CurrentMode", currentMode);
-                num2 = 1;
+                modeChosen = 1;
             }
             else
             {
-                num2 = 0;
+                modeChosen = 0;
             }
-            subKey.SetValue("AutomaticMode", num2);
+            subKey.SetValue("AutomaticMode", modeChosen);
 
             SensePanelRadioItem halfAutoItem = senseMore.Children.Single(i => i.Name == "HalfAutomaticMode") as SensePanelRadioItem;
             if (halfAutoItem.Status == ItemStatus.On)
             {
                 currentMode = 1;
                 cHTSRegMain.SetValue("CurrentMode", currentMode);
-                num2 = 1;
+                modeChosen = 1;
             }
             else
             {
-                num2 = 0;
+                modeChosen = 0;
             }
-            subKey.SetValue("HalfAutomaticMode", num2);
+            subKey.SetValue("HalfAutomaticMode", modeChosen);
 
             SensePanelRadioItem manualItem = senseMore.Children.Single(i => i.Name == "ManualMode") as SensePanelRadioItem;
             if (manualItem.Status == ItemStatus.On)
@@ -69,13 +69,13 @@ namespace VelriTro
                 }
                 currentMode = 0;
                 cHTSRegMain.SetValue("CurrentMode", currentMode);
-                num2 = 1;
+                modeChosen = 1;
             }
             else
             {
-                num2 = 0;
+                modeChosen = 0;
             }
-            subKey.SetValue("ManualMode", num2);
+            subKey.SetValue("ManualMode", modeChosen);
 
             subKey.Close();
             cHTSRegMain.Close();
@@ -115,8 +115,8 @@ namespace VelriTro
                     else
                     {
                         string path = name.Substring(0, lastIndex);
-                        string str3 = name.Substring(lastIndex + 1);
-                        name = str3 + " : " + path;
+                        string fileName = name.Substring(lastIndex + 1);
+                        name = fileName + " : " + path;
                     }
                 }
             }

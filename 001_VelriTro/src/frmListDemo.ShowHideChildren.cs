@@ -325,11 +325,11 @@ namespace VelriTro
 				else { nameze = "VelriTro"; }
 
 				string changedName = "";
-				string myNaaaame = "SettingsTextProfileName" + nameze;
+				string myName = "SettingsTextProfileName" + nameze;
 				try
 				{
 					RegistryKey regK = Registry.CurrentUser.OpenSubKey("Software\\VelriTro\\Settings");
-					changedName = (string)regK.GetValue(regK.GetValueNames().FirstOrDefault(n => n.Equals(myNaaaame, StringComparison.CurrentCultureIgnoreCase)) ?? myNaaaame, "");
+					changedName = (string)regK.GetValue(regK.GetValueNames().FirstOrDefault(n => n.Equals(myName, StringComparison.CurrentCultureIgnoreCase)) ?? myName, "");
 					regK.Close();
 				}
 				catch
