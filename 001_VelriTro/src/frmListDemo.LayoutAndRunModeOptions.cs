@@ -78,28 +78,28 @@ namespace VelriTro
                 item.Height = 0;
             }
             tempName = name.Replace("CheckCreateNewSaveLayout", "ButtonSaveLayout");
-            SensePanelButtonItem item2 = parentFocusedItem.Children.Single<ISenseListItem>(i => i.Name == tempName) as SensePanelButtonItem;
+            SensePanelButtonItem itmButton = parentFocusedItem.Children.Single<ISenseListItem>(i => i.Name == tempName) as SensePanelButtonItem;
             if (senderstatus == ItemStatus.On)
             {
-                item2.Height = this.standard_height;
-                item2.Visible = true;
+                itmButton.Height = this.standard_height;
+                itmButton.Visible = true;
             }
             else
             {
-                item2.Visible = false;
-                item2.Height = 0;
+                itmButton.Visible = false;
+                itmButton.Height = 0;
             }
             tempName = name.Replace("CheckCreateNewSaveLayout", "ButtonSaveOnlyWidgets");
-            item2 = parentFocusedItem.Children.Single<ISenseListItem>(i => i.Name == tempName) as SensePanelButtonItem;
+            itmButton = parentFocusedItem.Children.Single<ISenseListItem>(i => i.Name == tempName) as SensePanelButtonItem;
             if (senderstatus == ItemStatus.On)
             {
-                item2.Height = this.standard_height;
-                item2.Visible = true;
+                itmButton.Height = this.standard_height;
+                itmButton.Visible = true;
             }
             else
             {
-                item2.Visible = false;
-                item2.Height = 0;
+                itmButton.Visible = false;
+                itmButton.Height = 0;
             }
             this.senseListCtrl.EndUpdate();
         }
@@ -119,17 +119,17 @@ namespace VelriTro
             }
             DateTime now = DateTime.Now;
             string str = "";
-            string str2 = "";
-            str2 = name.Replace("CheckSaveOnlyCHTESettings", "");
+            string profile = "";
+            profile = name.Replace("CheckSaveOnlyCHTESettings", "");
             string tempName = name.Replace("CheckSaveOnlyCHTESettings", "TextLayoutName");
             SensePanelTextboxItem item = parentFocusedItem.Children.Single<ISenseListItem>(i => i.Name == tempName) as SensePanelTextboxItem;
             if (senderstatus == ItemStatus.On)
             {
-                str = this.lang.Get("IDS_LAYOUT") + "_" + this.lang.Get("IDCM_SETTINGSONLYTAG") + "_" + str2.ToLower();
+                str = this.lang.Get("IDS_LAYOUT") + "_" + this.lang.Get("IDCM_SETTINGSONLYTAG") + "_" + profile.ToLower();
             }
             else
             {
-                str = this.lang.Get("IDS_LAYOUT") + "_" + str2.ToLower();
+                str = this.lang.Get("IDS_LAYOUT") + "_" + profile.ToLower();
             }
             item.Text = str;
             tempName = name.Replace("CheckSaveOnlyCHTESettings", "TextLayoutNotes");
@@ -152,8 +152,8 @@ namespace VelriTro
         {
             SensePanelCheckboxItem item;
             int num = Convert.ToInt16(value);
-            SensePanelComboItem item2 = Sender as SensePanelComboItem;
-            string name = item2.Name;
+            SensePanelComboItem itmCombo = Sender as SensePanelComboItem;
+            string name = itmCombo.Name;
             this.senseListCtrl.BeginUpdate();
             SensePanelMoreItem parentFocusedItem = this.senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
             try
@@ -460,26 +460,26 @@ namespace VelriTro
             string textoffname = name.Replace("Combo", "Text") + "Off";
             this.senseListCtrl.BeginUpdate();
             SensePanelMoreItem parentFocusedItem = this.senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
-            SensePanelTextboxItem item2 = parentFocusedItem.Children.Single<ISenseListItem>(i => i.Name == textexename) as SensePanelTextboxItem;
-            SensePanelTextboxItem item3 = parentFocusedItem.Children.Single<ISenseListItem>(i => i.Name == textonname) as SensePanelTextboxItem;
-            SensePanelTextboxItem item4 = parentFocusedItem.Children.Single<ISenseListItem>(i => i.Name == textoffname) as SensePanelTextboxItem;
+            SensePanelTextboxItem itmTextExe = parentFocusedItem.Children.Single<ISenseListItem>(i => i.Name == textexename) as SensePanelTextboxItem;
+            SensePanelTextboxItem itmTextOn = parentFocusedItem.Children.Single<ISenseListItem>(i => i.Name == textonname) as SensePanelTextboxItem;
+            SensePanelTextboxItem itmTextOff = parentFocusedItem.Children.Single<ISenseListItem>(i => i.Name == textoffname) as SensePanelTextboxItem;
             if (str == "0")
             {
-                item2.Height = this.textbox_height;
-                item2.Visible = true;
-                item3.Height = this.textbox_height;
-                item3.Visible = true;
-                item4.Height = this.textbox_height;
-                item4.Visible = true;
+                itmTextExe.Height = this.textbox_height;
+                itmTextExe.Visible = true;
+                itmTextOn.Height = this.textbox_height;
+                itmTextOn.Visible = true;
+                itmTextOff.Height = this.textbox_height;
+                itmTextOff.Visible = true;
             }
             else
             {
-                item2.Height = 0;
-                item2.Visible = false;
-                item3.Height = 0;
-                item3.Visible = false;
-                item4.Height = 0;
-                item4.Visible = false;
+                itmTextExe.Height = 0;
+                itmTextExe.Visible = false;
+                itmTextOn.Height = 0;
+                itmTextOn.Visible = false;
+                itmTextOff.Height = 0;
+                itmTextOff.Visible = false;
             }
             this.senseListCtrl.EndUpdate();
         }
