@@ -77,8 +77,7 @@ namespace VelriTro
             this.menuItem2.Click += new System.EventHandler(this.menuItem2_Click);
 
 
-            Rectangle s = Screen.PrimaryScreen.Bounds;
-            int h = s.Height;
+            int h = Screen.PrimaryScreen.Bounds.Height;
             int w = Screen.PrimaryScreen.Bounds.Width;
 
             // 
