@@ -43,8 +43,7 @@ namespace WeldeLio
 					isParameterOnlyLocoReminder = true;
 				}
 			}
-			string WeldeLioregistryName = "Software\\WeldeLio";
-			regkeyWeldeLio = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(WeldeLioregistryName);
+			regkeyWeldeLio = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\WeldeLio");
 			regkeyWeldeLioLocation = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\WeldeLio\\Location");
 			regkeyWeldeLioRecord = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\WeldeLio\\Record");
 			regkeyWeldeLioNames = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\WeldeLio\\Names");
@@ -542,8 +541,7 @@ namespace WeldeLio
                             // and now checking for installed software version
                             if (zNewInstalled != 0)
                             {
-                                object backupSender = (object)(null);
-                                OnClickBackupSettings(backupSender);
+                                OnClickBackupSettings(null);
                             }
                         }
                         catch
@@ -591,7 +589,7 @@ namespace WeldeLio
 						byteIdentifyReasonvergleich = 1;
 						if ((bytecurIdentifyReason & byteIdentifyReasonvergleich) != 0)
 						{
-							byteIdentifyReasonvergleich = (byte)(32);
+							byteIdentifyReasonvergleich = 32;
 							if ((bytecurIdentifyReason & byteIdentifyReasonvergleich) != 0)
 							{
 								msgtext = msgtext + lang.Get("IDLC_CURRENT") + " ";
@@ -607,7 +605,7 @@ namespace WeldeLio
 							byteIdentifyReasonvergleich = 2;
 							if ((bytecurIdentifyReason & byteIdentifyReasonvergleich) != 0)
 							{
-								byteIdentifyReasonvergleich = (byte)(64);
+								byteIdentifyReasonvergleich = 64;
 								if ((bytecurIdentifyReason & byteIdentifyReasonvergleich) != 0)
 								{
 									msgtext = msgtext + lang.Get("IDLC_CURRENT") + " ";
@@ -623,7 +621,7 @@ namespace WeldeLio
 								byteIdentifyReasonvergleich = 4;
 								if ((bytecurIdentifyReason & byteIdentifyReasonvergleich) != 0)
 								{
-									byteIdentifyReasonvergleich = (byte)(64);
+									byteIdentifyReasonvergleich = 64;
 									if ((bytecurIdentifyReason & byteIdentifyReasonvergleich) != 0)
 									{
 										msgtext = msgtext + lang.Get("IDLC_CURRENT") + " ";
