@@ -101,9 +101,9 @@ namespace WeldeLio
 				bool NoError2 = false;
 				try
 				{
-					string ManilaState_HomeTabIsActive2 = "";
-					ManilaState_HomeTabIsActive2 = (string)regkeyCHTS.GetValue("Version", "gibbetnet");
-					if (ManilaState_HomeTabIsActive2 != "gibbetnet")
+					string chtsVersion = "";
+					chtsVersion = (string)regkeyCHTS.GetValue("Version", "gibbetnet");
+					if (chtsVersion != "gibbetnet")
 					{
 						NoError2 = true;
 					}
@@ -329,7 +329,7 @@ namespace WeldeLio
 			catch
 			{ }
             SensePanelMoreItem tmpSensePanelMoreItem;
-            int tmp_SenseSDK_Counter;
+            int locoNameActive;
             {
                 string msgtext = "";
                 msgtext = (string)regkeyManila.GetValue("CHTI.CHTL.callLoco", "");
@@ -387,19 +387,19 @@ namespace WeldeLio
                 regkeyManila.SetValue("CHTI.CHTL.LocationActivationIcon",@"\windows\chtslocoswitch_Locationactivation.png");
             }
             {
-                Microsoft.Win32.RegistryKey tmpregkeyWeldeLioSettings;
+                Microsoft.Win32.RegistryKey tmpregkeyMachCell;
                 try
                 {
-                    tmpregkeyWeldeLioSettings = null;
+                    tmpregkeyMachCell = null;
                     try
                     {
-                        tmpregkeyWeldeLioSettings = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Services\MachCell", false);
-                        if (tmpregkeyWeldeLioSettings != null)
+                        tmpregkeyMachCell = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Services\MachCell", false);
+                        if (tmpregkeyMachCell != null)
                         {
                             isMachCellInstalled = true;
                             try
                             {
-                                tmpregkeyWeldeLioSettings.Close();
+                                tmpregkeyMachCell.Close();
                             }
                             catch { }
                         }
@@ -699,9 +699,9 @@ namespace WeldeLio
 								}
 								else
 								{
-									Microsoft.Win32.RegistryKey tmpregkeyWeldeLioSettings = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\WeldeLio\Names\" + curLocationName);
-									curComboIconFiles = (string)tmpregkeyWeldeLioSettings.GetValue("ComboIconFiles", "unknown");
-									tmpregkeyWeldeLioSettings.Close();
+									Microsoft.Win32.RegistryKey tmpregkeyLocationName = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\WeldeLio\Names\" + curLocationName);
+									curComboIconFiles = (string)tmpregkeyLocationName.GetValue("ComboIconFiles", "unknown");
+									tmpregkeyLocationName.Close();
 								}
 							}
 							catch
@@ -827,7 +827,7 @@ namespace WeldeLio
                     {
                         senseListCtrl.AddItem(new SensePanelDividerItem("DividerItem" + (_itmCounter++).ToString("0#"), lang.Get("IDLC_LOCATIONDESCRIPTIONS")));
                         string curComboIconFiles;
-                        string tmpsensepanelmorever;
+                        string locoComment;
                         foreach (string s_LangLocationName in locoNameList)
                         {
                             tmpSensePanelMoreItem = new SensePanelMoreItem("MainLocoName" + s_LangLocationName);
@@ -835,28 +835,28 @@ namespace WeldeLio
                             tmpSensePanelMoreItem.ProcessEntireButton = _processEntireButton;
                             tmpSensePanelMoreItem.PrimaryText = s_LangLocationName;
 
-                            tmp_SenseSDK_Counter = 1;
+                            locoNameActive = 1;
                             {
                                 try
                                 {
-                                    Microsoft.Win32.RegistryKey tmpregkeyWeldeLioSettings = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\WeldeLio\Names\" + s_LangLocationName);
-                                    curComboIconFiles = (string)tmpregkeyWeldeLioSettings.GetValue("ComboIconFiles", "unknown");
-                                    tmpsensepanelmorever = (string)tmpregkeyWeldeLioSettings.GetValue("TextLocoComment", "");
-									tmp_SenseSDK_Counter = (int)tmpregkeyWeldeLioSettings.GetValue("OnOffActive", 1);
-                                    tmpregkeyWeldeLioSettings.Close();
+                                    Microsoft.Win32.RegistryKey tmpregkeyLocationName = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\WeldeLio\Names\" + s_LangLocationName);
+                                    curComboIconFiles = (string)tmpregkeyLocationName.GetValue("ComboIconFiles", "unknown");
+                                    locoComment = (string)tmpregkeyLocationName.GetValue("TextLocoComment", "");
+									locoNameActive = (int)tmpregkeyLocationName.GetValue("OnOffActive", 1);
+                                    tmpregkeyLocationName.Close();
                                 }
                                 catch
                                 {
                                     curComboIconFiles = "unknown";
-                                    tmpsensepanelmorever = "";
+                                    locoComment = "";
                                 }
                                 temp_img = GetSmallerCHTLAppImage(curComboIconFiles);
 								tmpSensePanelMoreItem.Thumbnail = temp_img;
-								if (tmp_SenseSDK_Counter == 0)
+								if (locoNameActive == 0)
 								{
-									tmpsensepanelmorever = "(" + lang.Get("IDLC_NOTACTIVE") + ") " + tmpsensepanelmorever;
+									locoComment = "(" + lang.Get("IDLC_NOTACTIVE") + ") " + locoComment;
 								}
-								tmpSensePanelMoreItem.SecondaryText = tmpsensepanelmorever;
+								tmpSensePanelMoreItem.SecondaryText = locoComment;
                             }
 
                             tmpSensePanelMoreItem.OnClick += new SensePanelMoreItem.ClickEventHandler(OnClickShowKind);
