@@ -83,10 +83,10 @@ namespace WeldeLio
                     regkeyTemp.Close();
                     tempPath += @"_VelriTro";
 
-                    string[] userNamesInFolder = Directory.Exists(Path.GetDirectoryName(tempPath + @"\Loco_")) ? System.IO.Directory.GetFiles(Path.GetDirectoryName(tempPath + @"\Loco_"), Path.GetFileName(tempPath + @"\Loco_*.loco")) : new string[0];
+                    string[] backupFilesInFolder = Directory.Exists(Path.GetDirectoryName(tempPath + @"\Loco_")) ? System.IO.Directory.GetFiles(Path.GetDirectoryName(tempPath + @"\Loco_"), Path.GetFileName(tempPath + @"\Loco_*.loco")) : new string[0];
                     string tempChoice = "";
 
-                    foreach (string str in userNamesInFolder) {
+                    foreach (string str in backupFilesInFolder) {
                         try {
                             tempChoice = str.Substring(str.LastIndexOf(@"\") + 6);
                             tempChoice = tempChoice.Substring(0, tempChoice.LastIndexOf(".loco"));
@@ -508,7 +508,7 @@ namespace WeldeLio
                     int tempCheckWLANStrength = 0;
                     int tempCheckWLANStrengthLowest = 100;
                     int BSIDCalc=0;
-                    SensePanelCheckboxItem currentFoundWifi = null;
+                    SensePanelCheckboxItem strongestFoundWifi = null;
                     int strengthCalcOut=0, strengthCalcOutDivider=0;
                     string tempcalcDate="";
                     string tempCalc = "0";
@@ -590,7 +590,7 @@ namespace WeldeLio
                                 tempCheckWLANStrength = strengthCalcOut / strengthCalcOutDivider;
                                 if (tempCheckWLANStrength != 0 && tempCheckWLANStrength < tempCheckWLANStrengthLowest)
                                 {
-                                    currentFoundWifi = checkItemFoundWifi;
+                                    strongestFoundWifi = checkItemFoundWifi;
                                     tempCheckWLANStrengthLowest = tempCheckWLANStrength;
                                 }
                             }
@@ -627,11 +627,11 @@ namespace WeldeLio
                     }
 
                     // check the strongest found wifi
-                    if (currentFoundWifi != null)
+                    if (strongestFoundWifi != null)
                     {
                         try
                         {
-                            currentFoundWifi.Status = ItemStatus.Check;
+                            strongestFoundWifi.Status = ItemStatus.Check;
                         }
                         catch { }
                     }
@@ -1160,14 +1160,14 @@ namespace WeldeLio
 
                     counter = 0;
                     string valXCell = "";
-                    string towerIDInXCell = "";
+                    string xCellTimestamp = "";
 
                     string[] valueNamesXCell = regkeyWeldeLioXCell.GetValueNames();
                     foreach (string s in valueNamesXCell) {
                         DateTime t = new DateTime();
                         valXCell = (string)regkeyWeldeLioXCell.GetValue(s, "");
                         if (valXCell.Contains(@";")) {
-                            towerIDInXCell = valXCell;
+                            xCellTimestamp = valXCell;
                             SensePanelCheckboxItem checkItemXCell = new StedySoft.SenseSDK.SensePanelCheckboxItem("CheckXCell" + counter.ToString());
                             checkItemXCell.ButtonAnimation = _buttonAnimation;
                             checkItemXCell.ProcessEntireButton = _processEntireButton; //123654
@@ -1191,12 +1191,12 @@ namespace WeldeLio
 
                             try
                             {
-                                t = DateTime.ParseExact(towerIDInXCell, @"yyyyMMdd;HHmmss", null);
+                                t = DateTime.ParseExact(xCellTimestamp, @"yyyyMMdd;HHmmss", null);
                                 checkItemXCell.SecondaryText = t.ToString() + " (" + resTempName + ")";
                             }
                             catch
                             {
-                                checkItemXCell.SecondaryText = towerIDInXCell + " (" + resTempName + ")";
+                                checkItemXCell.SecondaryText = xCellTimestamp + " (" + resTempName + ")";
                                 t = System.DateTime.Now;
                             }
                             checkItemXCell.Status = ItemStatus.Uncheck;
