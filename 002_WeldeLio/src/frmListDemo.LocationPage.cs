@@ -495,7 +495,7 @@ namespace WeldeLio
                         }
                         else //but with wifi, the PrimaryName needs to be taken together with Tag
                         {
-                            itemname = (String)(subItmChecking.PrimaryText);
+                            itemname = subItmChecking.PrimaryText;
                             itemname += ";;" + subItmChecking.Tag.ToString();
                             regkeyWeldeLioLocationWlan.DeleteValue(itemname, false);
                         }
