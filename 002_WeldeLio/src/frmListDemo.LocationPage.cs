@@ -49,28 +49,28 @@ namespace WeldeLio
 
 
                 //icon selection
-                var itm_contentprovider = new SensePanelComboItem("ComboIconFiles" + strendofitemname);
-                itm_contentprovider.LabelText = lang.Get("IDLC_ICONFOR") + " " + strendofitemname;
+                var itm_ComboIconFiles = new SensePanelComboItem("ComboIconFiles" + strendofitemname);
+                itm_ComboIconFiles.LabelText = lang.Get("IDLC_ICONFOR") + " " + strendofitemname;
                 String path_chtl = "\\windows";
-                string[] iconproviderkeys = Directory.GetFiles(Path.GetDirectoryName(Path.GetFullPath(path_chtl + "\\weldelio_")), Path.GetFileName(path_chtl + "\\weldelio_*.png"));
+                string[] iconfiles = Directory.GetFiles(Path.GetDirectoryName(Path.GetFullPath(path_chtl + "\\weldelio_")), Path.GetFileName(path_chtl + "\\weldelio_*.png"));
                 
 
             
                 string strtempname = "";
                 
-                foreach (string lastname in iconproviderkeys) 
+                foreach (string iconfile in iconfiles) 
                 {
                     try
                     {
-                        strtempname = lastname.Substring(lastname.LastIndexOf("_") + 1);
+                        strtempname = iconfile.Substring(iconfile.LastIndexOf("_") + 1);
                         strtempname = strtempname.Substring(0, strtempname.LastIndexOf(".png"));
-                        itm_contentprovider.Items.Add(new SensePanelComboItem.Item(strtempname, lastname));
+                        itm_ComboIconFiles.Items.Add(new SensePanelComboItem.Item(strtempname, iconfile));
                     }
                     catch { }
                 }
                 try
                 {
-                    itm_contentprovider.SelectedIndex = 0;
+                    itm_ComboIconFiles.SelectedIndex = 0;
                 }
                 catch { 
                 
@@ -90,7 +90,7 @@ namespace WeldeLio
                         catch { strIconId = "unknown"; }
                         try
                         {
-                            itm_contentprovider.SelectedText = strIconId;
+                            itm_ComboIconFiles.SelectedText = strIconId;
                             this.temp_img = GetCHTLAppImage(strIconId);
                             itmOnOff.Thumbnail = temp_img;
 
@@ -98,19 +98,19 @@ namespace WeldeLio
                         catch { 
                             try
                             {
-                                itm_contentprovider.SelectedText = "unknown";
+                                itm_ComboIconFiles.SelectedText = "unknown";
                                 this.temp_img = GetCHTLAppImage("unknown");
                                 itmOnOff.Thumbnail = temp_img;
                             }
-                            catch { itm_contentprovider.SelectedIndex = 0;
+                            catch { itm_ComboIconFiles.SelectedIndex = 0;
                                   this.temp_img = GetCHTLAppImage("unknown");
                                   itmOnOff.Thumbnail = temp_img;
                             }
                         }
                     }
                 }
-                itm_contentprovider.OnSelectedIndexChanged += new SensePanelComboItem.SelectedIndexChangedEventHandler(OnComboIconFilesIndexChanged);
-                itmMore.Children.Add(itm_contentprovider);
+                itm_ComboIconFiles.OnSelectedIndexChanged += new SensePanelComboItem.SelectedIndexChangedEventHandler(OnComboIconFilesIndexChanged);
+                itmMore.Children.Add(itm_ComboIconFiles);
 
 
 
@@ -258,7 +258,7 @@ namespace WeldeLio
 
                 int wifinr = 0;
                 String valLocationWeldeLioWlan = "";
-                String valLoconame2 = "";
+                String valLoconamewlan = "";
                 String valLocotimestampwlan = "";
                 String regkeyValueNameOnly = "";
                 String regkeyValueNameWlan = "";
@@ -276,12 +276,12 @@ namespace WeldeLio
 
                                     try
                                     {
-                                        valLoconame2 = valLocationWeldeLioWlan.Substring(0, valLocationWeldeLioWlan.IndexOf(":"));
+                                        valLoconamewlan = valLocationWeldeLioWlan.Substring(0, valLocationWeldeLioWlan.IndexOf(":"));
                                     }
-                                    catch { valLoconame2 = ""; }
+                                    catch { valLoconamewlan = ""; }
 
                                     //Muss der Moreliste bekannt sein...
-                                    if (valLoconame2.Equals(strendofitemname, StringComparison.CurrentCultureIgnoreCase))
+                                    if (valLoconamewlan.Equals(strendofitemname, StringComparison.CurrentCultureIgnoreCase))
                                     {
                                         valLocotimestampwlan = valLocationWeldeLioWlan.Substring(valLocationWeldeLioWlan.IndexOf(":") + 1);
 
