@@ -378,11 +378,11 @@ namespace WeldeLio
             }
             try
             {
-                string temp19 = @"\windows\TORREROLoca.exe";
-                if (File.Exists(temp19))
+                string exePath = @"\windows\TORREROLoca.exe";
+                if (File.Exists(exePath))
                 {
                     Process proc = new Process();
-                    ProcessStartInfo startinfo = new ProcessStartInfo(temp19, "-callbyLoco");
+                    ProcessStartInfo startinfo = new ProcessStartInfo(exePath, "-callbyLoco");
                     proc.StartInfo = startinfo;
                     proc.Start();
                     proc.Dispose();
@@ -400,7 +400,7 @@ namespace WeldeLio
             SensePanelMoreItem parentSensePanelMoreItem = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
             string newWifiLocationName = "";
             string newFoundWifiWPI   = "";
-            string newFoundWifiSsid = "";
+            string newFoundWifiId = "";
 
             if (guiButton.Name == "ButtonSaveFoundWifiLocationsToComboName")
             {
@@ -463,10 +463,10 @@ namespace WeldeLio
                     if (panelCheckboxItemChecked.Status == ItemStatus.On)
                     {
                         newFoundWifiWPI      = panelCheckboxItemChecked.PrimaryText;
-                        newFoundWifiSsid     = newFoundWifiWPI + ";;" + (panelCheckboxItemChecked.Tag as string);
-                        string foundWifiDatum        = (string)regkeyWeldeLioCurrentWlan.GetValue(newFoundWifiSsid, "");
+                        newFoundWifiId       = newFoundWifiWPI + ";;" + (panelCheckboxItemChecked.Tag as string);
+                        string foundWifiDatum        = (string)regkeyWeldeLioCurrentWlan.GetValue(newFoundWifiId, "");
                         
-                        if ((newFoundWifiSsid.Length < 2) || newFoundWifiSsid.StartsWith("?"))
+                        if ((newFoundWifiId.Length < 2) || newFoundWifiId.StartsWith("?"))
                         {
                             string popupText = lang.Get("IDLC_NOWIFIIDACTIVE");
                             SenseAPIs.SenseMessageBox.Show(popupText, "WeldeLio", SenseMessageBoxButtons.OK);
@@ -479,7 +479,7 @@ namespace WeldeLio
                         }
                         catch { }
 
-                        SaveOneWifi(newFoundWifiSsid, newWifiLocationName, foundWifiDatum, true, Sender);
+                        SaveOneWifi(newFoundWifiId, newWifiLocationName, foundWifiDatum, true, Sender);
                     }
                 }
             }
@@ -751,11 +751,11 @@ namespace WeldeLio
             }
             try
             {
-                string temp19 = @"\windows\TORREROLoca.exe";
-                if (File.Exists(temp19))
+                string exePath = @"\windows\TORREROLoca.exe";
+                if (File.Exists(exePath))
                 {
                     Process proc = new Process();
-                    ProcessStartInfo startinfo = new ProcessStartInfo(temp19, "-callbyLoco");
+                    ProcessStartInfo startinfo = new ProcessStartInfo(exePath, "-callbyLoco");
                     proc.StartInfo = startinfo;
                     proc.Start();
                     proc.Dispose();
@@ -791,12 +791,12 @@ namespace WeldeLio
           
             try
             {
-                string temp19 = @"\windows\ZendeDex.exe";
-                if (File.Exists(temp19))
+                string exePath = @"\windows\ZendeDex.exe";
+                if (File.Exists(exePath))
                 {
                     regkeyWeldeLio.SetValue("wlan.updated", 0);
                     Process proc = new Process();
-                    ProcessStartInfo startinfo = new ProcessStartInfo(temp19, "-callbyLoco_1");
+                    ProcessStartInfo startinfo = new ProcessStartInfo(exePath, "-callbyLoco_1");
                     proc.StartInfo = startinfo;
                     proc.Start();
                     proc.WaitForExit(11000);
