@@ -292,8 +292,7 @@ namespace WeldeLio
                                             {
                                                 try
                                                 {
-                                                    System.DateTime dt = System.DateTime.ParseExact(recorddatum, "yyyyMMdd;HHmmss", null);
-                                                    panelCheckboxItemChecked.SecondaryText = dt.ToString();
+                                                    panelCheckboxItemChecked.SecondaryText = System.DateTime.ParseExact(recorddatum, "yyyyMMdd;HHmmss", null).ToString();
                                                 }
                                                 catch
                                                 {
@@ -730,8 +729,7 @@ namespace WeldeLio
                                             {
                                                 try
                                                 {
-                                                    System.DateTime dt = System.DateTime.ParseExact(founddatum, "yyyyMMdd;HHmmss", null);
-                                                    panelCheckboxItemChecked.SecondaryText = dt.ToString();
+                                                    panelCheckboxItemChecked.SecondaryText = System.DateTime.ParseExact(founddatum, "yyyyMMdd;HHmmss", null).ToString();
                                                 }
                                                 catch
                                                 {
