@@ -20,18 +20,18 @@ namespace WeldeLio
         private void OnClickRenameThisLocation(object Sender)
         {
             senseListCtrl.BeginUpdate();
-            SensePanelButtonItem paramButtonDeleteThisLocation = Sender as SensePanelButtonItem;
+            SensePanelButtonItem paramButtonRenameThisLocation = Sender as SensePanelButtonItem;
             var moreCurrentLoco = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
             string parentloconame = moreCurrentLoco.Name;
-            string loconame = paramButtonDeleteThisLocation.Name.Replace("ButtonRenameThisLocation", "");
+            string loconame = paramButtonRenameThisLocation.Name.Replace("ButtonRenameThisLocation", "");
             string newlocationtextitemidentifier = "";
             string newlocationname = "";
             SensePanelTextboxItem textnewloconame = null;
-            newlocationtextitemidentifier = paramButtonDeleteThisLocation.Name.Replace("ButtonRenameThisLocation", "TextLocoRenameName");
+            newlocationtextitemidentifier = paramButtonRenameThisLocation.Name.Replace("ButtonRenameThisLocation", "TextLocoRenameName");
             try
             {
-                ISenseListItem newlocationname1 = moreCurrentLoco.Children.Single(i => i.Name == newlocationtextitemidentifier);
-                textnewloconame = newlocationname1 as SensePanelTextboxItem;
+                ISenseListItem newlocationtextitem = moreCurrentLoco.Children.Single(i => i.Name == newlocationtextitemidentifier);
+                textnewloconame = newlocationtextitem as SensePanelTextboxItem;
                 if (textnewloconame == null)
                 {
                     senseListCtrl.EndUpdate();
@@ -45,8 +45,8 @@ namespace WeldeLio
                 return;
             }
 
-            bool stringok = Regex.IsMatch(newlocationname, "['.',',','\\\\','*','/','<','>',':',';','\"','?']");                                        
-            if (!stringok && newlocationname.Length >= 2 && newlocationname.Length <= 25)
+            bool findIllegalChars = Regex.IsMatch(newlocationname, "['.',',','\\\\','*','/','<','>',':',';','\"','?']");                                        
+            if (!findIllegalChars && newlocationname.Length >= 2 && newlocationname.Length <= 25)
             {
             }
             else
@@ -125,24 +125,24 @@ namespace WeldeLio
             {
             }
 
-            RegistryKey kRegKeyFinal2 = null;
+            RegistryKey regkeyLocoReminder = null;
             try
             {
-                kRegKeyFinal2 = Registry.CurrentUser.CreateSubKey("Software\\WeldeLio\\LocoReminder\\");
-                kRegKeyFinal2.DeleteSubKey(loconame, true);
-                try { kRegKeyFinal2.Close(); }
+                regkeyLocoReminder = Registry.CurrentUser.CreateSubKey("Software\\WeldeLio\\LocoReminder\\");
+                regkeyLocoReminder.DeleteSubKey(loconame, true);
+                try { regkeyLocoReminder.Close(); }
                 catch { }
             }
             catch
             {
-                try { kRegKeyFinal2.Close(); }
+                try { regkeyLocoReminder.Close(); }
                 catch { }
             }
-            RegistryKey kRegKeyFinal3 = null;
+            RegistryKey regkeyLocationEvents = null;
             try
             {
-                kRegKeyFinal3 = Registry.CurrentUser.CreateSubKey("Software\\VelriTro\\LocationEvents\\");
-                string[] valuenamesCHTS = kRegKeyFinal3.GetValueNames();
+                regkeyLocationEvents = Registry.CurrentUser.CreateSubKey("Software\\VelriTro\\LocationEvents\\");
+                string[] valuenamesCHTS = regkeyLocationEvents.GetValueNames();
                 foreach (string valname in valuenamesCHTS)
                 {
                     try
@@ -150,19 +150,19 @@ namespace WeldeLio
                         if (String.Compare(valname, "zacass_assigned" + loconame, true) == 0
                         || String.Compare(valname, "zacass_OnOffLocationassigned" + loconame, true) == 0)
                         {
-                            kRegKeyFinal3.DeleteValue(valname);
+                            regkeyLocationEvents.DeleteValue(valname);
                         }
                     }
                     catch
                     {
                     }
                 }
-                try { kRegKeyFinal3.Close(); }
+                try { regkeyLocationEvents.Close(); }
                 catch { }
             }
             catch
             {
-                try { kRegKeyFinal3.Close(); }
+                try { regkeyLocationEvents.Close(); }
                 catch { }
             }
             Thread.Sleep(200);
@@ -217,11 +217,11 @@ namespace WeldeLio
 
             try
             {
-                string text2 = "\\windows\\TORREROLoca.exe";
-                if (File.Exists(text2))
+                string exePath = "\\windows\\TORREROLoca.exe";
+                if (File.Exists(exePath))
                 {
                     System.Diagnostics.Process pa = new System.Diagnostics.Process();
-                    System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo(text2, "-callbyLoco_1");
+                    System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo(exePath, "-callbyLoco_1");
                     pa.StartInfo = psi;
                     pa.Start();
                     pa.Dispose();
@@ -254,13 +254,13 @@ namespace WeldeLio
                 {
                     regkeyWeldeLioNames.Flush();
                     Thread.Sleep(200);
-                    RegistryKey rKeyLocoParameterFinal11 = Registry.CurrentUser.CreateSubKey("Software\\WeldeLio\\Names\\" + loconame);
-                    string[] valuenames = rKeyLocoParameterFinal11.GetValueNames();
+                    RegistryKey rKeyLocoParameter = Registry.CurrentUser.CreateSubKey("Software\\WeldeLio\\Names\\" + loconame);
+                    string[] valuenames = rKeyLocoParameter.GetValueNames();
                     foreach (string valuename in valuenames)
                     {
                         try
                         {
-                            rKeyLocoParameterFinal11.DeleteValue(valuename);
+                            rKeyLocoParameter.DeleteValue(valuename);
                         }
                         catch
                         {
@@ -273,7 +273,7 @@ namespace WeldeLio
                     }
                     catch
                     {
-                        try { rKeyLocoParameterFinal11.Close(); }
+                        try { rKeyLocoParameter.Close(); }
                         catch { }
                         try
                         {
@@ -283,7 +283,7 @@ namespace WeldeLio
                         }
                         catch { }
                     }
-                    try { rKeyLocoParameterFinal11.Close(); }
+                    try { rKeyLocoParameter.Close(); }
                     catch { }
                 }
                 catch { }
@@ -291,17 +291,17 @@ namespace WeldeLio
 
 
 
-            RegistryKey kRegKeyFinal2 = null;
+            RegistryKey regkeyLocoReminder = null;
             try
             {
-                kRegKeyFinal2 = Registry.CurrentUser.CreateSubKey("Software\\WeldeLio\\LocoReminder\\");
-                kRegKeyFinal2.DeleteSubKey(loconame, true);
-                try { kRegKeyFinal2.Close(); }
+                regkeyLocoReminder = Registry.CurrentUser.CreateSubKey("Software\\WeldeLio\\LocoReminder\\");
+                regkeyLocoReminder.DeleteSubKey(loconame, true);
+                try { regkeyLocoReminder.Close(); }
                 catch { }
             }
             catch
             {
-                try { kRegKeyFinal2.Close(); }
+                try { regkeyLocoReminder.Close(); }
                 catch { }
             }
 
@@ -365,7 +365,7 @@ namespace WeldeLio
             int it = moreCurrentLoco.Children.Count;
             int ij;
             bool change = false;
-            List<StedySoft.SenseSDK.SenseListControl.ISenseListItem> lillili = new List<StedySoft.SenseSDK.SenseListControl.ISenseListItem>();
+            List<StedySoft.SenseSDK.SenseListControl.ISenseListItem> checkedItems = new List<StedySoft.SenseSDK.SenseListControl.ISenseListItem>();
             for (ij = 0; ij < it; ij++)
             {
                 try
@@ -384,19 +384,19 @@ namespace WeldeLio
                     {
                         settingstring = ci.PrimaryText;
                         regkeyWeldeLioXCell.DeleteValue(settingstring, false);
-                        lillili.Add(si);
+                        checkedItems.Add(si);
                         change = true;
                     }
                 }
             }
             if (change)
             {
-                for (int iu = 0; iu < lillili.Count; iu++)
+                for (int iu = 0; iu < checkedItems.Count; iu++)
                 {
-                    moreCurrentLoco.Children.Remove(lillili.ElementAt(iu));
-                    lillili.ElementAt(iu).Dispose();
+                    moreCurrentLoco.Children.Remove(checkedItems.ElementAt(iu));
+                    checkedItems.ElementAt(iu).Dispose();
                 }
-                lillili.Clear();
+                checkedItems.Clear();
                 senseListCtrl.EndUpdate();
                 this.senseListCtrl.Update();
                 this.senseListCtrl.SuspendLayout();
@@ -485,12 +485,12 @@ namespace WeldeLio
             int it = moreCurrentLoco.Children.Count;
             int ij;
             bool change = false;
-            List<ISenseListItem> lillili = moreCurrentLoco.Children.ToList();
+            List<ISenseListItem> childItems = moreCurrentLoco.Children.ToList();
             for (ij = 0; ij < it; ij++)
             {
                 try
                 {
-                    si = lillili.ElementAt(ij);
+                    si = childItems.ElementAt(ij);
                 }
                 catch
                 {
@@ -565,10 +565,10 @@ namespace WeldeLio
                         senseListCtrl.EndUpdate();
                         return;
                     }
-                    RegistryKey tRegKeyStepTo1 = regkeyWeldeLioLocoReminder.CreateSubKey(theloconame);
-                    tRegKeyStepTo1.SetValue("active", 1, RegistryValueKind.DWord);
-                    tRegKeyStepTo1.SetValue("text", thetext, RegistryValueKind.String);
-                    tRegKeyStepTo1.Close();
+                    RegistryKey regkeyReminderOfLoco = regkeyWeldeLioLocoReminder.CreateSubKey(theloconame);
+                    regkeyReminderOfLoco.SetValue("active", 1, RegistryValueKind.DWord);
+                    regkeyReminderOfLoco.SetValue("text", thetext, RegistryValueKind.String);
+                    regkeyReminderOfLoco.Close();
                 }
             }
             senseListCtrl.EndUpdate();
@@ -658,10 +658,10 @@ namespace WeldeLio
                             catch { }
                         }
                         string settingstring = ci.PrimaryText;
-                        RegistryKey tRegKeyStepTo1 = regkeyWeldeLioLocoReminder.CreateSubKey(settingstring);
-                        tRegKeyStepTo1.SetValue("active", 0, RegistryValueKind.DWord);
-                        tRegKeyStepTo1.SetValue("text", "", RegistryValueKind.String);
-                        tRegKeyStepTo1.Close();
+                        RegistryKey regkeyReminderOfLoco = regkeyWeldeLioLocoReminder.CreateSubKey(settingstring);
+                        regkeyReminderOfLoco.SetValue("active", 0, RegistryValueKind.DWord);
+                        regkeyReminderOfLoco.SetValue("text", "", RegistryValueKind.String);
+                        regkeyReminderOfLoco.Close();
                         change = true;
                     }
                 }
@@ -703,14 +703,14 @@ namespace WeldeLio
 
             SensePanelComboItem comboname = null;
             SensePanelTextboxItem textboxreminder = null;
-            SensePanelCheckboxItem cssl = Sender as SensePanelCheckboxItem;
+            SensePanelCheckboxItem checkItemReminder = Sender as SensePanelCheckboxItem;
             var moreCurrentLoco = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
             ISenseListItem bItem = moreCurrentLoco.Children.Single(i => i.Name == "ComboReminderLocoNames");
             ISenseListItem cItem = moreCurrentLoco.Children.Single(i => i.Name == "TextNewLocoReminder");
             comboname = bItem as SensePanelComboItem;
             textboxreminder = cItem as SensePanelTextboxItem;
-            string item1text = cssl.PrimaryText;
-            string item2text = cssl.SecondaryText;
+            string item1text = checkItemReminder.PrimaryText;
+            string item2text = checkItemReminder.SecondaryText;
             try
             {
                 comboname.SelectedText = item1text;
