@@ -435,8 +435,7 @@ namespace WeldeLio
                     return;
                 }
             }
-            DateTime dt = DateTime.Now;
-            valuesave = dt.ToString("yyyyMMdd;HHmmss");
+            valuesave = DateTime.Now.ToString("yyyyMMdd;HHmmss");
             //CircleIdent
             curcircleloconame = curLocationTowerId;
             if (add)
@@ -478,8 +477,7 @@ namespace WeldeLio
             var moreCurrentLoco = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
             bool onetrue = false;
             string settingstring = "";
-            DateTime dt = DateTime.Now;
-            string valuesave = dt.ToString("yyyyMMdd;HHmmss");
+            string valuesave = DateTime.Now.ToString("yyyyMMdd;HHmmss");
             ISenseListItem si = null;
             SensePanelCheckboxItem ci = null;
             int it = moreCurrentLoco.Children.Count;
