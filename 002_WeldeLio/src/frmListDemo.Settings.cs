@@ -73,9 +73,9 @@ namespace WeldeLio
                             i.Name == "OnOffEnableAtAllWifi");
             SensePanelOnOffItem onoffOptionsWifi = itemWifi as SensePanelOnOffItem;
 
-            SenseListControl.ISenseListItem itemCell = cmiFocused.Children.Single(i =>
+            SenseListControl.ISenseListItem itemComboRecognitionMethodPrio = cmiFocused.Children.Single(i =>
                             i.Name == "ComboRecognitionMethodPrio");
-            SensePanelComboItem comboCollision = itemCell as SensePanelComboItem;
+            SensePanelComboItem comboCollision = itemComboRecognitionMethodPrio as SensePanelComboItem;
 
             try
             {
@@ -328,9 +328,9 @@ namespace WeldeLio
                             i.Name == "OnOffEnableAtAllCell");
             SensePanelOnOffItem onoffOptionsCell = itemCell as SensePanelOnOffItem;
 
-            SenseListControl.ISenseListItem itemWifi = cmiFocused.Children.Single(i =>
+            SenseListControl.ISenseListItem itemComboRecognitionMethodPrio = cmiFocused.Children.Single(i =>
                             i.Name == "ComboRecognitionMethodPrio");
-            SensePanelComboItem comboCollision = itemWifi as SensePanelComboItem;
+            SensePanelComboItem comboCollision = itemComboRecognitionMethodPrio as SensePanelComboItem;
 
             try
             {
