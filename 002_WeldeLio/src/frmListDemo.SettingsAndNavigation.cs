@@ -736,8 +736,8 @@ namespace WeldeLio
                     try
                     {
                         curLocationTowerId = (String)regkeyManila.GetValue("CHTI.State.Cell", "---");
-                        String thuidasterisk = (String)regkeyWeldeLioXCell.GetValue(curLocationTowerId, "");
-                        if (thuidasterisk == "")
+                        String xcellValue = (String)regkeyWeldeLioXCell.GetValue(curLocationTowerId, "");
+                        if (xcellValue == "")
                         {
                             topDividerItem2.Text = (lang.Get("IDLC_MODES") + " (" + lang.Get("IDLC_CURRENT") + " " + lang.Get("IDLC_CELLUPPER") + ": " + curLocationTowerId + ")");
                         }
@@ -868,8 +868,8 @@ namespace WeldeLio
                     {
                         if (hfsItem.Name.StartsWith("OnOffActive"))
                         {
-                            SensePanelOnOffItem castine = (hfsItem as SensePanelOnOffItem);
-                            if (castine.Status == ItemStatus.On)
+                            SensePanelOnOffItem onOffItem = (hfsItem as SensePanelOnOffItem);
+                            if (onOffItem.Status == ItemStatus.On)
                             {
                                 regkeyWeldeLioNamesCur.SetValue("OnOffActive", 1);
                             }
@@ -880,8 +880,8 @@ namespace WeldeLio
                         }
                         else if (hfsItem.Name.StartsWith("ComboIconFiles"))
                         {
-                            SensePanelComboItem castine = (hfsItem as SensePanelComboItem);
-                            presentValueStr = (String)castine.SelectedText;
+                            SensePanelComboItem comboItem = (hfsItem as SensePanelComboItem);
+                            presentValueStr = (String)comboItem.SelectedText;
                             if ((presentValueStr.Length > 1) && (!presentValueStr.StartsWith("<")))
                             {
                                 regkeyWeldeLioNamesCur.SetValue("ComboIconFiles", presentValueStr);
@@ -891,13 +891,13 @@ namespace WeldeLio
                         }
                         else if (hfsItem.Name.StartsWith("TextLocoComment"))
                         {
-                            SensePanelTextboxItem castine = (hfsItem as SensePanelTextboxItem);
-                            presentValueStr = (String)castine.Text;
+                            SensePanelTextboxItem textboxItem = (hfsItem as SensePanelTextboxItem);
+                            presentValueStr = (String)textboxItem.Text;
                             if (!presentValueStr.StartsWith("<"))
                             {
                                 regkeyWeldeLioNamesCur.SetValue("TextLocoComment", presentValueStr);
-                                Int32 curIntSubstring = (Int32)regkeyWeldeLioNamesCur.GetValue("OnOffActive", 1);
-                                if (curIntSubstring == 0)
+                                Int32 onOffActive = (Int32)regkeyWeldeLioNamesCur.GetValue("OnOffActive", 1);
+                                if (onOffActive == 0)
                                 {
                                     presentValueStr = ("(" + lang.Get("IDLC_NOTACTIVE") + ") " + presentValueStr);
                                 }
