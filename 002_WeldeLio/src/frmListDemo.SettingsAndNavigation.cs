@@ -881,7 +881,7 @@ namespace WeldeLio
                         else if (hfsItem.Name.StartsWith("ComboIconFiles"))
                         {
                             SensePanelComboItem comboItem = (hfsItem as SensePanelComboItem);
-                            presentValueStr = (String)comboItem.SelectedText;
+                            presentValueStr = comboItem.SelectedText;
                             if ((presentValueStr.Length > 1) && (!presentValueStr.StartsWith("<")))
                             {
                                 regkeyWeldeLioNamesCur.SetValue("ComboIconFiles", presentValueStr);
@@ -892,7 +892,7 @@ namespace WeldeLio
                         else if (hfsItem.Name.StartsWith("TextLocoComment"))
                         {
                             SensePanelTextboxItem textboxItem = (hfsItem as SensePanelTextboxItem);
-                            presentValueStr = (String)textboxItem.Text;
+                            presentValueStr = textboxItem.Text;
                             if (!presentValueStr.StartsWith("<"))
                             {
                                 regkeyWeldeLioNamesCur.SetValue("TextLocoComment", presentValueStr);
