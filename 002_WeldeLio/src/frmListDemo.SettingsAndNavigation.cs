@@ -520,8 +520,7 @@ namespace WeldeLio
             {
                 try
                 {
-                    Object o = null;
-                    OnClickBackupSettings(o);
+                    OnClickBackupSettings(null);
                 }
                 catch { }
             }
@@ -845,8 +844,7 @@ namespace WeldeLio
         }
         private void WriteMoreItemsIfHideItemChildren(SenseListControl.ISenseListItem Sender)
         {
-            Type t = Sender.GetType();
-            if (t.FullName == "StedySoft.SenseSDK.SensePanelMoreItem")
+            if (Sender.GetType().FullName == "StedySoft.SenseSDK.SensePanelMoreItem")
             {
                 SensePanelMoreItem hfsItemMore = (Sender as SensePanelMoreItem);
                 String hfsItemLocationName = Sender.Name.Substring(12);
