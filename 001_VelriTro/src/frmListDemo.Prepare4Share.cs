@@ -106,9 +106,7 @@ namespace VelriTro
                 if (textboxtitle != null)
                 {
                     DateTime dt = DateTime.Now;
-                    string dtt = lang.Get("IDCM_PREPARE4SHARESHORT") + "_" + dt.ToShortDateString();
-                    textboxtitle = (SensePanelTextboxItem)textboxtitle;
-                    textboxtitle.Text = dtt;
+                    textboxtitle.Text = lang.Get("IDCM_PREPARE4SHARESHORT") + "_" + dt.ToShortDateString();
                     textboxtitle.LabelText = lang.Get("IDCM_NAMEOFNEWLAYOUT");
                     textboxtitle.MaxLength = 22;
                 }
@@ -121,7 +119,6 @@ namespace VelriTro
                     i => i.Name == "TextInvisibleLayoutNotes");
                 if (temptextboxitem != null)
                 {
-                    temptextboxitem = (SensePanelTextboxItem)temptextboxitem;
                     temptextboxitem.Text = temptextboxitem.Text + " " + lang.Get("IDCM_PREPARE4SHARE");
                 }
 
@@ -292,10 +289,10 @@ namespace VelriTro
             }
             // copy registry
             RegistryKey srckey = null;
-            RegistryKey desKKey = null;
+            RegistryKey destKey = null;
             srckey = Registry.CurrentUser.CreateSubKey("Software\\VelriTro\\" +
                             comboitemvalue);
-            desKKey = Registry.CurrentUser.CreateSubKey("Software\\VelriTro\\" +
+            destKey = Registry.CurrentUser.CreateSubKey("Software\\VelriTro\\" +
                 comboitem2value);
             // Copy setting
             string Fthisentry = "";
@@ -303,7 +300,7 @@ namespace VelriTro
             // Delete destination
             try
             {
-                string[] FullValueNames = desKKey.GetValueNames();
+                string[] FullValueNames = destKey.GetValueNames();
                 foreach (string FthisValue in FullValueNames)
                 {
                     Fisok = true;
@@ -327,7 +324,7 @@ namespace VelriTro
                     }
                     if (Fisok)
                     {
-                        try { desKKey.DeleteValue(FthisValue); }
+                        try { destKey.DeleteValue(FthisValue); }
                         catch { }
                     }
 
@@ -377,7 +374,7 @@ namespace VelriTro
                     }
                     if (Fisok)
                     {
-                        try { desKKey.SetValue(Fthisentry, Fthisvalue, FthisvalueKind); }
+                        try { destKey.SetValue(Fthisentry, Fthisvalue, FthisvalueKind); }
                         catch { }
                     }
 
@@ -387,7 +384,7 @@ namespace VelriTro
                 catch { }
             }
             srckey.Close();
-            desKKey.Close();
+            destKey.Close();
             // Copy Setting completed
 
 
@@ -486,10 +483,8 @@ namespace VelriTro
             else
             {
                 // must add assignment
-                DateTime dt = DateTime.Now;
-                altname = dt.ToString("yyyyMMddHHmmss");
-                string setname = "assignedaliasloc" + altname;
-                baseRegistryKey.SetValue(setname, comboLocotext);
+                altname = DateTime.Now.ToString("yyyyMMddHHmmss");
+                baseRegistryKey.SetValue("assignedaliasloc" + altname, comboLocotext);
                 TheOnOffName = "OnOffLocationassignedtoloc" + altname;
             }
             baseRegistryKey.Close();

@@ -535,42 +535,42 @@ namespace VelriTro
         private void OnChooseWallpaperFile(object Sender)
         {
             lastWallpaperSender = Sender as SensePanelOnOffItem;
-            Tree pindex = new Tree();
-            pindex.NotifyParent += new EventHandler(tree_NotifyParent);
+            Tree tree = new Tree();
+            tree.NotifyParent += new EventHandler(tree_NotifyParent);
           
 
-            pindex.nurDirectoryWahl = false;
-            pindex.lookForImageFiles = true;
+            tree.nurDirectoryWahl = false;
+            tree.lookForImageFiles = true;
             wasNurDirectoryWahl = false;
            
-            pindex.Show();
+            tree.Show();
         }
 
         private void OnChooseAudioDir(object Sender)
         {
             lastWallpaperSender = Sender as SensePanelOnOffItem;
-            Tree pindex = new Tree();
-            pindex.NotifyParent += new EventHandler(tree_NotifyParent);
+            Tree tree = new Tree();
+            tree.NotifyParent += new EventHandler(tree_NotifyParent);
 
-            pindex.nurDirectoryWahl = true;
-            pindex.lookForImageFiles = false;
+            tree.nurDirectoryWahl = true;
+            tree.lookForImageFiles = false;
             wasNurDirectoryWahl = true;
 
-            pindex.Show();
+            tree.Show();
         }
 
 
         private void OnChooseWallpaperDir(object Sender)
         {
             lastWallpaperSender = Sender as SensePanelOnOffItem;
-            Tree pindex = new Tree();
-            pindex.NotifyParent += new EventHandler(tree_NotifyParent);
+            Tree tree = new Tree();
+            tree.NotifyParent += new EventHandler(tree_NotifyParent);
 
-            pindex.nurDirectoryWahl = true;
-            pindex.lookForImageFiles = false;
+            tree.nurDirectoryWahl = true;
+            tree.lookForImageFiles = false;
             wasNurDirectoryWahl = true;
 
-            pindex.Show();
+            tree.Show();
         }
         
 
@@ -592,11 +592,11 @@ namespace VelriTro
                 string checkitmname = sname.Replace("ButtonAddExeTo", "CheckItemTORREROQuicklinks");
             
                 SensePanelMoreItem settingsPanel = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
-                SenseListControl.ISenseListItem troubleshootButtons_Item = settingsPanel.Children.Single(i => i.Name == textitmname);
+                SenseListControl.ISenseListItem executeapp_itm = settingsPanel.Children.Single(i => i.Name == textitmname);
                 SenseListControl.ISenseListItem executepar_itm = settingsPanel.Children.Single(i => i.Name == paritmname);
                 SenseListControl.ISenseListItem checkItem_itm = settingsPanel.Children.Single(i => i.Name == checkitmname);
 
-                SensePanelTextboxItem executequick_itm = troubleshootButtons_Item as SensePanelTextboxItem;
+                SensePanelTextboxItem executequick_itm = executeapp_itm as SensePanelTextboxItem;
                 SensePanelTextboxItem executeparquick_itm = executepar_itm as SensePanelTextboxItem;
                 checkItem = checkItem_itm as SensePanelCheckboxItem;
 
@@ -640,11 +640,11 @@ namespace VelriTro
                 string checkitmname = sname.Replace("ButtonAddKillExeTo", "CheckItemTORREROQuicklinksKill");
 
                 SensePanelMoreItem settingsPanel = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
-                SenseListControl.ISenseListItem troubleshootButtons_Item = settingsPanel.Children.Single(i => i.Name == textitmname);
+                SenseListControl.ISenseListItem executeapp_itm = settingsPanel.Children.Single(i => i.Name == textitmname);
                 SenseListControl.ISenseListItem executepar_itm = settingsPanel.Children.Single(i => i.Name == paritmname);
                 SenseListControl.ISenseListItem checkItem_itm = settingsPanel.Children.Single(i => i.Name == checkitmname);
 
-                SensePanelTextboxItem executequick_itm = troubleshootButtons_Item as SensePanelTextboxItem;
+                SensePanelTextboxItem executequick_itm = executeapp_itm as SensePanelTextboxItem;
                 SensePanelTextboxItem executeparquick_itm = executepar_itm as SensePanelTextboxItem;
                 checkItem = checkItem_itm as SensePanelCheckboxItem;
 

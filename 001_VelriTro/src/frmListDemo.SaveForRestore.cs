@@ -618,7 +618,7 @@ namespace VelriTro
             myKey.Close();
 
             mSelectingApplication = true;
-            tempObject = (object)sender;
+            tempObject = sender;
             ProcessStartInfo start = new ProcessStartInfo("manila.exe", "--switchtopage programs/programlist.page");
             Process.Start(start);
         }
@@ -630,10 +630,10 @@ namespace VelriTro
             SensePanelMoreItem tempItem = null;
             SensePanelTextboxItem item;
             string myFullName = Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
-            RegistryKey LightManagerKey = Registry.CurrentUser.CreateSubKey("Software\\HTC\\Manila");
-            string lastProgram = (string)LightManagerKey.GetValue("CHTE.Temp").ToString();
-            LightManagerKey.DeleteValue("CHTE.Temp");
-            LightManagerKey.Close();
+            RegistryKey manilaKey = Registry.CurrentUser.CreateSubKey("Software\\HTC\\Manila");
+            string lastProgram = manilaKey.GetValue("CHTE.Temp").ToString();
+            manilaKey.DeleteValue("CHTE.Temp");
+            manilaKey.Close();
 
             if (lastProgram == myFullName)
             {
@@ -695,8 +695,7 @@ namespace VelriTro
 
                 string textboxName = parentName.Replace("ButtonChooseExe", "TextExecuteApp");
                 tempItem = senseListCtrl.ParentFocusedItem as SensePanelMoreItem;
-                var tempChildren = tempItem.Children;
-                SenseListControl.ISenseListItem foundItem = tempChildren.Single(i => (i.Name == textboxName));
+                SenseListControl.ISenseListItem foundItem = tempItem.Children.Single(i => (i.Name == textboxName));
                 item = foundItem as SensePanelTextboxItem;
                 if (item != null)
                     item.Text = exePath;
@@ -708,11 +707,10 @@ namespace VelriTro
                 SAVEMYDAYWhitelistIndex++;
                 itemName += SAVEMYDAYWhitelistIndex.ToString();
                 tempItem = (senseListCtrl.ParentFocusedItem as SensePanelMoreItem);
-                string lastProgram2 = fnamePath;
                 SensePanelCheckboxItem ncbItem = new SensePanelCheckboxItem(itemName);
                 ncbItem.ButtonAnimation = _buttonAnimation;
                 ncbItem.ProcessEntireButton = _processEntireButton;
-                ncbItem.PrimaryText = lastProgram2;
+                ncbItem.PrimaryText = fnamePath;
                 ncbItem.Enabled = true;
                 ncbItem.Status = ItemStatus.NotChecked;
                 ncbItem.SecondaryText = "tap on name to remove, uncheck to disable";

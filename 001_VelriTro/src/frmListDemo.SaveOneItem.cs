@@ -16,19 +16,19 @@ namespace VelriTro
         private void SaveCHTSSettingsOneItem(ref XmlTextWriter settingsWriter, string objektname, int sdktyp, string shortname, string subshortname)
         {
             int i = 0;
-            bool flag = false;
-            bool flag2 = false;
+            bool isUnprefixed = false;
+            bool isLocationAssigned = false;
             string text = "";
             string ganzobjektname = "";
-            bool flag3 = false;
+            bool isTyp33 = false;
             bool found = false;
             if (sdktyp == 33)
             {
-                flag3 = true;
+                isTyp33 = true;
             }
             if (shortname == "Settings" || shortname == "LocationEvents" || shortname == "RunMode")
             {
-                flag = true;
+                isUnprefixed = true;
                 ganzobjektname = objektname;
             }
             else
@@ -37,26 +37,26 @@ namespace VelriTro
             }
             StedySoft.SenseSDK.SensePanelOnOffItem sensePanelOnOffItem = null;
             StedySoft.SenseSDK.SensePanelCheckboxItem sensePanelCheckboxItem = null;
-            string text2 = "Software\\VelriTro";
-            string text3 = "";
+            string regBasePath = "Software\\VelriTro";
+            string regPath = "";
             Microsoft.Win32.RegistryKey registryKey = null;
             int num = 0;
             StedySoft.SenseSDK.SensePanelMoreItem sensePanelMoreItem = senseListCtrl["Main" + shortname] as StedySoft.SenseSDK.SensePanelMoreItem;
             StedySoft.SenseSDK.SensePanelMoreItem sensePanelMoreItem2 = null;
             if (sensePanelMoreItem != null)
             {
-                if (flag && subshortname == "LocationEventsAssigned")
+                if (isUnprefixed && subshortname == "LocationEventsAssigned")
                 {
-                    flag2 = true;
+                    isLocationAssigned = true;
                     sensePanelMoreItem2 = sensePanelMoreItem;
                 }
-                else if (flag && subshortname == "RunMode")
+                else if (isUnprefixed && subshortname == "RunMode")
                 {
                     sensePanelMoreItem2 = sensePanelMoreItem;
                 }
                 else
                 {
-                    if (flag)
+                    if (isUnprefixed)
                     {
                         subshortname = shortname + subshortname;
                     }
@@ -199,7 +199,7 @@ namespace VelriTro
                                             text = "0";
                                         }
                                         sensePanelOnOffItem = sensePanelOnOffItem3;
-                                        flag3 = true;
+                                        isTyp33 = true;
                                         break;
                                     }
                                 case 66:
@@ -223,8 +223,8 @@ namespace VelriTro
             }
             if (!found)
             {
-                text3 = text2 + "\\" + shortname;
-                registryKey = Registry.CurrentUser.CreateSubKey(text3);
+                regPath = regBasePath + "\\" + shortname;
+                registryKey = Registry.CurrentUser.CreateSubKey(regPath);
                 if (registryKey == null)
                 {
                     text = "--NULL--";
@@ -232,7 +232,7 @@ namespace VelriTro
                 else
                 {
                     string name;
-                    if (flag)
+                    if (isUnprefixed)
                     {
                         name = objektname;
                     }
@@ -252,19 +252,19 @@ namespace VelriTro
                             text = (string)registryKey.GetValue(name, "--NULL--");
                             if (sdktyp == 5 && name.StartsWith("SettingsTextProfileName") && (text == "0" || text.Contains("-NULL-")))
                             {
-                                string text4 = "";
+                                string langKey = "";
                                 if (name.Contains("2ndLine"))
                                 {
-                                    text4 = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_2NDLINE_");
-                                    text4 = text4.Replace("2ndLine", "");
-                                    text4 = text4.ToUpper();
+                                    langKey = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_2NDLINE_");
+                                    langKey = langKey.Replace("2ndLine", "");
+                                    langKey = langKey.ToUpper();
                                 }
                                 else
                                 {
-                                    text4 = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_1STLINE_");
-                                    text4 = text4.ToUpper();
+                                    langKey = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_1STLINE_");
+                                    langKey = langKey.ToUpper();
                                 }
-                                text = lang.Get(text4);
+                                text = lang.Get(langKey);
                                 try
                                 {
                                     registryKey.SetValue(name, text);
@@ -305,19 +305,19 @@ namespace VelriTro
                         text = "0";
                         if (text == "0" || text.Contains("-NULL-"))
                         {
-                            string text5 = "";
+                            string langKey = "";
                             if (name.Contains("2ndLine"))
                             {
-                                text5 = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_2NDLINE_");
-                                text5 = text5.Replace("2ndLine", "");
-                                text5 = text5.ToUpper();
+                                langKey = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_2NDLINE_");
+                                langKey = langKey.Replace("2ndLine", "");
+                                langKey = langKey.ToUpper();
                             }
                             else
                             {
-                                text5 = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_1STLINE_");
-                                text5 = text5.ToUpper();
+                                langKey = name.Replace("SettingsTextProfileName", "IDP_DEFAULT_1STLINE_");
+                                langKey = langKey.ToUpper();
                             }
-                            text = lang.Get(text5);
+                            text = lang.Get(langKey);
                             try
                             {
                                 registryKey.SetValue(name, text);
@@ -341,25 +341,25 @@ namespace VelriTro
                 }
             }
             settingsWriter.WriteAttributeString(objektname, text);
-            if (flag2)
+            if (isLocationAssigned)
             {
-                string text6 = "";
-                text6 = objektname.Replace("OnOffLocation", "");
+                string assignedToLocName = "";
+                assignedToLocName = objektname.Replace("OnOffLocation", "");
                 string name2 = objektname.Replace("OnOffLocationassignedtoloc", "assignedaliasloc");
-                text3 = text2 + "\\" + shortname;
-                registryKey = Registry.CurrentUser.CreateSubKey(text3);
-                string text7 = (string)registryKey.GetValue(name2, "");
-                if (text7.Length > 0)
+                regPath = regBasePath + "\\" + shortname;
+                registryKey = Registry.CurrentUser.CreateSubKey(regPath);
+                string assignedAliasValue = (string)registryKey.GetValue(name2, "");
+                if (assignedAliasValue.Length > 0)
                 {
-                    settingsWriter.WriteAttributeString(name2, text7);
+                    settingsWriter.WriteAttributeString(name2, assignedAliasValue);
                 }
                 if (sensePanelOnOffItem == null)
                 {
                     if (registryKey != null)
                     {
-                        if (registryKey.GetValue(text6) != null)
+                        if (registryKey.GetValue(assignedToLocName) != null)
                         {
-                            text = (string)registryKey.GetValue(text6, "0");
+                            text = (string)registryKey.GetValue(assignedToLocName, "0");
                         }
                         else
                         {
@@ -372,7 +372,7 @@ namespace VelriTro
                         catch
                         {
                         }
-                        settingsWriter.WriteAttributeString(text6, text);
+                        settingsWriter.WriteAttributeString(assignedToLocName, text);
                     }
                 }
                 else
@@ -383,8 +383,8 @@ namespace VelriTro
                     {
                         text = text.Substring(text.LastIndexOf("(") + 1);
                         text = text.Replace(")", "");
-                        registryKey.SetValue(text6, text);
-                        settingsWriter.WriteAttributeString(text6, text);
+                        registryKey.SetValue(assignedToLocName, text);
+                        settingsWriter.WriteAttributeString(assignedToLocName, text);
                     }
                     try
                     {
@@ -399,12 +399,12 @@ namespace VelriTro
             {
                 if (sensePanelOnOffItem == null)
                 {
-                    text3 = text2 + "\\" + shortname;
-                    registryKey = Registry.CurrentUser.OpenSubKey(text3);
+                    regPath = regBasePath + "\\" + shortname;
+                    registryKey = Registry.CurrentUser.OpenSubKey(regPath);
                     if (registryKey != null)
                     {
                         string name3;
-                        if (flag)
+                        if (isUnprefixed)
                         {
                             name3 = objektname + "_2nd";
                         }
@@ -456,12 +456,12 @@ namespace VelriTro
             {
                 if (sensePanelOnOffItem == null)
                 {
-                    text3 = text2 + "\\" + shortname;
-                    registryKey = Registry.CurrentUser.OpenSubKey(text3);
+                    regPath = regBasePath + "\\" + shortname;
+                    registryKey = Registry.CurrentUser.OpenSubKey(regPath);
                     if (registryKey != null)
                     {
                         string name4;
-                        if (flag)
+                        if (isUnprefixed)
                         {
                             name4 = objektname + "_2nd";
                         }
@@ -528,12 +528,12 @@ namespace VelriTro
             {
                 if (sensePanelOnOffItem == null)
                 {
-                    text3 = text2 + "\\" + shortname;
-                    registryKey = Registry.CurrentUser.OpenSubKey(text3);
+                    regPath = regBasePath + "\\" + shortname;
+                    registryKey = Registry.CurrentUser.OpenSubKey(regPath);
                     if (registryKey != null)
                     {
                         string name5;
-                        if (flag)
+                        if (isUnprefixed)
                         {
                             name5 = objektname + "_2nd";
                         }
@@ -581,12 +581,12 @@ namespace VelriTro
             {
                 if (sensePanelCheckboxItem == null)
                 {
-                    text3 = text2 + "\\" + shortname;
-                    registryKey = Registry.CurrentUser.OpenSubKey(text3);
+                    regPath = regBasePath + "\\" + shortname;
+                    registryKey = Registry.CurrentUser.OpenSubKey(regPath);
                     if (registryKey != null)
                     {
                         string name6;
-                        if (flag)
+                        if (isUnprefixed)
                         {
                             name6 = objektname + "_2nd";
                         }
@@ -634,16 +634,16 @@ namespace VelriTro
                     settingsWriter.WriteAttributeString(objektname + "_2nd", text);
                 }
             }
-            if (flag3)
+            if (isTyp33)
             {
                 if (sensePanelOnOffItem == null)
                 {
-                    text3 = text2 + "\\" + shortname;
-                    registryKey = Registry.CurrentUser.OpenSubKey(text3);
+                    regPath = regBasePath + "\\" + shortname;
+                    registryKey = Registry.CurrentUser.OpenSubKey(regPath);
                     if (registryKey != null)
                     {
                         string name7;
-                        if (flag)
+                        if (isUnprefixed)
                         {
                             name7 = objektname + "_33oo";
                         }
@@ -705,8 +705,8 @@ namespace VelriTro
             int i = 0;
             string text = "";
             StedySoft.SenseSDK.SensePanelMoreItem sensePanelMoreItem;
-            string text2 = "Software\\VelriTro";
-            string text3 = "";
+            string regBasePath = "Software\\VelriTro";
+            string regPath = "";
             Microsoft.Win32.RegistryKey registryKey = null;
             int num = 0;
             bool found = false;
@@ -795,8 +795,8 @@ namespace VelriTro
             }
             if (!found)
             {
-                text3 = text2 + "\\Child";
-                registryKey = Registry.CurrentUser.CreateSubKey(text3);
+                regPath = regBasePath + "\\Child";
+                registryKey = Registry.CurrentUser.CreateSubKey(regPath);
                 if (registryKey == null)
                 {
                     text = "--NULL--";
@@ -836,8 +836,7 @@ namespace VelriTro
                             tempcheckvisible = tempcheckvisible.Replace("ScheduleOnOff", "");
                             if (globalItmMoreSettingsProfileNames != null)
                             {
-                                List<StedySoft.SenseSDK.SenseListControl.ISenseListItem> items = globalItmMoreSettingsProfileNames.Children;
-                                StedySoft.SenseSDK.SenseListControl.ISenseListItem senseListItem2 = items.Single((StedySoft.SenseSDK.SenseListControl.ISenseListItem item) => item.Name == tempcheckvisible);
+                                StedySoft.SenseSDK.SenseListControl.ISenseListItem senseListItem2 = globalItmMoreSettingsProfileNames.Children.Single((StedySoft.SenseSDK.SenseListControl.ISenseListItem item) => item.Name == tempcheckvisible);
                                 if (senseListItem2 != null)
                                 {
                                     StedySoft.SenseSDK.SensePanelCheckboxItem checkboxItem = senseListItem2 as StedySoft.SenseSDK.SensePanelCheckboxItem;
@@ -855,8 +854,8 @@ namespace VelriTro
                             {
                                 try
                                 {
-                                    text3 = text2 + "\\" + "Settings";
-                                    registryKey = Registry.CurrentUser.CreateSubKey(text3);
+                                    regPath = regBasePath + "\\" + "Settings";
+                                    registryKey = Registry.CurrentUser.CreateSubKey(regPath);
                                     recodeisvisible = (int)registryKey.GetValue(tempcheckvisible, 99);
                                     registryKey.Close();
                                 }
@@ -869,8 +868,8 @@ namespace VelriTro
                                 text = "0";
                                 try
                                 {
-                                    text3 = text2 + "\\" + "Main";
-                                    registryKey = Registry.CurrentUser.CreateSubKey(text3);
+                                    regPath = regBasePath + "\\" + "Main";
+                                    registryKey = Registry.CurrentUser.CreateSubKey(regPath);
                                     registryKey.SetValue("Main" + shortname, 0);
                                     registryKey.Close();
                                 }
@@ -879,8 +878,8 @@ namespace VelriTro
                                 }
                                 try
                                 {
-                                    text3 = text2 + "\\" + "Child";
-                                    registryKey = Registry.CurrentUser.CreateSubKey(text3);
+                                    regPath = regBasePath + "\\" + "Child";
+                                    registryKey = Registry.CurrentUser.CreateSubKey(regPath);
                                     registryKey.SetValue(objektname, 0);
                                     registryKey.Close();
                                 }

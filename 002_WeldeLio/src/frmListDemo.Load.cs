@@ -43,8 +43,7 @@ namespace WeldeLio
 					isParameterOnlyLocoReminder = true;
 				}
 			}
-			string WeldeLioregistryName = "Software\\WeldeLio";
-			regkeyWeldeLio = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(WeldeLioregistryName);
+			regkeyWeldeLio = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\WeldeLio");
 			regkeyWeldeLioLocation = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\WeldeLio\\Location");
 			regkeyWeldeLioRecord = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\WeldeLio\\Record");
 			regkeyWeldeLioNames = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\WeldeLio\\Names");
@@ -102,9 +101,9 @@ namespace WeldeLio
 				bool NoError2 = false;
 				try
 				{
-					string ManilaState_HomeTabIsActive2 = "";
-					ManilaState_HomeTabIsActive2 = (string)regkeyCHTS.GetValue("Version", "gibbetnet");
-					if (ManilaState_HomeTabIsActive2 != "gibbetnet")
+					string chtsVersion = "";
+					chtsVersion = (string)regkeyCHTS.GetValue("Version", "gibbetnet");
+					if (chtsVersion != "gibbetnet")
 					{
 						NoError2 = true;
 					}
@@ -330,7 +329,7 @@ namespace WeldeLio
 			catch
 			{ }
             SensePanelMoreItem tmpSensePanelMoreItem;
-            int tmp_SenseSDK_Counter;
+            int locoNameActive;
             {
                 string msgtext = "";
                 msgtext = (string)regkeyManila.GetValue("CHTI.CHTL.callLoco", "");
@@ -388,19 +387,19 @@ namespace WeldeLio
                 regkeyManila.SetValue("CHTI.CHTL.LocationActivationIcon",@"\windows\chtslocoswitch_Locationactivation.png");
             }
             {
-                Microsoft.Win32.RegistryKey tmpregkeyWeldeLioSettings;
+                Microsoft.Win32.RegistryKey tmpregkeyMachCell;
                 try
                 {
-                    tmpregkeyWeldeLioSettings = null;
+                    tmpregkeyMachCell = null;
                     try
                     {
-                        tmpregkeyWeldeLioSettings = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Services\MachCell", false);
-                        if (tmpregkeyWeldeLioSettings != null)
+                        tmpregkeyMachCell = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Services\MachCell", false);
+                        if (tmpregkeyMachCell != null)
                         {
                             isMachCellInstalled = true;
                             try
                             {
-                                tmpregkeyWeldeLioSettings.Close();
+                                tmpregkeyMachCell.Close();
                             }
                             catch { }
                         }
@@ -542,8 +541,7 @@ namespace WeldeLio
                             // and now checking for installed software version
                             if (zNewInstalled != 0)
                             {
-                                object backupSender = (object)(null);
-                                OnClickBackupSettings(backupSender);
+                                OnClickBackupSettings(null);
                             }
                         }
                         catch
@@ -591,7 +589,7 @@ namespace WeldeLio
 						byteIdentifyReasonvergleich = 1;
 						if ((bytecurIdentifyReason & byteIdentifyReasonvergleich) != 0)
 						{
-							byteIdentifyReasonvergleich = (byte)(32);
+							byteIdentifyReasonvergleich = 32;
 							if ((bytecurIdentifyReason & byteIdentifyReasonvergleich) != 0)
 							{
 								msgtext = msgtext + lang.Get("IDLC_CURRENT") + " ";
@@ -607,7 +605,7 @@ namespace WeldeLio
 							byteIdentifyReasonvergleich = 2;
 							if ((bytecurIdentifyReason & byteIdentifyReasonvergleich) != 0)
 							{
-								byteIdentifyReasonvergleich = (byte)(64);
+								byteIdentifyReasonvergleich = 64;
 								if ((bytecurIdentifyReason & byteIdentifyReasonvergleich) != 0)
 								{
 									msgtext = msgtext + lang.Get("IDLC_CURRENT") + " ";
@@ -623,7 +621,7 @@ namespace WeldeLio
 								byteIdentifyReasonvergleich = 4;
 								if ((bytecurIdentifyReason & byteIdentifyReasonvergleich) != 0)
 								{
-									byteIdentifyReasonvergleich = (byte)(64);
+									byteIdentifyReasonvergleich = 64;
 									if ((bytecurIdentifyReason & byteIdentifyReasonvergleich) != 0)
 									{
 										msgtext = msgtext + lang.Get("IDLC_CURRENT") + " ";
@@ -701,9 +699,9 @@ namespace WeldeLio
 								}
 								else
 								{
-									Microsoft.Win32.RegistryKey tmpregkeyWeldeLioSettings = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\WeldeLio\Names\" + curLocationName);
-									curComboIconFiles = (string)tmpregkeyWeldeLioSettings.GetValue("ComboIconFiles", "unknown");
-									tmpregkeyWeldeLioSettings.Close();
+									Microsoft.Win32.RegistryKey tmpregkeyLocationName = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\WeldeLio\Names\" + curLocationName);
+									curComboIconFiles = (string)tmpregkeyLocationName.GetValue("ComboIconFiles", "unknown");
+									tmpregkeyLocationName.Close();
 								}
 							}
 							catch
@@ -829,7 +827,7 @@ namespace WeldeLio
                     {
                         senseListCtrl.AddItem(new SensePanelDividerItem("DividerItem" + (_itmCounter++).ToString("0#"), lang.Get("IDLC_LOCATIONDESCRIPTIONS")));
                         string curComboIconFiles;
-                        string tmpsensepanelmorever;
+                        string locoComment;
                         foreach (string s_LangLocationName in locoNameList)
                         {
                             tmpSensePanelMoreItem = new SensePanelMoreItem("MainLocoName" + s_LangLocationName);
@@ -837,28 +835,28 @@ namespace WeldeLio
                             tmpSensePanelMoreItem.ProcessEntireButton = _processEntireButton;
                             tmpSensePanelMoreItem.PrimaryText = s_LangLocationName;
 
-                            tmp_SenseSDK_Counter = 1;
+                            locoNameActive = 1;
                             {
                                 try
                                 {
-                                    Microsoft.Win32.RegistryKey tmpregkeyWeldeLioSettings = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\WeldeLio\Names\" + s_LangLocationName);
-                                    curComboIconFiles = (string)tmpregkeyWeldeLioSettings.GetValue("ComboIconFiles", "unknown");
-                                    tmpsensepanelmorever = (string)tmpregkeyWeldeLioSettings.GetValue("TextLocoComment", "");
-									tmp_SenseSDK_Counter = (int)tmpregkeyWeldeLioSettings.GetValue("OnOffActive", 1);
-                                    tmpregkeyWeldeLioSettings.Close();
+                                    Microsoft.Win32.RegistryKey tmpregkeyLocationName = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\WeldeLio\Names\" + s_LangLocationName);
+                                    curComboIconFiles = (string)tmpregkeyLocationName.GetValue("ComboIconFiles", "unknown");
+                                    locoComment = (string)tmpregkeyLocationName.GetValue("TextLocoComment", "");
+									locoNameActive = (int)tmpregkeyLocationName.GetValue("OnOffActive", 1);
+                                    tmpregkeyLocationName.Close();
                                 }
                                 catch
                                 {
                                     curComboIconFiles = "unknown";
-                                    tmpsensepanelmorever = "";
+                                    locoComment = "";
                                 }
                                 temp_img = GetSmallerCHTLAppImage(curComboIconFiles);
 								tmpSensePanelMoreItem.Thumbnail = temp_img;
-								if (tmp_SenseSDK_Counter == 0)
+								if (locoNameActive == 0)
 								{
-									tmpsensepanelmorever = "(" + lang.Get("IDLC_NOTACTIVE") + ") " + tmpsensepanelmorever;
+									locoComment = "(" + lang.Get("IDLC_NOTACTIVE") + ") " + locoComment;
 								}
-								tmpSensePanelMoreItem.SecondaryText = tmpsensepanelmorever;
+								tmpSensePanelMoreItem.SecondaryText = locoComment;
                             }
 
                             tmpSensePanelMoreItem.OnClick += new SensePanelMoreItem.ClickEventHandler(OnClickShowKind);

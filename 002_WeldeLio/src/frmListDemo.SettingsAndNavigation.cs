@@ -520,8 +520,7 @@ namespace WeldeLio
             {
                 try
                 {
-                    Object o = null;
-                    OnClickBackupSettings(o);
+                    OnClickBackupSettings(null);
                 }
                 catch { }
             }
@@ -736,8 +735,8 @@ namespace WeldeLio
                     try
                     {
                         curLocationTowerId = (String)regkeyManila.GetValue("CHTI.State.Cell", "---");
-                        String thuidasterisk = (String)regkeyWeldeLioXCell.GetValue(curLocationTowerId, "");
-                        if (thuidasterisk == "")
+                        String xcellValue = (String)regkeyWeldeLioXCell.GetValue(curLocationTowerId, "");
+                        if (xcellValue == "")
                         {
                             topDividerItem2.Text = (lang.Get("IDLC_MODES") + " (" + lang.Get("IDLC_CURRENT") + " " + lang.Get("IDLC_CELLUPPER") + ": " + curLocationTowerId + ")");
                         }
@@ -845,8 +844,7 @@ namespace WeldeLio
         }
         private void WriteMoreItemsIfHideItemChildren(SenseListControl.ISenseListItem Sender)
         {
-            Type t = Sender.GetType();
-            if (t.FullName == "StedySoft.SenseSDK.SensePanelMoreItem")
+            if (Sender.GetType().FullName == "StedySoft.SenseSDK.SensePanelMoreItem")
             {
                 SensePanelMoreItem hfsItemMore = (Sender as SensePanelMoreItem);
                 String hfsItemLocationName = Sender.Name.Substring(12);
@@ -868,8 +866,8 @@ namespace WeldeLio
                     {
                         if (hfsItem.Name.StartsWith("OnOffActive"))
                         {
-                            SensePanelOnOffItem castine = (hfsItem as SensePanelOnOffItem);
-                            if (castine.Status == ItemStatus.On)
+                            SensePanelOnOffItem onOffItem = (hfsItem as SensePanelOnOffItem);
+                            if (onOffItem.Status == ItemStatus.On)
                             {
                                 regkeyWeldeLioNamesCur.SetValue("OnOffActive", 1);
                             }
@@ -880,8 +878,8 @@ namespace WeldeLio
                         }
                         else if (hfsItem.Name.StartsWith("ComboIconFiles"))
                         {
-                            SensePanelComboItem castine = (hfsItem as SensePanelComboItem);
-                            presentValueStr = (String)castine.SelectedText;
+                            SensePanelComboItem comboItem = (hfsItem as SensePanelComboItem);
+                            presentValueStr = comboItem.SelectedText;
                             if ((presentValueStr.Length > 1) && (!presentValueStr.StartsWith("<")))
                             {
                                 regkeyWeldeLioNamesCur.SetValue("ComboIconFiles", presentValueStr);
@@ -891,13 +889,13 @@ namespace WeldeLio
                         }
                         else if (hfsItem.Name.StartsWith("TextLocoComment"))
                         {
-                            SensePanelTextboxItem castine = (hfsItem as SensePanelTextboxItem);
-                            presentValueStr = (String)castine.Text;
+                            SensePanelTextboxItem textboxItem = (hfsItem as SensePanelTextboxItem);
+                            presentValueStr = textboxItem.Text;
                             if (!presentValueStr.StartsWith("<"))
                             {
                                 regkeyWeldeLioNamesCur.SetValue("TextLocoComment", presentValueStr);
-                                Int32 curIntSubstring = (Int32)regkeyWeldeLioNamesCur.GetValue("OnOffActive", 1);
-                                if (curIntSubstring == 0)
+                                Int32 onOffActive = (Int32)regkeyWeldeLioNamesCur.GetValue("OnOffActive", 1);
+                                if (onOffActive == 0)
                                 {
                                     presentValueStr = ("(" + lang.Get("IDLC_NOTACTIVE") + ") " + presentValueStr);
                                 }
