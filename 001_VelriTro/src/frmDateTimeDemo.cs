@@ -74,7 +74,7 @@ namespace VelriTro {
             this.pbDate.ShowBottomSeparator = true;
             this.pbDate.Size = new System.Drawing.Size(240, 36);
             this.pbDate.TabIndex = 3;
-            this.pbDate.TopBottomSeparator = true;
+            this.pbDate.ShowTopSeparator = true;
             // 
             // pbCity
             // 
@@ -85,7 +85,7 @@ namespace VelriTro {
             this.pbCity.ShowBottomSeparator = true;
             this.pbCity.Size = new System.Drawing.Size(240, 36);
             this.pbCity.TabIndex = 4;
-            this.pbCity.TopBottomSeparator = false;
+            this.pbCity.ShowTopSeparator = false;
             // 
             // frmDateTimeDemo
             // 

@@ -25,7 +25,7 @@ namespace VelriTro
         private System.Windows.Forms.MenuItem mnuMenu;
         private MenuItem mnuExit;
         private MenuItem mnuControls;
-        private MenuItem mnuDateTime;
+        private MenuItem mnuSaveBaseline;
         private MenuItem mnuSep;
         private MenuItem mnuRunMode;
         private MenuItem mnuSaveSettings;
@@ -115,7 +115,6 @@ namespace VelriTro
 
         private bool istRekursiverOnWallpaperAufruf;
 
-        private object tempObject;
         private object lastSenderOfSelectApplication;
 
         private Image temp_img;
@@ -152,7 +151,7 @@ namespace VelriTro
             this.mnuMain = new MainMenu();
             this.mnuMenu = new System.Windows.Forms.MenuItem();
             this.mnuControls = new System.Windows.Forms.MenuItem();
-            this.mnuDateTime = new System.Windows.Forms.MenuItem();
+            this.mnuSaveBaseline = new System.Windows.Forms.MenuItem();
             this.mnuSep = new System.Windows.Forms.MenuItem();
             this.mnuRunMode = new System.Windows.Forms.MenuItem();
             this.mnuSaveFullSense = new System.Windows.Forms.MenuItem();
@@ -229,7 +228,7 @@ namespace VelriTro
 
             this.mnuMenu.MenuItems.Add(this.mnuSaveLayout);
 
-            this.mnuMenu.MenuItems.Add(this.mnuDateTime);
+            this.mnuMenu.MenuItems.Add(this.mnuSaveBaseline);
 
             this.mnuMenu.MenuItems.Add(this.mnuAbout);
             this.mnuMenu.MenuItems.Add(this.mnuControls);
@@ -243,8 +242,8 @@ namespace VelriTro
 
 
             // save baseline
-            this.mnuDateTime.Text = "Save Baseline";
-            this.mnuDateTime.Click += new System.EventHandler(this.mnuSaveBaseline_Click);
+            this.mnuSaveBaseline.Text = "Save Baseline";
+            this.mnuSaveBaseline.Click += new System.EventHandler(this.mnuSaveBaseline_Click);
 
             this.mnuSep.Text = "-";
 

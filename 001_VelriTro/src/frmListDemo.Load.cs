@@ -82,7 +82,7 @@ namespace VelriTro
 
 
 			mnuRunMode.Text = lang.Get("IDM_DEFINERUNMODE");
-			mnuDateTime.Text = lang.Get("IDM_SAVEBASELINE");
+			mnuSaveBaseline.Text = lang.Get("IDM_SAVEBASELINE");
 			mnuSaveSettings.Text = lang.Get("IDM_SAVEAPPLY");
 			mnuStoreRestoreSettings.Text = lang.Get("IDM_STORERESTORESETTINGS");
 			mnuSaveLayout.Text = lang.Get("IDM_SAVELAYOUT");

@@ -229,7 +229,7 @@ namespace VelriTro
             }
         }
 
-        private void OnOneOffOneVolumeValueChanged(object Sender, ItemStatus Status)
+        private void OnOnOffOneVolumeStatusChanged(object Sender, ItemStatus Status)
         {
             SensePanelOnOffItem sender = Sender as SensePanelOnOffItem;
             string name = "";

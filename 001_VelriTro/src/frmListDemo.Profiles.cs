@@ -177,7 +177,7 @@ namespace VelriTro
                         }
                         else if (attr == "OnOffOneVolume")
                         {
-                            itmOnOff.OnStatusChanged += new SensePanelOnOffItem.StatusEventHandler(OnOneOffOneVolumeValueChanged);
+                            itmOnOff.OnStatusChanged += new SensePanelOnOffItem.StatusEventHandler(OnOnOffOneVolumeStatusChanged);
                         }
                         if (sdktyp == 33)
                         {

@@ -618,7 +618,7 @@ namespace VelriTro
             myKey.Close();
 
             mSelectingApplication = true;
-            tempObject = sender;
+            lastSenderOfSelectApplication = sender;
             ProcessStartInfo start = new ProcessStartInfo("manila.exe", "--switchtopage programs/programlist.page");
             Process.Start(start);
         }
@@ -689,7 +689,7 @@ namespace VelriTro
                 return;
             // lock the control until the update is complete
             senseListCtrl.BeginUpdate();
-            string parentName = (tempObject as SensePanelButtonItem).Name;
+            string parentName = (lastSenderOfSelectApplication as SensePanelButtonItem).Name;
             if (parentName.Contains("ButtonChooseExe"))
             {
 

@@ -13,8 +13,8 @@ namespace VelriTro
         private bool _showPressed;
         private bool _showTopSeparator;
         private bool _showBottomSeparator = true;
-        private string _text1 = string.Empty;
-        private string _text2 = string.Empty;
+        private string _primaryText = string.Empty;
+        private string _secondaryText = string.Empty;
 
         public myPanelButton()
         {
@@ -81,7 +81,7 @@ namespace VelriTro
                 {
                     SenseImage.Panel.Draw.SeparatorImage(this._graphics, rect);
                 }
-                SenseFont.PanelTextLayout layout = new SenseFont.PanelTextLayout(this._text1, this._text2);
+                SenseFont.PanelTextLayout layout = new SenseFont.PanelTextLayout(this._primaryText, this._secondaryText);
                 layout.PanelRectangle = rect;
                 layout.Enabled = base.Enabled;
                 layout.Pressed = this._showPressed;
@@ -105,13 +105,13 @@ namespace VelriTro
         {
             get
             {
-                return this._text1;
+                return this._primaryText;
             }
             set
             {
-                if (value != this._text1)
+                if (value != this._primaryText)
                 {
-                    this._text1 = value;
+                    this._primaryText = value;
                     this._destroyBufferGraphics();
                     base.Invalidate();
                 }
@@ -122,13 +122,13 @@ namespace VelriTro
         {
             get
             {
-                return this._text2;
+                return this._secondaryText;
             }
             set
             {
-                if (value != this._text2)
+                if (value != this._secondaryText)
                 {
-                    this._text2 = value;
+                    this._secondaryText = value;
                     this._destroyBufferGraphics();
                     base.Invalidate();
                 }
@@ -149,7 +149,7 @@ namespace VelriTro
             }
         }
 
-        public bool TopBottomSeparator
+        public bool ShowTopSeparator
         {
             get
             {
