@@ -1707,8 +1707,8 @@ namespace VelriTro
 			itmMainSAVEMYDAY.ProcessEntireButton = _processEntireButton;
 			if (is2ShowProfileNameInFirstLine == 1)
 			{
-				itmMainSAVEMYDAY.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSaveMyDay", (string)lang.Get("IDP_DEFAULT_1STLINE_SAVEMYDAY"))) + " (SaveMyDay)";
-				itmMainSAVEMYDAY.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSaveMyDay2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SAVEMYDAY")));
+				itmMainSAVEMYDAY.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSaveMyDay", lang.Get("IDP_DEFAULT_1STLINE_SAVEMYDAY"))) + " (SaveMyDay)";
+				itmMainSAVEMYDAY.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSaveMyDay2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SAVEMYDAY")));
 				if (itmMainSAVEMYDAY.PrimaryText == "0 (SaveMyDay)")
 				{
 					itmMainSAVEMYDAY.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SAVEMYDAY") + " (SaveMyDay)";
@@ -1720,8 +1720,8 @@ namespace VelriTro
 			}
 			else
 			{
-				itmMainSAVEMYDAY.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSaveMyDay", (string)lang.Get("IDP_DEFAULT_1STLINE_SAVEMYDAY")));
-				itmMainSAVEMYDAY.SecondaryText = "(SaveMyDay) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSaveMyDay2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SAVEMYDAY")));
+				itmMainSAVEMYDAY.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSaveMyDay", lang.Get("IDP_DEFAULT_1STLINE_SAVEMYDAY")));
+				itmMainSAVEMYDAY.SecondaryText = "(SaveMyDay) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSaveMyDay2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SAVEMYDAY")));
 				if (itmMainSAVEMYDAY.PrimaryText == "0")
 				{
 					itmMainSAVEMYDAY.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SAVEMYDAY");
@@ -1742,8 +1742,8 @@ namespace VelriTro
 			itmMainGOODNITE.ProcessEntireButton = _processEntireButton;
 			if (is2ShowProfileNameInFirstLine == 1)
 			{
-				itmMainGOODNITE.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodNite", (string)lang.Get("IDP_DEFAULT_1STLINE_GOODNITE"))) + " (GoodNite)";
-				itmMainGOODNITE.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodNite2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_GOODNITE")));
+				itmMainGOODNITE.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodNite", lang.Get("IDP_DEFAULT_1STLINE_GOODNITE"))) + " (GoodNite)";
+				itmMainGOODNITE.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodNite2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_GOODNITE")));
 				if (itmMainGOODNITE.PrimaryText == "0 (GoodNite)")
 				{
 					itmMainGOODNITE.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_GOODNITE") + " (GoodNite)";
@@ -1755,8 +1755,8 @@ namespace VelriTro
 			}
 			else
 			{
-				itmMainGOODNITE.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodNite", (string)lang.Get("IDP_DEFAULT_1STLINE_GOODNITE")));
-				itmMainGOODNITE.SecondaryText = "(GoodNite) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodNite2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_GOODNITE")));
+				itmMainGOODNITE.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodNite", lang.Get("IDP_DEFAULT_1STLINE_GOODNITE")));
+				itmMainGOODNITE.SecondaryText = "(GoodNite) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodNite2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_GOODNITE")));
 				if (itmMainGOODNITE.PrimaryText == "0")
 				{
 					itmMainGOODNITE.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_GOODNITE");
@@ -1796,8 +1796,8 @@ namespace VelriTro
 				itmSPARETIME.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmSPARETIME.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpareTime", (string)lang.Get("IDP_DEFAULT_1STLINE_SPARETIME"))) + " (SpareTime)";
-					itmSPARETIME.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpareTime2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPARETIME")));
+					itmSPARETIME.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpareTime", lang.Get("IDP_DEFAULT_1STLINE_SPARETIME"))) + " (SpareTime)";
+					itmSPARETIME.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpareTime2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPARETIME")));
 					if (itmSPARETIME.PrimaryText == "0 (SpareTime)")
 					{
 						itmSPARETIME.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPARETIME") + " (SpareTime)";
@@ -1809,8 +1809,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmSPARETIME.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpareTime", (string)lang.Get("IDP_DEFAULT_1STLINE_SPARETIME")));
-					itmSPARETIME.SecondaryText = "(SpareTime) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpareTime2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPARETIME")));
+					itmSPARETIME.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpareTime", lang.Get("IDP_DEFAULT_1STLINE_SPARETIME")));
+					itmSPARETIME.SecondaryText = "(SpareTime) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpareTime2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPARETIME")));
 					if (itmSPARETIME.PrimaryText == "0")
 					{
 						itmSPARETIME.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPARETIME");
@@ -1852,8 +1852,8 @@ namespace VelriTro
 				itmWORK4ME.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmWORK4ME.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameWork4Me", (string)lang.Get("IDP_DEFAULT_1STLINE_WORK4ME"))) + " (Work4Me)";
-					itmWORK4ME.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameWork4Me2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_WORK4ME")));
+					itmWORK4ME.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameWork4Me", lang.Get("IDP_DEFAULT_1STLINE_WORK4ME"))) + " (Work4Me)";
+					itmWORK4ME.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameWork4Me2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_WORK4ME")));
 					if (itmWORK4ME.PrimaryText == "0 (Work4Me)")
 					{
 						itmWORK4ME.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_WORK4ME") + " (Work4Me)";
@@ -1866,8 +1866,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmWORK4ME.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameWork4Me", (string)lang.Get("IDP_DEFAULT_1STLINE_WORK4ME")));
-					itmWORK4ME.SecondaryText = "(Work4Me) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameWork4Me2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_WORK4ME")));
+					itmWORK4ME.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameWork4Me", lang.Get("IDP_DEFAULT_1STLINE_WORK4ME")));
+					itmWORK4ME.SecondaryText = "(Work4Me) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameWork4Me2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_WORK4ME")));
 					if (itmWORK4ME.PrimaryText == "0")
 					{
 						itmWORK4ME.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_WORK4ME");
@@ -1909,8 +1909,8 @@ namespace VelriTro
 				itmWAKEMEUP.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmWAKEMEUP.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameWakeMeUp", (string)lang.Get("IDP_DEFAULT_1STLINE_WAKEMEUP"))) + " (WakeMeUp)";
-					itmWAKEMEUP.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameWakeMeUp2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_WAKEMEUP")));
+					itmWAKEMEUP.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameWakeMeUp", lang.Get("IDP_DEFAULT_1STLINE_WAKEMEUP"))) + " (WakeMeUp)";
+					itmWAKEMEUP.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameWakeMeUp2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_WAKEMEUP")));
 					if (itmWAKEMEUP.PrimaryText == "0 (WakeMeUp)")
 					{
 						itmWAKEMEUP.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_WAKEMEUP") + " (WakeMeUp)";
@@ -1923,8 +1923,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmWAKEMEUP.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameWakeMeUp", (string)lang.Get("IDP_DEFAULT_1STLINE_WAKEMEUP")));
-					itmWAKEMEUP.SecondaryText = "(WakeMeUp) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameWakeMeUp2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_WAKEMEUP")));
+					itmWAKEMEUP.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameWakeMeUp", lang.Get("IDP_DEFAULT_1STLINE_WAKEMEUP")));
+					itmWAKEMEUP.SecondaryText = "(WakeMeUp) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameWakeMeUp2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_WAKEMEUP")));
 					if (itmWAKEMEUP.PrimaryText == "0")
 					{
 						itmWAKEMEUP.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_WAKEMEUP");
@@ -1966,8 +1966,8 @@ namespace VelriTro
 				itmGOODMORNING.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmGOODMORNING.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodMorning", (string)lang.Get("IDP_DEFAULT_1STLINE_GOODMORNING"))) + " (GoodMorning)";
-					itmGOODMORNING.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodMorning2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_GOODMORNING")));
+					itmGOODMORNING.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodMorning", lang.Get("IDP_DEFAULT_1STLINE_GOODMORNING"))) + " (GoodMorning)";
+					itmGOODMORNING.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodMorning2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_GOODMORNING")));
 					if (itmGOODMORNING.PrimaryText == "0 (GoodMorning)")
 					{
 						itmGOODMORNING.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_GOODMORNING") + " (GoodMorning)";
@@ -1979,8 +1979,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmGOODMORNING.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodMorning", (string)lang.Get("IDP_DEFAULT_1STLINE_GOODMORNING")));
-					itmGOODMORNING.SecondaryText = "(GoodMorning) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodMorning2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_GOODMORNING")));
+					itmGOODMORNING.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodMorning", lang.Get("IDP_DEFAULT_1STLINE_GOODMORNING")));
+					itmGOODMORNING.SecondaryText = "(GoodMorning) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodMorning2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_GOODMORNING")));
 					if (itmGOODMORNING.PrimaryText == "0")
 					{
 						itmGOODMORNING.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_GOODMORNING");
@@ -2022,8 +2022,8 @@ namespace VelriTro
 				itmBONAPETIT.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmBONAPETIT.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameBonApetit", (string)lang.Get("IDP_DEFAULT_1STLINE_BONAPETIT"))) + " (BonApetit)";
-					itmBONAPETIT.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameBonApetit2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_BONAPETIT")));
+					itmBONAPETIT.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameBonApetit", lang.Get("IDP_DEFAULT_1STLINE_BONAPETIT"))) + " (BonApetit)";
+					itmBONAPETIT.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameBonApetit2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_BONAPETIT")));
 					if (itmBONAPETIT.PrimaryText == "0 (BonApetit)")
 					{
 						itmBONAPETIT.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_BONAPETIT") + " (BonApetit)";
@@ -2035,8 +2035,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmBONAPETIT.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameBonApetit", (string)lang.Get("IDP_DEFAULT_1STLINE_BONAPETIT")));
-					itmBONAPETIT.SecondaryText = "(BonApetit) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameBonApetit2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_BONAPETIT")));
+					itmBONAPETIT.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameBonApetit", lang.Get("IDP_DEFAULT_1STLINE_BONAPETIT")));
+					itmBONAPETIT.SecondaryText = "(BonApetit) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameBonApetit2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_BONAPETIT")));
 					if (itmBONAPETIT.PrimaryText == "0")
 					{
 						itmBONAPETIT.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_BONAPETIT");
@@ -2078,8 +2078,8 @@ namespace VelriTro
 				itmAFTERNOON.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmAFTERNOON.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameAfterNoon", (string)lang.Get("IDP_DEFAULT_1STLINE_AFTERNOON"))) + " (AfterNoon)";
-					itmAFTERNOON.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameAfterNoon2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_AFTERNOON")));
+					itmAFTERNOON.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameAfterNoon", lang.Get("IDP_DEFAULT_1STLINE_AFTERNOON"))) + " (AfterNoon)";
+					itmAFTERNOON.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameAfterNoon2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_AFTERNOON")));
 					if (itmAFTERNOON.PrimaryText == "0 (AfterNoon)")
 					{
 						itmAFTERNOON.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_AFTERNOON") + " (AfterNoon)";
@@ -2091,8 +2091,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmAFTERNOON.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameAfterNoon", (string)lang.Get("IDP_DEFAULT_1STLINE_AFTERNOON")));
-					itmAFTERNOON.SecondaryText = "(AfterNoon) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameAfterNoon2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_AFTERNOON")));
+					itmAFTERNOON.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameAfterNoon", lang.Get("IDP_DEFAULT_1STLINE_AFTERNOON")));
+					itmAFTERNOON.SecondaryText = "(AfterNoon) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameAfterNoon2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_AFTERNOON")));
 					if (itmAFTERNOON.PrimaryText == "0")
 					{
 						itmAFTERNOON.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_AFTERNOON");
@@ -2134,8 +2134,8 @@ namespace VelriTro
 				itmGOODEVENING.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmGOODEVENING.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodEvening", (string)lang.Get("IDP_DEFAULT_1STLINE_GOODEVENING"))) + " (GoodEvening)";
-					itmGOODEVENING.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodEvening2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_GOODEVENING")));
+					itmGOODEVENING.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodEvening", lang.Get("IDP_DEFAULT_1STLINE_GOODEVENING"))) + " (GoodEvening)";
+					itmGOODEVENING.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodEvening2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_GOODEVENING")));
 					if (itmGOODEVENING.PrimaryText == "0 (GoodEvening)")
 					{
 						itmGOODEVENING.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_GOODEVENING") + " (GoodEvening)";
@@ -2147,8 +2147,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmGOODEVENING.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodEvening", (string)lang.Get("IDP_DEFAULT_1STLINE_GOODEVENING")));
-					itmGOODEVENING.SecondaryText = "(GoodEvening) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodEvening2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_GOODEVENING")));
+					itmGOODEVENING.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodEvening", lang.Get("IDP_DEFAULT_1STLINE_GOODEVENING")));
+					itmGOODEVENING.SecondaryText = "(GoodEvening) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameGoodEvening2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_GOODEVENING")));
 					if (itmGOODEVENING.PrimaryText == "0")
 					{
 						itmGOODEVENING.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_GOODEVENING");
@@ -2190,8 +2190,8 @@ namespace VelriTro
 				itmONTHEROAD.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmONTHEROAD.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameOnTheRoad", (string)lang.Get("IDP_DEFAULT_1STLINE_ONTHEROAD"))) + " (OnTheRoad)";
-					itmONTHEROAD.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameOnTheRoad2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_ONTHEROAD")));
+					itmONTHEROAD.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameOnTheRoad", lang.Get("IDP_DEFAULT_1STLINE_ONTHEROAD"))) + " (OnTheRoad)";
+					itmONTHEROAD.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameOnTheRoad2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_ONTHEROAD")));
 					if (itmONTHEROAD.PrimaryText == "0 (OnTheRoad)")
 					{
 						itmONTHEROAD.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_ONTHEROAD") + " (OnTheRoad)";
@@ -2203,8 +2203,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmONTHEROAD.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameOnTheRoad", (string)lang.Get("IDP_DEFAULT_1STLINE_ONTHEROAD")));
-					itmONTHEROAD.SecondaryText = "(OnTheRoad) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameOnTheRoad2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_ONTHEROAD")));
+					itmONTHEROAD.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameOnTheRoad", lang.Get("IDP_DEFAULT_1STLINE_ONTHEROAD")));
+					itmONTHEROAD.SecondaryText = "(OnTheRoad) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameOnTheRoad2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_ONTHEROAD")));
 					if (itmONTHEROAD.PrimaryText == "0")
 					{
 						itmONTHEROAD.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_ONTHEROAD");
@@ -2246,8 +2246,8 @@ namespace VelriTro
 				itmLETSGETLOUD.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmLETSGETLOUD.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameLetsGetLoud", (string)lang.Get("IDP_DEFAULT_1STLINE_LETSGETLOUD"))) + " (LetsGetLoud)";
-					itmLETSGETLOUD.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameLetsGetLoud2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_LETSGETLOUD")));
+					itmLETSGETLOUD.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameLetsGetLoud", lang.Get("IDP_DEFAULT_1STLINE_LETSGETLOUD"))) + " (LetsGetLoud)";
+					itmLETSGETLOUD.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameLetsGetLoud2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_LETSGETLOUD")));
 					if (itmLETSGETLOUD.PrimaryText == "0 (LetsGetLoud)")
 					{
 						itmLETSGETLOUD.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_LETSGETLOUD") + " (LetsGetLoud)";
@@ -2259,8 +2259,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmLETSGETLOUD.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameLetsGetLoud", (string)lang.Get("IDP_DEFAULT_1STLINE_LETSGETLOUD")));
-					itmLETSGETLOUD.SecondaryText = "(LetsGetLoud) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameLetsGetLoud2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_LETSGETLOUD")));
+					itmLETSGETLOUD.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameLetsGetLoud", lang.Get("IDP_DEFAULT_1STLINE_LETSGETLOUD")));
+					itmLETSGETLOUD.SecondaryText = "(LetsGetLoud) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameLetsGetLoud2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_LETSGETLOUD")));
 					if (itmLETSGETLOUD.PrimaryText == "0")
 					{
 						itmLETSGETLOUD.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_LETSGETLOUD");
@@ -2302,8 +2302,8 @@ namespace VelriTro
 				itmENJOYTHESILENCE.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmENJOYTHESILENCE.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameEnjoyTheSilence", (string)lang.Get("IDP_DEFAULT_1STLINE_ENJOYTHESILENCE"))) + " (EnjoyTheSilence)";
-					itmENJOYTHESILENCE.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameEnjoyTheSilence2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_ENJOYTHESILENCE")));
+					itmENJOYTHESILENCE.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameEnjoyTheSilence", lang.Get("IDP_DEFAULT_1STLINE_ENJOYTHESILENCE"))) + " (EnjoyTheSilence)";
+					itmENJOYTHESILENCE.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameEnjoyTheSilence2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_ENJOYTHESILENCE")));
 					if (itmENJOYTHESILENCE.PrimaryText == "0 (EnjoyTheSilence)")
 					{
 						itmENJOYTHESILENCE.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_ENJOYTHESILENCE") + " (EnjoyTheSilence)";
@@ -2315,8 +2315,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmENJOYTHESILENCE.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameEnjoyTheSilence", (string)lang.Get("IDP_DEFAULT_1STLINE_ENJOYTHESILENCE")));
-					itmENJOYTHESILENCE.SecondaryText = "(EnjoyTheSilence) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameEnjoyTheSilence2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_ENJOYTHESILENCE")));
+					itmENJOYTHESILENCE.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameEnjoyTheSilence", lang.Get("IDP_DEFAULT_1STLINE_ENJOYTHESILENCE")));
+					itmENJOYTHESILENCE.SecondaryText = "(EnjoyTheSilence) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameEnjoyTheSilence2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_ENJOYTHESILENCE")));
 					if (itmENJOYTHESILENCE.PrimaryText == "0")
 					{
 						itmENJOYTHESILENCE.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_ENJOYTHESILENCE");
@@ -2358,8 +2358,8 @@ namespace VelriTro
 				itmNODATA.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmNODATA.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameNoData", (string)lang.Get("IDP_DEFAULT_1STLINE_NODATA"))) + " (NoData)";
-					itmNODATA.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameNoData2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_NODATA")));
+					itmNODATA.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameNoData", lang.Get("IDP_DEFAULT_1STLINE_NODATA"))) + " (NoData)";
+					itmNODATA.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameNoData2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_NODATA")));
 					if (itmNODATA.PrimaryText == "0 (NoData)")
 					{
 						itmNODATA.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_NODATA") + " (NoData)";
@@ -2371,8 +2371,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmNODATA.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameNoData", (string)lang.Get("IDP_DEFAULT_1STLINE_NODATA")));
-					itmNODATA.SecondaryText = "(NoData) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameNoData2ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_NODATA")));
+					itmNODATA.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameNoData", lang.Get("IDP_DEFAULT_1STLINE_NODATA")));
+					itmNODATA.SecondaryText = "(NoData) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameNoData2ndLine", lang.Get("IDP_DEFAULT_2NDLINE_NODATA")));
 					if (itmNODATA.PrimaryText == "0")
 					{
 						itmNODATA.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_NODATA");
@@ -2426,8 +2426,8 @@ namespace VelriTro
 				itmSPECIAL1.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmSPECIAL1.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial1", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL1"))) + " (Special1)";
-					itmSPECIAL1.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial12ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL1")));
+					itmSPECIAL1.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial1", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL1"))) + " (Special1)";
+					itmSPECIAL1.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial12ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL1")));
 					if (itmSPECIAL1.PrimaryText == "0 (Special1)")
 					{
 						itmSPECIAL1.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL1") + " (Special1)";
@@ -2439,8 +2439,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmSPECIAL1.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial1", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL1")));
-					itmSPECIAL1.SecondaryText = "(Special1) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial12ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL1")));
+					itmSPECIAL1.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial1", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL1")));
+					itmSPECIAL1.SecondaryText = "(Special1) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial12ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL1")));
 					if (itmSPECIAL1.PrimaryText == "0")
 					{
 						itmSPECIAL1.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL1");
@@ -2482,8 +2482,8 @@ namespace VelriTro
 				itmSPECIAL2.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmSPECIAL2.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial2", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL2"))) + " (Special2)";
-					itmSPECIAL2.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial22ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL2")));
+					itmSPECIAL2.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial2", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL2"))) + " (Special2)";
+					itmSPECIAL2.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial22ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL2")));
 					if (itmSPECIAL2.PrimaryText == "0 (Special2)")
 					{
 						itmSPECIAL2.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL2") + " (Special2)";
@@ -2495,8 +2495,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmSPECIAL2.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial2", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL2")));
-					itmSPECIAL2.SecondaryText = "(Special2) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial22ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL2")));
+					itmSPECIAL2.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial2", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL2")));
+					itmSPECIAL2.SecondaryText = "(Special2) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial22ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL2")));
 					if (itmSPECIAL2.PrimaryText == "0")
 					{
 						itmSPECIAL2.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL2");
@@ -2538,8 +2538,8 @@ namespace VelriTro
 				itmSPECIAL3.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmSPECIAL3.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial3", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL3"))) + " (Special3)";
-					itmSPECIAL3.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial32ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL3")));
+					itmSPECIAL3.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial3", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL3"))) + " (Special3)";
+					itmSPECIAL3.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial32ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL3")));
 					if (itmSPECIAL3.PrimaryText == "0 (Special3)")
 					{
 						itmSPECIAL3.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL3") + " (Special3)";
@@ -2551,8 +2551,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmSPECIAL3.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial3", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL3")));
-					itmSPECIAL3.SecondaryText = "(Special3) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial32ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL3")));
+					itmSPECIAL3.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial3", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL3")));
+					itmSPECIAL3.SecondaryText = "(Special3) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial32ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL3")));
 					if (itmSPECIAL3.PrimaryText == "0")
 					{
 						itmSPECIAL3.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL3");
@@ -2594,8 +2594,8 @@ namespace VelriTro
 				itmSPECIAL4.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmSPECIAL4.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial4", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL4"))) + " (Special4)";
-					itmSPECIAL4.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial42ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL4")));
+					itmSPECIAL4.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial4", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL4"))) + " (Special4)";
+					itmSPECIAL4.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial42ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL4")));
 					if (itmSPECIAL4.PrimaryText == "0 (Special4)")
 					{
 						itmSPECIAL4.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL4") + " (Special4)";
@@ -2607,8 +2607,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmSPECIAL4.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial4", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL4")));
-					itmSPECIAL4.SecondaryText = "(Special4) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial42ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL4")));
+					itmSPECIAL4.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial4", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL4")));
+					itmSPECIAL4.SecondaryText = "(Special4) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial42ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL4")));
 					if (itmSPECIAL4.PrimaryText == "0")
 					{
 						itmSPECIAL4.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL4");
@@ -2650,8 +2650,8 @@ namespace VelriTro
 				itmSPECIAL5.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmSPECIAL5.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial5", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL5"))) + " (Special5)";
-					itmSPECIAL5.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial52ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL5")));
+					itmSPECIAL5.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial5", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL5"))) + " (Special5)";
+					itmSPECIAL5.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial52ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL5")));
 					if (itmSPECIAL5.PrimaryText == "0 (Special5)")
 					{
 						itmSPECIAL5.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL5") + " (Special5)";
@@ -2663,8 +2663,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmSPECIAL5.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial5", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL5")));
-					itmSPECIAL5.SecondaryText = "(Special5) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial52ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL5")));
+					itmSPECIAL5.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial5", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL5")));
+					itmSPECIAL5.SecondaryText = "(Special5) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial52ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL5")));
 					if (itmSPECIAL5.PrimaryText == "0")
 					{
 						itmSPECIAL5.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL5");
@@ -2706,8 +2706,8 @@ namespace VelriTro
 				itmSPECIAL6.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmSPECIAL6.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial6", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL6"))) + " (Special6)";
-					itmSPECIAL6.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial62ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL6")));
+					itmSPECIAL6.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial6", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL6"))) + " (Special6)";
+					itmSPECIAL6.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial62ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL6")));
 					if (itmSPECIAL6.PrimaryText == "0 (Special6)")
 					{
 						itmSPECIAL6.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL6") + " (Special6)";
@@ -2719,8 +2719,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmSPECIAL6.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial6", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL6")));
-					itmSPECIAL6.SecondaryText = "(Special6) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial62ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL6")));
+					itmSPECIAL6.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial6", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL6")));
+					itmSPECIAL6.SecondaryText = "(Special6) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial62ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL6")));
 					if (itmSPECIAL6.PrimaryText == "0")
 					{
 						itmSPECIAL6.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL6");
@@ -2762,8 +2762,8 @@ namespace VelriTro
 				itmSPECIAL7.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmSPECIAL7.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial7", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL7"))) + " (Special7)";
-					itmSPECIAL7.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial72ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL7")));
+					itmSPECIAL7.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial7", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL7"))) + " (Special7)";
+					itmSPECIAL7.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial72ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL7")));
 					if (itmSPECIAL7.PrimaryText == "0 (Special7)")
 					{
 						itmSPECIAL7.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL7") + " (Special7)";
@@ -2775,8 +2775,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmSPECIAL7.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial7", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL7")));
-					itmSPECIAL7.SecondaryText = "(Special7) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial72ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL7")));
+					itmSPECIAL7.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial7", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL7")));
+					itmSPECIAL7.SecondaryText = "(Special7) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial72ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL7")));
 					if (itmSPECIAL7.PrimaryText == "0")
 					{
 						itmSPECIAL7.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL7");
@@ -2818,8 +2818,8 @@ namespace VelriTro
 				itmSPECIAL8.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmSPECIAL8.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial8", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL8"))) + " (Special8)";
-					itmSPECIAL8.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial82ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL8")));
+					itmSPECIAL8.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial8", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL8"))) + " (Special8)";
+					itmSPECIAL8.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial82ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL8")));
 					if (itmSPECIAL8.PrimaryText == "0 (Special8)")
 					{
 						itmSPECIAL8.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL8") + " (Special8)";
@@ -2831,8 +2831,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmSPECIAL8.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial8", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL8")));
-					itmSPECIAL8.SecondaryText = "(Special8) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial82ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL8")));
+					itmSPECIAL8.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial8", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL8")));
+					itmSPECIAL8.SecondaryText = "(Special8) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial82ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL8")));
 					if (itmSPECIAL8.PrimaryText == "0")
 					{
 						itmSPECIAL8.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL8");
@@ -2875,8 +2875,8 @@ namespace VelriTro
 				itmSPECIAL9.ProcessEntireButton = _processEntireButton;
 				if (is2ShowProfileNameInFirstLine == 1)
 				{
-					itmSPECIAL9.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial9", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL9"))) + " (Special9)";
-					itmSPECIAL9.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial92ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL9")));
+					itmSPECIAL9.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial9", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL9"))) + " (Special9)";
+					itmSPECIAL9.SecondaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial92ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL9")));
 					if (itmSPECIAL9.PrimaryText == "0 (Special9)")
 					{
 						itmSPECIAL9.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL9") + " (Special9)";
@@ -2888,8 +2888,8 @@ namespace VelriTro
 				}
 				else
 				{
-					itmSPECIAL9.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial9", (string)lang.Get("IDP_DEFAULT_1STLINE_SPECIAL9")));
-					itmSPECIAL9.SecondaryText = "(Special9) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial92ndLine", (string)lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL9")));
+					itmSPECIAL9.PrimaryText = ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial9", lang.Get("IDP_DEFAULT_1STLINE_SPECIAL9")));
+					itmSPECIAL9.SecondaryText = "(Special9) " + ((string)_RegistryK20.GetValue("SettingsTextProfileNameSpecial92ndLine", lang.Get("IDP_DEFAULT_2NDLINE_SPECIAL9")));
 					if (itmSPECIAL9.PrimaryText == "0")
 					{
 						itmSPECIAL9.PrimaryText = lang.Get("IDP_DEFAULT_1STLINE_SPECIAL9");
