@@ -832,7 +832,7 @@ namespace VelriTro
                     senseListCtrl.BeginUpdate();
                     this.Refresh();
                     Application.DoEvents();
-                    ((Control)senseListCtrl).Update();
+                    senseListCtrl.Update();
                     senseListCtrl.EndUpdate();
                 }
                 catch
@@ -844,9 +844,9 @@ namespace VelriTro
         {
             try
             {
-                ((Control)senseListCtrl).SuspendLayout();
+                senseListCtrl.SuspendLayout();
                 Application.DoEvents();
-                ((Control)senseListCtrl).ResumeLayout();
+                senseListCtrl.ResumeLayout();
             }
             catch
             {
@@ -856,13 +856,13 @@ namespace VelriTro
         private void OnWallpaperOnOffStatusChanged(object Sender, ItemStatus Status)
         {
             senseListCtrl.BeginUpdate();
-            ((Control)senseListCtrl).SuspendLayout();
+            senseListCtrl.SuspendLayout();
             SensePanelOnOffItem theSender = Sender as SensePanelOnOffItem;
 
             //Wenn Schalter=aus => abbrechen
             if (Status == ItemStatus.Off)
             {
-                ((Control)senseListCtrl).ResumeLayout();
+                senseListCtrl.ResumeLayout();
                 senseListCtrl.EndUpdate();
                 return;
             }
@@ -887,7 +887,7 @@ namespace VelriTro
             }
             else
             {
-                ((Control)senseListCtrl).ResumeLayout();
+                senseListCtrl.ResumeLayout();
                 senseListCtrl.EndUpdate();
                 return;
             }
@@ -970,7 +970,7 @@ namespace VelriTro
                 }
             }
 
-            ((Control)senseListCtrl).ResumeLayout();
+            senseListCtrl.ResumeLayout();
             senseListCtrl.EndUpdate();
         }
 
