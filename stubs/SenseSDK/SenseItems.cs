@@ -14,7 +14,7 @@ namespace StedySoft.SenseSDK
         On = 1, Checked = 1, Check = 1, Active = 1
     }
 
-    public enum SenseMessageBoxButtons { OK = 0, Ok = 0, OKCancel = 1, YesNo = 2, YesNoCancel = 3 }
+    public enum SenseMessageBoxButtons { OK = 0, OKCancel = 1, YesNo = 2, YesNoCancel = 3 }
 
     public enum SenseTexboxLayoutStyle { Auto, Horizontal, Vertical, ThreeCell, FourCell }
 
