@@ -36,8 +36,8 @@ namespace VelriTro
 	    string myLabelStr2 = "Save me :)";
 	    bool isSaveButtonPrepare4Share = false;
 	    bool isSourceWindows = true;
-	    string preparation2ersterstr = "";
-	    string preparation2zweiterstr = "";
+	    string sourceLayoutPath = "";
+	    string targetLayoutPath = "";
 	    RegistryKey rkk = Registry.CurrentUser.CreateSubKey("Software\\VelriTro");
 	    try
 	    {
@@ -81,16 +81,16 @@ namespace VelriTro
 		    {
 			isSourceWindows = false;
 			RegistryKey rkks = Registry.CurrentUser.CreateSubKey("Software\\VelriTro");
-			preparation2ersterstr = (string)rkks.GetValue("SDCard", "\\Storage Card\\");
-			preparation2ersterstr += "_VelriTro" + "\\" + "CHTSLayout_";
+			sourceLayoutPath = (string)rkks.GetValue("SDCard", "\\Storage Card\\");
+			sourceLayoutPath += "_VelriTro" + "\\" + "CHTSLayout_";
 
 			try
 			{
-			    preparation2ersterstr += tmpSPComboItemSource.SelectedText;
+			    sourceLayoutPath += tmpSPComboItemSource.SelectedText;
 			}
 			catch { }
 			
-			preparation2ersterstr += "\\";
+			sourceLayoutPath += "\\";
 			rkks.Close();
 		    }
 		    saveBaselineNow = false;
@@ -103,7 +103,7 @@ namespace VelriTro
 	    senseListCtrl.BeginUpdate();
 	    string neushortname = "";
 	    string preparation1erster = "";
-	    string preparation1zweiter = "";
+	    string layoutName = "";
 
 	    if (!saveBaselineNow && !saveLayoutLikeBaselineNow && !isFullTheme2Save && !isFullSense2Save && !isSaveButtonPrepare4Share)
 	    {
@@ -233,11 +233,11 @@ namespace VelriTro
 		    ISenseListItem firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == "TextInvisibleLayoutName");
 		    spctb1 = firstElementOfCurrentDisplayedXmlLayout as SensePanelTextboxItem;
 		    
-		    preparation1zweiter = spctb1.Text;
+		    layoutName = spctb1.Text;
 		    
-		    if (preparation1zweiter.Length < 2)
+		    if (layoutName.Length < 2)
 		    {
-			preparation1zweiter = "NoName";
+			layoutName = "NoName";
 		    }
 		    
 		    firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == "TextInvisibleLayoutNotes");
@@ -256,7 +256,7 @@ namespace VelriTro
 		    if (spctbcix1.Status == ItemStatus.On) { isSaveCurrentIconData = true; }
 		    else { isSaveCurrentIconData = false; }
 
-		    neushortname = "CHTSLayout_" + preparation1zweiter;
+		    neushortname = "CHTSLayout_" + layoutName;
 		    myLabelStr2 = (Sender as SensePanelButtonItem).LabelText;
 		    if (isSaveButtonPrepare4Share)
 		    {
@@ -297,11 +297,11 @@ namespace VelriTro
 		    ISenseListItem firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == "TextInvisibleLayoutName");
 		    spctb1 = firstElementOfCurrentDisplayedXmlLayout as SensePanelTextboxItem;
 		    
-		    preparation1zweiter = spctb1.Text;
+		    layoutName = spctb1.Text;
 		    
-		    if (preparation1zweiter.Length < 2)
+		    if (layoutName.Length < 2)
 		    {
-			preparation1zweiter = "NoName";
+			layoutName = "NoName";
 		    }
 		    
 		    firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == "TextInvisibleLayoutNotes");
@@ -320,7 +320,7 @@ namespace VelriTro
 		    if (spctbcix1.Status == ItemStatus.On) { isSaveCurrentIconData = true; }
 		    else { isSaveCurrentIconData = false; }
 
-		    neushortname = "FULLSENSE_" + preparation1zweiter;
+		    neushortname = "FULLSENSE_" + layoutName;
 		    myLabelStr2 = (Sender as SensePanelButtonItem).LabelText;
 
 		    (Sender as SensePanelButtonItem).Text = lang.Get("ICM_PLZWAITSOMEMINUTES");
@@ -357,11 +357,11 @@ namespace VelriTro
 		    ISenseListItem firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == "TextInvisibleLayoutName");
 		    spctb1 = firstElementOfCurrentDisplayedXmlLayout as SensePanelTextboxItem;
 		    
-		    preparation1zweiter = spctb1.Text;
+		    layoutName = spctb1.Text;
 		    
-		    if (preparation1zweiter.Length < 2)
+		    if (layoutName.Length < 2)
 		    {
-			preparation1zweiter = "NoName";
+			layoutName = "NoName";
 		    }
 		    
 		    firstElementOfCurrentDisplayedXmlLayout = mySPMoreItem.Children.Single(i => i.Name == "TextInvisibleLayoutNotes");
@@ -380,7 +380,7 @@ namespace VelriTro
 		    if (spctbcix1.Status == ItemStatus.On) { isSaveCurrentIconData = true; }
 		    else { isSaveCurrentIconData = false; }
 
-		    neushortname = "FULLTHEME_" + preparation1zweiter;
+		    neushortname = "FULLTHEME_" + layoutName;
 		    myLabelStr2 = (Sender as SensePanelButtonItem).LabelText;
 
 		    (Sender as SensePanelButtonItem).Text = lang.Get("ICM_PLZWAITSOMEMINUTES");
@@ -646,27 +646,27 @@ namespace VelriTro
 	    
 	    string gempath = "Software\\VelriTro";
 	    RegistryKey rk = Registry.CurrentUser.CreateSubKey(gempath);
-	    preparation2zweiterstr = (string)rk.GetValue("SDCardCHTSPath");
-	    string basePath = preparation2zweiterstr;
-	    preparation2zweiterstr = preparation2zweiterstr + "\\" + layoutDirName;
+	    targetLayoutPath = (string)rk.GetValue("SDCardCHTSPath");
+	    string basePath = targetLayoutPath;
+	    targetLayoutPath = targetLayoutPath + "\\" + layoutDirName;
 
 	    if (saveBaselineNow || saveLayoutLikeBaselineNow || isFullSense2Save || isFullTheme2Save || !isSaveButtonPrepare4Share)
 	    {
 		rk.SetValue("LastBaselinedCHTaskagain", 0);
 	    }
 
-	    if (!Directory.Exists(preparation2zweiterstr))
+	    if (!Directory.Exists(targetLayoutPath))
 	    {
 		directoryExistsReset = false;
 		try
 		{
-		    Directory.CreateDirectory(preparation2zweiterstr);
+		    Directory.CreateDirectory(targetLayoutPath);
 		}
 		catch (IOException)
 		{
 		    try
 		    {
-			string msg = lang.Get("ICM_COULDNTCREATEDIR") + " " + preparation2zweiterstr;
+			string msg = lang.Get("ICM_COULDNTCREATEDIR") + " " + targetLayoutPath;
 			SenseAPIs.SenseMessageBox.Show(msg, lang.Get("ICM_FILEIOERROR"), SenseMessageBoxButtons.OK);
 		    }
 		    catch { }
@@ -676,7 +676,7 @@ namespace VelriTro
 			rk = Registry.CurrentUser.CreateSubKey(gempath);
 			if (rk != null)
 			{
-			    rk.SetValue("LastError", "could not create Subdir" + preparation2zweiterstr);
+			    rk.SetValue("LastError", "could not create Subdir" + targetLayoutPath);
 			    rk.Close();
 			}
 		    }
@@ -737,11 +737,11 @@ namespace VelriTro
 		}
 		directoryExistsReset = true;
 
-		if (preparation2zweiterstr.Length > 17)
+		if (targetLayoutPath.Length > 17)
 		{
-		    if (preparation2zweiterstr.Contains("_VelriTro"))
+		    if (targetLayoutPath.Contains("_VelriTro"))
 		    {
-			DirectoryInfo dir = new DirectoryInfo(preparation2zweiterstr);
+			DirectoryInfo dir = new DirectoryInfo(targetLayoutPath);
 
 			if (saveBaselineNow && saveOldBaselineTo.Length > 1)
 			{
@@ -769,9 +769,9 @@ namespace VelriTro
 
 			    try
 			    {
-				if (Directory.Exists(preparation2zweiterstr))
-				{ Directory.Move(preparation2zweiterstr, oldBLname); }
-				foreach (string datei in Directory.GetFiles(Path.GetDirectoryName(preparation2zweiterstr + "\\*"), Path.GetFileName(preparation2zweiterstr + "\\*"))) { File.Move(datei, oldBLname + datei.Substring(preparation2zweiterstr.Length)); }
+				if (Directory.Exists(targetLayoutPath))
+				{ Directory.Move(targetLayoutPath, oldBLname); }
+				foreach (string datei in Directory.GetFiles(Path.GetDirectoryName(targetLayoutPath + "\\*"), Path.GetFileName(targetLayoutPath + "\\*"))) { File.Move(datei, oldBLname + datei.Substring(targetLayoutPath.Length)); }
 			    }
 
 			    catch { }
@@ -779,17 +779,17 @@ namespace VelriTro
 			}
 			try
 			{
-			    foreach (string datei in Directory.GetFiles(Path.GetDirectoryName(preparation2zweiterstr + "\\*"), Path.GetFileName(preparation2zweiterstr + "\\*"))) { File.Delete(datei); }
+			    foreach (string datei in Directory.GetFiles(Path.GetDirectoryName(targetLayoutPath + "\\*"), Path.GetFileName(targetLayoutPath + "\\*"))) { File.Delete(datei); }
 			    dir.Delete(true);
 			    directoryExistsReset = false;
 			}
 			catch
 			{
-			    if (File.Exists(preparation2zweiterstr + "\\" + "RegSettings.txt"))
+			    if (File.Exists(targetLayoutPath + "\\" + "RegSettings.txt"))
 			    {
 				try
 				{
-				    File.Delete(preparation2zweiterstr + "\\" + "RegSettings.txt");
+				    File.Delete(targetLayoutPath + "\\" + "RegSettings.txt");
 				}
 				catch
 				{
@@ -797,23 +797,23 @@ namespace VelriTro
 			    }
 			}
 
-			if (!Directory.Exists(preparation2zweiterstr))
+			if (!Directory.Exists(targetLayoutPath))
 			{
 			    try
 			    {
-				Directory.CreateDirectory(preparation2zweiterstr);
+				Directory.CreateDirectory(targetLayoutPath);
 			    }
 			    catch
 			    {
 				try
 				{
-				    string msg = lang.Get("ICM_COULDNTCREATEDIR") + " " + preparation2zweiterstr;
+				    string msg = lang.Get("ICM_COULDNTCREATEDIR") + " " + targetLayoutPath;
 				    SenseAPIs.SenseMessageBox.Show(msg, "File IO Error", SenseMessageBoxButtons.OK);
 				    rk.Close();
 				    rk = Registry.CurrentUser.CreateSubKey(gempath);
 				    if (rk != null)
 				    {
-					rk.SetValue("LastError", "could not create Subdir" + preparation2zweiterstr);
+					rk.SetValue("LastError", "could not create Subdir" + targetLayoutPath);
 					rk.Close();
 				    }
 				}
@@ -837,7 +837,7 @@ namespace VelriTro
 		    {
 			for (; regFileNr < prepare4sharexmlnames4reg.Count; regFileNr++)
 			{
-			    SaveRegistryFiles((string)prepare4sharexmlnames4reg[regFileNr], preparation2zweiterstr, appendMode);
+			    SaveRegistryFiles((string)prepare4sharexmlnames4reg[regFileNr], targetLayoutPath, appendMode);
 			    appendMode = true;
 			}
 		    }
@@ -850,7 +850,7 @@ namespace VelriTro
 		{
 		    for (; regFileNr < overallFileNames; regFileNr++)
 		    {
-			SaveRegistryFiles((string)xmlnames4reg[regFileNr], preparation2zweiterstr, appendMode);
+			SaveRegistryFiles((string)xmlnames4reg[regFileNr], targetLayoutPath, appendMode);
 			appendMode = true;
 		    }
 		}
@@ -869,7 +869,7 @@ namespace VelriTro
 		    if (spctbcix != null && spctbcix.Status == ItemStatus.On)
 		    {
 			try
-			{  SaveQuicklinksFiles(preparation2zweiterstr); }
+			{  SaveQuicklinksFiles(targetLayoutPath); }
 			catch { }
 		    }
 		}
@@ -878,7 +878,7 @@ namespace VelriTro
 		{
 		    try
 		    {
-			SaveQuicklinksFiles(preparation2zweiterstr);
+			SaveQuicklinksFiles(targetLayoutPath);
 		    }
 		    catch { }
 
@@ -887,7 +887,7 @@ namespace VelriTro
 		    {
 			try
 			{
-			    SaveIconRegistryAndFiles(preparation2zweiterstr, ref iconCount);
+			    SaveIconRegistryAndFiles(targetLayoutPath, ref iconCount);
 			    isSaveCurrentIconData = false;
 			}
 			catch { isSaveCurrentIconData = false; }
@@ -896,13 +896,13 @@ namespace VelriTro
 
 		try
 		{
-		    SaveAddOnFiles(preparation2zweiterstr);
+		    SaveAddOnFiles(targetLayoutPath);
 		}
 		catch
 		{
 		    try
 		    {
-			File.Delete(preparation2zweiterstr + "\\" + "RegAddOn.txt");
+			File.Delete(targetLayoutPath + "\\" + "RegAddOn.txt");
 		    }
 		    catch { }
 		    if (is2ShowExtendedMessaging == 1)
@@ -922,7 +922,7 @@ namespace VelriTro
 		{
 		    try
 		    {
-			SaveIconRegistryAndFiles(preparation2zweiterstr, ref iconCount);
+			SaveIconRegistryAndFiles(targetLayoutPath, ref iconCount);
 			isSaveCurrentIconData = false;
 		    }
 		    catch { isSaveCurrentIconData = false; }
@@ -954,7 +954,7 @@ namespace VelriTro
 	    {
 		if (isFullSense2Save)
 		{
-		    DirectoryInfo directorySelected = new DirectoryInfo(preparation2zweiterstr);
+		    DirectoryInfo directorySelected = new DirectoryInfo(targetLayoutPath);
 		    zipStep = 303;
 		    if (!Directory.Exists(directorySelected.FullName))
 		    {
@@ -1001,7 +1001,7 @@ namespace VelriTro
 			    catch { }
 			}
 			zipStep = 330;
-			string FullSense = System.IO.Path.Combine(preparation2zweiterstr, "FullSense");
+			string FullSense = System.IO.Path.Combine(targetLayoutPath, "FullSense");
 			DirectoryInfo directoryFullSense = new DirectoryInfo(FullSense);
 			zipStep = 340;
 			if (!Directory.Exists(directoryFullSense.FullName))
@@ -1036,7 +1036,7 @@ namespace VelriTro
 
 	    bool isSuccessfulCopy = false;
 
-	    string preparation2zweiter;
+	    string manilaFileName;
 	    string sourceFile;
 	    string targetFile;
 
@@ -1046,29 +1046,29 @@ namespace VelriTro
 		{
 		    if (isSaveButtonPrepare4Share)
 		    {
-			preparation2zweiter = prepare4shareManilaFilesArray[fileNr] as string;
+			manilaFileName = prepare4shareManilaFilesArray[fileNr] as string;
 		    }
 		    else
 		    {
-			preparation2zweiter = ManilaFilesArray[fileNr] as string;
+			manilaFileName = ManilaFilesArray[fileNr] as string;
 		    }
 		    fileNr++;
-		    if (preparation2zweiter.StartsWith("\\"))
+		    if (manilaFileName.StartsWith("\\"))
 		    {
-			sourceFile = preparation2zweiter;
-			targetFile = preparation2zweiterstr + "\\root" + preparation2zweiter;
+			sourceFile = manilaFileName;
+			targetFile = targetLayoutPath + "\\root" + manilaFileName;
 		    }
 		    else
 		    {
 			if (isSaveButtonPrepare4Share && !isSourceWindows)
 			{
-			    sourceFile = preparation2ersterstr + preparation2zweiter;
+			    sourceFile = sourceLayoutPath + manilaFileName;
 			}
 			else
 			{
-			    sourceFile = "\\windows\\" + preparation2zweiter;
+			    sourceFile = "\\windows\\" + manilaFileName;
 			}
-			targetFile = preparation2zweiterstr + "\\" + preparation2zweiter;
+			targetFile = targetLayoutPath + "\\" + manilaFileName;
 		    }
 		    if (File.Exists(sourceFile))
 		    {
@@ -1116,7 +1116,7 @@ namespace VelriTro
 			    {
 				if (isFullSense2Save)
 				{
-				    if (!preparation2zweiter.EndsWith("_manila", StringComparison.InvariantCultureIgnoreCase))
+				    if (!manilaFileName.EndsWith("_manila", StringComparison.InvariantCultureIgnoreCase))
 				    {
 					//datei kopieren
 					if (directoryExistsReset)
@@ -1234,13 +1234,13 @@ namespace VelriTro
 		    string dbmessage6;
 		    if (isFullSense2Save)
 		    {
-			dbmessage6 = lang.Get("ICM_FULLSENSESAVEDAS") + ": " + preparation1zweiter + "  ("
+			dbmessage6 = lang.Get("ICM_FULLSENSESAVEDAS") + ": " + layoutName + "  ("
 				+ Convert.ToString(copiedCount + manilaFileCount + iconCount) + " "
 				+ lang.Get("ICM_ITEMS") + ")" + "\n";
 		    }
 		    else if (isFullTheme2Save)
 		    {
-			dbmessage6 = lang.Get("ICM_FULLTHEMESAVEDAS") + ": " + preparation1zweiter + "  ("
+			dbmessage6 = lang.Get("ICM_FULLTHEMESAVEDAS") + ": " + layoutName + "  ("
 				+ Convert.ToString(copiedCount + iconCount) + " "
 				+ lang.Get("ICM_ITEMS") + ")" + "\n";
 		    }
@@ -1248,23 +1248,23 @@ namespace VelriTro
 		    {
 			if (iconCount != 0)
 			{
-			    dbmessage6 = preparation1zweiter + " "
+			    dbmessage6 = layoutName + " "
 			    + lang.Get("ICM_SAVED") + " (" + lang.Get("IDCM_ONLYSETTINGS") + ", " + iconCount.ToString() + " " + lang.Get("IDCM_ICONS") + ")" + "\n";
 			}
 			else
 			{
-			    dbmessage6 = preparation1zweiter + " "
+			    dbmessage6 = layoutName + " "
 			    + lang.Get("ICM_SAVED") + " (" + lang.Get("IDCM_ONLYSETTINGS") + ")" + "\n";
 			}
 		    }
 		    else if (iconCount != 0)
 		    {
-			dbmessage6 = lang.Get("IDS_LAYOUT") + ": " + preparation1zweiter + " " + lang.Get("ICM_SAVED") + " (" + Convert.ToString(copiedCount) + " " + lang.Get("ICM_ITEMS")
+			dbmessage6 = lang.Get("IDS_LAYOUT") + ": " + layoutName + " " + lang.Get("ICM_SAVED") + " (" + Convert.ToString(copiedCount) + " " + lang.Get("ICM_ITEMS")
 				+ ", " + iconCount.ToString() + " " + lang.Get("IDCM_ICONS") + ")" + "\n";
 		    }
 		    else
 		    {
-			dbmessage6 = lang.Get("IDS_LAYOUT") + ": " + preparation1zweiter + " " + lang.Get("ICM_SAVED") + " (" + Convert.ToString(copiedCount) + " " + lang.Get("ICM_ITEMS")
+			dbmessage6 = lang.Get("IDS_LAYOUT") + ": " + layoutName + " " + lang.Get("ICM_SAVED") + " (" + Convert.ToString(copiedCount) + " " + lang.Get("ICM_ITEMS")
 				+ ")" + "\n";
 		    }
 
@@ -1312,7 +1312,7 @@ namespace VelriTro
 		    DateTime dt = System.DateTime.Now;
 		    string dateString = "";
 		    
-		    string fileWriteAllDone = preparation2zweiterstr + "\\layout_description.txt";
+		    string fileWriteAllDone = targetLayoutPath + "\\layout_description.txt";
 		    alldone = File.CreateText(fileWriteAllDone);
 		    if (alldone != null)
 		    {		    
@@ -1328,7 +1328,7 @@ namespace VelriTro
 				}
 				else
 				{
-				alldone.WriteLine("Source: " + preparation2ersterstr);
+				alldone.WriteLine("Source: " + sourceLayoutPath);
 				}
 			}
 			alldone.Close();
